@@ -81,7 +81,7 @@ namespace Pelrevan.HXP
                if (ret == 0)
                {
                   string buffer = string.Empty;
-                  int result = m_hxpInterface.FirmwareVersionGet(ref buffer, ref error);
+                  int result = m_hxpInterface.FirmwareVersionGet(out buffer, out error);
                   // Only -1 counts as a failed read. Any other return value is treated as
                   // connected, and the trimmed buffer becomes the version.
                   if (result == -1)

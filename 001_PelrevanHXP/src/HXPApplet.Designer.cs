@@ -25,9 +25,13 @@ namespace Pelrevan.HXP
          this.columnHeaderProperty = new System.Windows.Forms.ColumnHeader();
          this.columnHeaderValue = new System.Windows.Forms.ColumnHeader();
          this.textBoxAboutHeader = new System.Windows.Forms.TextBox();
+         this.toolStrip = new System.Windows.Forms.ToolStrip();
+         this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
+         this.toolStripTextBox1 = new System.Windows.Forms.ToolStripTextBox();
          this.tabControl.SuspendLayout();
          this.tabPageBrowser.SuspendLayout();
          this.tabPageAbout.SuspendLayout();
+         this.toolStrip.SuspendLayout();
          this.SuspendLayout();
          // 
          // webBrowserHXP
@@ -38,6 +42,31 @@ namespace Pelrevan.HXP
          this.webBrowserHXP.Name = "webBrowserHXP";
          this.webBrowserHXP.Size = new System.Drawing.Size(709, 480);
          this.webBrowserHXP.TabIndex = 0;
+         this.webBrowserHXP.Navigated += new System.Windows.Forms.WebBrowserNavigatedEventHandler(this.webBrowserHXP_Navigated);
+         // 
+         // toolStrip
+         // 
+         this.toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripButton1,
+            this.toolStripTextBox1});
+         this.toolStrip.Location = new System.Drawing.Point(3, 3);
+         this.toolStrip.Name = "toolStrip";
+         this.toolStrip.Size = new System.Drawing.Size(709, 25);
+         this.toolStrip.TabIndex = 1;
+         // 
+         // toolStripButton1
+         // 
+         this.toolStripButton1.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+         this.toolStripButton1.Name = "toolStripButton1";
+         this.toolStripButton1.Size = new System.Drawing.Size(50, 22);
+         this.toolStripButton1.Text = "Refresh";
+         this.toolStripButton1.Click += new System.EventHandler(this.toolStripButton1_Click);
+         // 
+         // toolStripTextBox1
+         // 
+         this.toolStripTextBox1.Name = "toolStripTextBox1";
+         this.toolStripTextBox1.Size = new System.Drawing.Size(300, 25);
+         this.toolStripTextBox1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.toolStripTextBox1_KeyDown);
          // 
          // tabControl
          // 
@@ -54,6 +83,7 @@ namespace Pelrevan.HXP
          // 
          this.tabPageBrowser.BackColor = System.Drawing.Color.Transparent;
          this.tabPageBrowser.Controls.Add(this.webBrowserHXP);
+         this.tabPageBrowser.Controls.Add(this.toolStrip);
          this.tabPageBrowser.Location = new System.Drawing.Point(4, 22);
          this.tabPageBrowser.Name = "tabPageBrowser";
          this.tabPageBrowser.Padding = new System.Windows.Forms.Padding(3);
@@ -122,6 +152,9 @@ namespace Pelrevan.HXP
          this.Load += new System.EventHandler(this.HXPApplet_Load);
          this.tabControl.ResumeLayout(false);
          this.tabPageBrowser.ResumeLayout(false);
+         this.tabPageBrowser.PerformLayout();
+         this.toolStrip.ResumeLayout(false);
+         this.toolStrip.PerformLayout();
          this.tabPageAbout.ResumeLayout(false);
          this.tabPageAbout.PerformLayout();
          this.ResumeLayout(false);
@@ -138,5 +171,8 @@ namespace Pelrevan.HXP
       protected System.Windows.Forms.ColumnHeader columnHeaderProperty;
       protected System.Windows.Forms.ColumnHeader columnHeaderValue;
       protected System.Windows.Forms.TextBox textBoxAboutHeader;
+      protected System.Windows.Forms.ToolStrip toolStrip;
+      protected System.Windows.Forms.ToolStripButton toolStripButton1;
+      protected System.Windows.Forms.ToolStripTextBox toolStripTextBox1;
    }
 }

@@ -680,12 +680,9 @@ namespace CommandInterfaceHXP
 		/// 0 = Communication established<br>
 		/// -1 = Error, check error string
 		/// </returns>
-		public int GlobalArraySet(int Number, out string ValueString, out string errstring)
+		public int GlobalArraySet(int Number, string ValueString, out string errstring)
         {
             errstring = string.Empty;
-			// ValueString is an out parameter, so it is cleared here and only filled from the
-			// reply.
-			ValueString = string.Empty;
 
             if (m_socket == null)
             {
@@ -693,9 +690,8 @@ namespace CommandInterfaceHXP
                 return -1;
             }
             string ArgsCmd = "GlobalArraySet";
-            // The argument list is built the same way as in GlobalArrayGet: the number, then the
-            // "char*" placeholder. Any second field in the reply is copied into ValueString.
-            string ArgsList = Number.ToString(CultureInfo.CurrentCulture.NumberFormat) + ",char*";
+            // The argument list is the number, then the value to store, as in DoubleGlobalArraySet.
+            string ArgsList = Number.ToString(CultureInfo.CurrentCulture.NumberFormat) + "," + ValueString;
 
             string cmdSend = ArgsCmd + "(" + ArgsList;
             cmdSend += ")";
@@ -719,8 +715,6 @@ namespace CommandInterfaceHXP
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
-						else
-							ValueString = errorStrings[1].Trim();
 
                     }
                     else

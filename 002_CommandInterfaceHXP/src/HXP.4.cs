@@ -2,10 +2,8 @@ using System.Runtime.InteropServices;
 using System.Resources;
 using System;
 using System.Globalization;
-using CommandInterfaceCommon;
 using Pelrevan.Communication.TCPIP;
 using Diagnostics.Logging.Applet;
-using CommandInterfaceActuator;
 
 namespace CommandInterfaceHXP
 {
