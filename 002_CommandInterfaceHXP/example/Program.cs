@@ -5,7 +5,7 @@ namespace CommandInterfaceHXPExample
 {
     /// <summary>
     /// Opens the controller named on the command line ("host port [group]"), prints its firmware
-    /// version, initializes and homes a group, moves it absolute then relative, prints the
+    /// version, kills, initializes and homes a group, moves it absolute then relative, prints the
     /// position read back after each move, and closes.
     /// </summary>
     static class Program
@@ -32,6 +32,9 @@ namespace CommandInterfaceHXPExample
             {
                 Check(hxp.FirmwareVersionGet(out version, out errstring), errstring);
                 Console.WriteLine("firmware: " + version);
+                // A group left initialized by an earlier run is killed first, so that it can be
+                // initialized again.
+                hxp.GroupKill(group, out errstring);
                 Check(hxp.GroupInitialize(group, out errstring), errstring);
                 Check(hxp.GroupHomeSearch(group, out errstring), errstring);
 

@@ -4,7 +4,7 @@ using Pelrevan.XPS.AppletFormInterface;
 namespace Pelrevan.XPS.AppletToolBox
 {
 
-	partial class IncrementalMotionGroupControl : System.Windows.Forms.UserControl
+	public partial class IncrementalMotionGroupControl : System.Windows.Forms.UserControl
 	{
 		#region Private members
 		/// <summary>

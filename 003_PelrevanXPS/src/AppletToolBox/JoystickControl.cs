@@ -165,7 +165,7 @@ namespace Pelrevan.XPS.AppletToolBox
         /// </summary>
         public JoystickControl()
         {
-            QueryPerformanceFrequency(out m_frequency);
+            m_frequency = System.Diagnostics.Stopwatch.Frequency;
 
             InitializeComponent();
 
