@@ -64,6 +64,7 @@ namespace Tests
             Assert.Equal("ping", reply);
 
             HXP other = Open();
+            Ok(other.TestTCP("other", out reply, out m_error));
             Ok(m_hxp.CloseAllOtherSockets(out m_error));
             Assert.Equal(HXP.FAILURE, other.TestTCP("ping", out reply, out m_error));
             Ok(m_hxp.TestTCP("still open", out reply, out m_error));
