@@ -1,0 +1,12 @@
+namespace Pelrevan.XPS.AppletToolBox.Led
+{
+    /// <summary>
+    /// How a LED shows its state.
+    /// </summary>
+    public enum LedBlinkMode
+    {
+        Off,
+        On,
+        Blink
+    }
+}
