@@ -309,7 +309,7 @@ namespace Pelrevan.XPS.AppletToolBox
             m_RATIO[0] = 1;
             m_RATIO[1] = 1;
             m_GRID_STEP[0] = m_LENGTH[0] / NB_DIV;
-            m_GRID_STEP[0] = m_LENGTH[1] / NB_DIV;
+            m_GRID_STEP[1] = m_LENGTH[1] / NB_DIV;
 
             // define center
             m_CENTERPoint.X = m_MIN[0] + (Int32)(m_LENGTH[0] / 2.0);
