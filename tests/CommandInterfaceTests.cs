@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -55,6 +56,21 @@ namespace Tests
             return position;
         }
 
+        /// <summary>Runs the calls under a culture whose decimal separator is a comma.</summary>
+        private static void WithDecimalComma(Action calls)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+            try
+            {
+                calls();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void J4_ConnectionEchoesTimesOutAndClosesOtherSockets()
         {
@@ -109,10 +125,13 @@ namespace Tests
             Ok(m_hxp.GroupStatusGet(Group, out status, out m_error));
             Assert.Equal(11, status);
 
-            Ok(m_hxp.GroupMoveAbsolute(Group, new double[] { 1, 2, 3, 0.1, 0.2, 0.3 }, 6, out m_error));
-            Assert.Equal(new double[] { 1, 2, 3, 0.1, 0.2, 0.3 }, Position());
-            Ok(m_hxp.GroupMoveRelative(Group, new double[] { 0.5, -1, 0, 0, 0, 0.2 }, 6, out m_error));
-            Assert.Equal(new double[] { 1.5, 1, 3, 0.1, 0.2, 0.5 }, Position());
+            WithDecimalComma(() =>
+            {
+                Ok(m_hxp.GroupMoveAbsolute(Group, new double[] { 1, 2, 3, 0.1, 0.2, 0.3 }, 6, out m_error));
+                Assert.Equal(new double[] { 1, 2, 3, 0.1, 0.2, 0.3 }, Position());
+                Ok(m_hxp.GroupMoveRelative(Group, new double[] { 0.5, -1, 0, 0, 0, 0.2 }, 6, out m_error));
+                Assert.Equal(new double[] { 1.5, 1, 3, 0.1, 0.2, 0.5 }, Position());
+            });
 
             Ok(m_hxp.GroupMotionDisable(Group, out m_error));
             Ok(m_hxp.GroupStatusGet(Group, out status, out m_error));
@@ -137,7 +156,7 @@ namespace Tests
 
             Ok(m_hxp.HexapodMoveAbsolute(Group, "Work", 1, 1, 1, 0, 0, 0, out m_error));
             Assert.Equal(new double[] { 2, 3, 4, 0, 0, 0 }, Position());
-            Ok(m_hxp.HexapodMoveIncremental(Group, "Work", 0, 0, -1, 0, 0, 0.5, out m_error));
+            WithDecimalComma(() => Ok(m_hxp.HexapodMoveIncremental(Group, "Work", 0, 0, -1, 0, 0, 0.5, out m_error)));
             Assert.Equal(new double[] { 2, 3, 3, 0, 0, 0.5 }, Position());
         }
 
@@ -147,7 +166,7 @@ namespace Tests
             const string positioner = Group + ".1";
             double velocity, acceleration, minimumJerk, maximumJerk, minimum, maximum, backlash;
             string status, value;
-            Ok(m_hxp.PositionerSGammaParametersSet(positioner, 10, 20, 0.01, 0.05, out m_error));
+            WithDecimalComma(() => Ok(m_hxp.PositionerSGammaParametersSet(positioner, 10, 20, 0.01, 0.05, out m_error)));
             Ok(m_hxp.PositionerSGammaParametersGet(positioner, out velocity, out acceleration, out minimumJerk, out maximumJerk, out m_error));
             Assert.Equal(new[] { 10, 20, 0.01, 0.05 }, new[] { velocity, acceleration, minimumJerk, maximumJerk });
 
@@ -212,7 +231,7 @@ namespace Tests
             Ok(m_hxp.GlobalArraySet(3, "hello", out m_error));
             Ok(m_hxp.GlobalArrayGet(3, out text, out m_error));
             Assert.Equal("hello", text);
-            Ok(m_hxp.DoubleGlobalArraySet(4, 2.5, out m_error));
+            WithDecimalComma(() => Ok(m_hxp.DoubleGlobalArraySet(4, 2.5, out m_error)));
             Ok(m_hxp.DoubleGlobalArrayGet(4, out number, out m_error));
             Assert.Equal(2.5, number);
 

@@ -114,10 +114,10 @@ namespace CommandInterfaceHXP
                 return -1;
             }
             string ArgsCmd = "GatheringRun";
-            // The counts are formatted with the current culture and joined by a comma. For
+            // The counts are formatted with the invariant culture and joined by a comma. For
             // example, 1000 and 10 give "GatheringRun(1000,10)".
-            string ArgsList = DataNumber.ToString(CultureInfo.CurrentCulture.NumberFormat) + "," +
-			Divisor.ToString(CultureInfo.CurrentCulture.NumberFormat);
+            string ArgsList = DataNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) + "," +
+			Divisor.ToString(CultureInfo.InvariantCulture.NumberFormat);
 
             string cmdSend = ArgsCmd + "(" + ArgsList;
             cmdSend += ")";
@@ -611,7 +611,7 @@ namespace CommandInterfaceHXP
             string ArgsCmd = "GlobalArrayGet";
             // The array number is sent first, then the "char*" placeholder for the returned text.
             // For example, 3 gives "GlobalArrayGet(3,char*)".
-            string ArgsList = Number.ToString(CultureInfo.CurrentCulture.NumberFormat) + ",char*";
+            string ArgsList = Number.ToString(CultureInfo.InvariantCulture.NumberFormat) + ",char*";
 
             string cmdSend = ArgsCmd + "(" + ArgsList;
             cmdSend += ")";
@@ -691,7 +691,7 @@ namespace CommandInterfaceHXP
             }
             string ArgsCmd = "GlobalArraySet";
             // The argument list is the number, then the value to store, as in DoubleGlobalArraySet.
-            string ArgsList = Number.ToString(CultureInfo.CurrentCulture.NumberFormat) + "," + ValueString;
+            string ArgsList = Number.ToString(CultureInfo.InvariantCulture.NumberFormat) + "," + ValueString;
 
             string cmdSend = ArgsCmd + "(" + ArgsList;
             cmdSend += ")";
@@ -769,7 +769,7 @@ namespace CommandInterfaceHXP
             string ArgsCmd = "DoubleGlobalArrayGet";
             // For example, 5 builds "DoubleGlobalArrayGet(5,double*)", and a reply like "0,2.5"
             // yields 2.5.
-            string ArgsList = Number.ToString(CultureInfo.CurrentCulture.NumberFormat) + ",double*";
+            string ArgsList = Number.ToString(CultureInfo.InvariantCulture.NumberFormat) + ",double*";
 
             string cmdSend = ArgsCmd + "(" + ArgsList;
             cmdSend += ")";
@@ -850,10 +850,10 @@ namespace CommandInterfaceHXP
                 return -1;
             }
             string ArgsCmd = "DoubleGlobalArraySet";
-            // The value is formatted with m_strPrecision and the current culture, so the sent text
+            // The value is formatted with m_strPrecision and the invariant culture, so the sent text
             // depends on both.
-            string ArgsList = Number.ToString(CultureInfo.CurrentCulture.NumberFormat) + "," +
-			DoubleValue.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+            string ArgsList = Number.ToString(CultureInfo.InvariantCulture.NumberFormat) + "," +
+			DoubleValue.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
 
             string cmdSend = ArgsCmd + "(" + ArgsList;
             cmdSend += ")";
@@ -1037,7 +1037,7 @@ namespace CommandInterfaceHXP
             {
                // AnalogOutputValue is indexed with the length of GPIOName. It must have at least
                // as many entries as GPIOName, or this line throws IndexOutOfRangeException.
-               ArgsTemp = GPIOName[i].Trim() + "," + AnalogOutputValue[i].ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+               ArgsTemp = GPIOName[i].Trim() + "," + AnalogOutputValue[i].ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
                if ((i==0) && (String.IsNullOrEmpty(ArgsList)))
 					ArgsList += ArgsTemp;
 				else
@@ -1224,7 +1224,7 @@ namespace CommandInterfaceHXP
                // Each name is followed by its gain, so {"1T"} with {2} builds
                // "GPIOAnalogGainSet(1T,<formatted 2>)". AnalogInputGainValue must be at least as
                // long as GPIOName.
-               ArgsTemp = GPIOName[i].Trim() + "," + AnalogInputGainValue[i].ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+               ArgsTemp = GPIOName[i].Trim() + "," + AnalogInputGainValue[i].ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
                if ((i==0) && (String.IsNullOrEmpty(ArgsList)))
 					ArgsList += ArgsTemp;
 				else

@@ -496,9 +496,9 @@ namespace CommandInterfaceHXP
             }
             #region Command formatting
             string cmd = "GroupStatusStringGet";
-            // The code is formatted with the current culture, unlike the doubles elsewhere, which
-            // use invariant culture. For example, 12 gives "GroupStatusStringGet(12,char*)".
-            string prms = GroupStatusCode.ToString(CultureInfo.CurrentCulture.NumberFormat) + ",char*";
+            // The code is formatted with the invariant culture, like the doubles elsewhere. For
+            // example, 12 gives "GroupStatusStringGet(12,char*)".
+            string prms = GroupStatusCode.ToString(CultureInfo.InvariantCulture.NumberFormat) + ",char*";
 
             string str = cmd + "(" + prms;
             str += ")";

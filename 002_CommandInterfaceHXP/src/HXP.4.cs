@@ -55,21 +55,21 @@ namespace CommandInterfaceHXP
 
             // The fields are joined with ',' in the order the device expects. ClosedLoopStatus is
             // written as "True" or "False", and each double uses the m_strPrecision format with
-            // the current culture's number format. PositionerName.Trim() throws
+            // the invariant culture's number format. PositionerName.Trim() throws
             // NullReferenceException when the name is null, before anything is sent.
             string strParameter = PositionerName.Trim() + ","
-            + ClosedLoopStatus.ToString(CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KP.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KI.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KD.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KS.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + IntegrationTime.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + DerivativeFilterCutOffFrequency.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + GKP.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + GKI.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + GKD.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KForm.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + FeedForwardGainAcceleration.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+            + ClosedLoopStatus.ToString(CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KP.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KI.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KD.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KS.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + IntegrationTime.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + DerivativeFilterCutOffFrequency.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + GKP.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + GKI.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + GKD.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KForm.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + FeedForwardGainAcceleration.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
 
             // The command ends up as "Name(arg1,arg2,...)", for example
             // "PositionerCorrectorPIDFFAccelerationSet(G1.P1,True,...)".
@@ -359,18 +359,18 @@ namespace CommandInterfaceHXP
             string cmdstem = "PositionerCorrectorPIDFFVelocitySet";
 
             string strParameter = PositionerName.Trim() + ","
-            + ClosedLoopStatus.ToString(CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KP.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KI.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KD.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KS.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + IntegrationTime.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + DerivativeFilterCutOffFrequency.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + GKP.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + GKI.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + GKD.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KForm.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + FeedForwardGainVelocity.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+            + ClosedLoopStatus.ToString(CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KP.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KI.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KD.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KS.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + IntegrationTime.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + DerivativeFilterCutOffFrequency.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + GKP.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + GKI.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + GKD.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KForm.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + FeedForwardGainVelocity.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
 
             string strcmdsend = cmdstem + "(" + strParameter;
             strcmdsend += ")";
@@ -626,20 +626,20 @@ namespace CommandInterfaceHXP
             string cmdstem = "PositionerCorrectorPIDDualFFVoltageSet";
 
             string strParameter = PositionerName.Trim() + ","
-            + ClosedLoopStatus.ToString(CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KP.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KI.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KD.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KS.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + IntegrationTime.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + DerivativeFilterCutOffFrequency.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + GKP.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + GKI.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + GKD.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KForm.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + FeedForwardGainVelocity.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + FeedForwardGainAcceleration.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + Friction.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+            + ClosedLoopStatus.ToString(CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KP.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KI.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KD.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KS.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + IntegrationTime.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + DerivativeFilterCutOffFrequency.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + GKP.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + GKI.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + GKD.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KForm.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + FeedForwardGainVelocity.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + FeedForwardGainAcceleration.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + Friction.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
 
             string strcmdsend = cmdstem + "(" + strParameter;
             strcmdsend += ")";
@@ -890,12 +890,12 @@ namespace CommandInterfaceHXP
             string cmdstem = "PositionerCorrectorPIPositionSet";
 
             // These four fields are formatted the same way as in the other Set methods, with
-            // m_strPrecision and the current culture.
+            // m_strPrecision and the invariant culture.
             string strParameter = PositionerName.Trim() + ","
-            + ClosedLoopStatus.ToString(CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KP.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + KI.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-            + IntegrationTime.ToString(this.m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+            + ClosedLoopStatus.ToString(CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KP.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + KI.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+            + IntegrationTime.ToString(this.m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
 
             string strcmdsend = cmdstem + "(" + strParameter;
             strcmdsend += ")";

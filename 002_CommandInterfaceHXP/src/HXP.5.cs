@@ -188,10 +188,10 @@ namespace CommandInterfaceHXP
 	        }
 
             string sAPI = "PositionerCurrentVelocityAccelerationFiltersSet";
-            // The values are written with m_strPrecision and the current culture's number format.
-            // A culture whose decimal separator is ',' would therefore add fields to the
+            // The values are written with m_strPrecision and the invariant culture's number format,
+            // so the decimal separator is always a period and never adds fields to the
             // comma-separated argument list.
-            string sPara = PositionerName.Trim() + "," + CurrentVelocityCutOffFrequency.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + "," + CurrentAccelerationCutOffFrequency.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+            string sPara = PositionerName.Trim() + "," + CurrentVelocityCutOffFrequency.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + "," + CurrentAccelerationCutOffFrequency.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
             string sCmd = sAPI + "(" + sPara;
             sCmd += ")";
 	        string sResponse = string.Empty;
@@ -388,9 +388,9 @@ namespace CommandInterfaceHXP
 	        }
 
             string sAPI = "PositionerDriverStatusStringGet";
-            // The integer is formatted with the current culture. For plain integers this gives
+            // The integer is formatted with the invariant culture. For plain integers this gives
             // digits with an optional sign.
-            string sPara = PositionerDriverStatus.ToString(CultureInfo.CurrentCulture.NumberFormat) + ",char*";
+            string sPara = PositionerDriverStatus.ToString(CultureInfo.InvariantCulture.NumberFormat) + ",char*";
             string sCmd = sAPI + "(" + sPara;
             sCmd += ")";
 	        string sResponse = string.Empty;
@@ -730,7 +730,7 @@ namespace CommandInterfaceHXP
 
             string sAPI = "PositionerErrorStringGet";
             // The code is sent as the first argument, with no positioner name.
-            string sPara = PositionerErrorCode.ToString(CultureInfo.CurrentCulture.NumberFormat) + ",char*";
+            string sPara = PositionerErrorCode.ToString(CultureInfo.InvariantCulture.NumberFormat) + ",char*";
             string sCmd = sAPI + "(" + sPara;
             sCmd += ")";
 	        string sResponse = string.Empty;
@@ -856,7 +856,7 @@ namespace CommandInterfaceHXP
 	        }
 
             string sAPI = "PositionerHardwareStatusStringGet";
-            string sPara = PositionerHardwareStatus.ToString(CultureInfo.CurrentCulture.NumberFormat) + ",char*";
+            string sPara = PositionerHardwareStatus.ToString(CultureInfo.InvariantCulture.NumberFormat) + ",char*";
             string sCmd = sAPI + "(" + sPara;
             sCmd += ")";
 	        string sResponse = string.Empty;

@@ -33,7 +33,7 @@ namespace CommandInterfaceHXP
 			string funcName = "PositionerHardInterpolatorFactorSet";
 			//Write command : parameters
 			string param = PositionerName.Trim() + ","
-			+ InterpolationFactor.ToString (CultureInfo.CurrentCulture.NumberFormat);
+			+ InterpolationFactor.ToString (CultureInfo.InvariantCulture.NumberFormat);
 
 			//Write function with parameters
 			string cmdStr = funcName + "(" + param;
@@ -305,11 +305,11 @@ namespace CommandInterfaceHXP
 			string funcName = "PositionerMotionDoneSet";
 			//Write command : parameters
 			string param = PositionerName.Trim() + ","
-			+ PositionWindow.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ VelocityWindow.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ CheckingTime.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ MeanPeriod.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ TimeOut.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) ;
+			+ PositionWindow.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ VelocityWindow.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ CheckingTime.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ MeanPeriod.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ TimeOut.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) ;
 
 			//Write function with parameters
 			string cmdStr = funcName + "(" + param;
@@ -387,7 +387,7 @@ namespace CommandInterfaceHXP
 			string funcName = "PositionerSGammaExactVelocityAjustedDisplacementGet";
 			//Write command : parameters
 			string param = PositionerName.Trim() + ","
-			+ DesiredDisplacement.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
+			+ DesiredDisplacement.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
 			+ "double*" ;
 
 			//Write function with parameters
@@ -556,10 +556,10 @@ namespace CommandInterfaceHXP
 			string funcName = "PositionerSGammaParametersSet";
 			//Write command : parameters
 			string param = PositionerName.Trim() + ","
-			+ Velocity.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ Acceleration.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ MinimumTjerkTime.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ MaximumTjerkTime.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) ;
+			+ Velocity.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ Acceleration.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ MinimumTjerkTime.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ MaximumTjerkTime.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) ;
 
 			//Write function with parameters
 			string cmdStr = funcName + "(" + param;
@@ -961,8 +961,8 @@ namespace CommandInterfaceHXP
 			string funcName = "PositionerUserTravelLimitsSet";
 			//Write command : parameters
 			string param = PositionerName.Trim() + ","
-			+ UserMinimumTarget.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ UserMaximumTarget.ToString (m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) ;
+			+ UserMinimumTarget.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ UserMaximumTarget.ToString (m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) ;
 
 			//Write function with parameters
 			string cmdStr = funcName + "(" + param;
@@ -1040,12 +1040,12 @@ namespace CommandInterfaceHXP
 			//Write command : parameters
 			string param = GroupName.Trim() + ","
 			+ CoordinateSystem.Trim() + ","
-			+ X.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ Y.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ Z.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ U.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ V.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) + ","
-			+ W.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) ;
+			+ X.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ Y.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ Z.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ U.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ V.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) + ","
+			+ W.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) ;
 
 			//Write function with parameters
 			string cmdStr = funcName + "(" + param;

@@ -64,9 +64,9 @@ namespace CommandInterfaceHXP
 			cmdName = "HexapodMoveIncremental";
 			// Each string argument is trimmed, so a null GroupName or CoordinateSystem throws here
 			// rather than returning an error text. Doubles are formatted with m_strPrecision and
-			// the current culture's number format, and the six values go in X, Y, Z, U, V, W
+			// the invariant culture's number format, and the six values go in X, Y, Z, U, V, W
 			// order.
-			cmdParameters =  GroupName.Trim () +"," + CoordinateSystem.Trim () +"," + dX.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + dY.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + dZ.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + dU.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + dV.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + dW.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) ;
+			cmdParameters =  GroupName.Trim () +"," + CoordinateSystem.Trim () +"," + dX.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + dY.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + dZ.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + dU.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + dV.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + dW.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) ;
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
             cmdResponse = "";
@@ -196,7 +196,7 @@ namespace CommandInterfaceHXP
 			cmdName = "HexapodCoordinatesGet";
 			// Each "double*" placeholder asks for one output value. Six placeholders mean a full
 			// reply has seven fields: the error code, then X, Y, Z, U, V, W.
-			cmdParameters =  GroupName.Trim () +"," + CoordinateSystemIn.Trim () +"," + CoordinateSystemOut.Trim () +"," + Xin.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + Yin.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + Zin.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + Uin.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + Vin.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + Win.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +",double*,double*,double*,double*,double*,double*";
+			cmdParameters =  GroupName.Trim () +"," + CoordinateSystemIn.Trim () +"," + CoordinateSystemOut.Trim () +"," + Xin.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + Yin.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + Zin.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + Uin.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + Vin.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + Win.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +",double*,double*,double*,double*,double*,double*";
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
             cmdResponse = "";
@@ -303,7 +303,7 @@ namespace CommandInterfaceHXP
 			cmdName = "HexapodCoordinateSystemSet";
 			// This uses the same argument layout as HexapodMoveIncremental. Only the error code is
 			// read from the reply; the remaining fields are ignored.
-			cmdParameters =  GroupName.Trim () +"," + CoordinateSystem.Trim () +"," + X.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + Y.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + Z.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + U.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + V.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + W.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) ;
+			cmdParameters =  GroupName.Trim () +"," + CoordinateSystem.Trim () +"," + X.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + Y.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + Z.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + U.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + V.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + W.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) ;
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
             cmdResponse = "";
@@ -738,8 +738,8 @@ namespace CommandInterfaceHXP
 			}
 
 			cmdName = "ControllerStatusStringGet";
-			// The code is formatted with the current culture's number format before being sent.
-			cmdParameters =  ControllerStatusCode.ToString(CultureInfo.CurrentCulture.NumberFormat) +",char*";
+			// The code is formatted with the invariant culture's number format before being sent.
+			cmdParameters =  ControllerStatusCode.ToString(CultureInfo.InvariantCulture.NumberFormat) +",char*";
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
             cmdResponse = "";
@@ -823,7 +823,7 @@ namespace CommandInterfaceHXP
 			cmdName = "EEPROMCIESet";
 			// The card number and trimmed reference text are sent as two arguments. Only the error
 			// code in the reply matters.
-			cmdParameters =  CardNumber.ToString(CultureInfo.CurrentCulture.NumberFormat) +"," + ReferenceString.Trim () +"";
+			cmdParameters =  CardNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) +"," + ReferenceString.Trim () +"";
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
             cmdResponse = "";
@@ -903,7 +903,7 @@ namespace CommandInterfaceHXP
 			cmdName = "EEPROMDACOffsetCIESet";
 			// PlugNumber is sent as an integer. Both offsets use m_strPrecision, e.g.
 			// "2,0.5,-0.25" for plug 2 if the format gives that precision.
-			cmdParameters =  PlugNumber.ToString(CultureInfo.CurrentCulture.NumberFormat) +"," + DAC1Offset.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) +"," + DAC2Offset.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat) ;
+			cmdParameters =  PlugNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) +"," + DAC1Offset.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) +"," + DAC2Offset.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat) ;
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
             cmdResponse = "";
@@ -981,7 +981,7 @@ namespace CommandInterfaceHXP
 
 			cmdName = "EEPROMDriverSet";
 			// This has the same layout as EEPROMCIESet, but the first argument is a plug number.
-			cmdParameters =  PlugNumber.ToString(CultureInfo.CurrentCulture.NumberFormat) +"," + ReferenceString.Trim () +"";
+			cmdParameters =  PlugNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) +"," + ReferenceString.Trim () +"";
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
             cmdResponse = "";
@@ -1058,7 +1058,7 @@ namespace CommandInterfaceHXP
 			cmdName = "EEPROMINTSet";
 			// The card number and trimmed reference text form the only two arguments. A null
 			// ReferenceString throws on Trim.
-			cmdParameters =  CardNumber.ToString(CultureInfo.CurrentCulture.NumberFormat) +"," + ReferenceString.Trim () +"";
+			cmdParameters =  CardNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) +"," + ReferenceString.Trim () +"";
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
 			cmdResponse = "";

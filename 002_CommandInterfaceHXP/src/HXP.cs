@@ -460,9 +460,9 @@ namespace CommandInterfaceHXP
                 return -1;
             }
             String sTemp = "EventExtendedGet";
-            // The ID is written with the current culture's number format, followed by two "char*"
+            // The ID is written with the invariant culture's number format, followed by two "char*"
             // markers that ask for the trigger and action texts.
-            String sTemp2 = ID.ToString(System.Globalization.CultureInfo.CurrentCulture.NumberFormat) + ",char*,char*";
+            String sTemp2 = ID.ToString(System.Globalization.CultureInfo.InvariantCulture.NumberFormat) + ",char*,char*";
             String sCmd = sTemp + "(" + sTemp2;
             sCmd += ")";
             String sRead = String.Empty;
@@ -524,7 +524,7 @@ namespace CommandInterfaceHXP
                 return -1;
             }
             String sTemp = "EventExtendedRemove";
-            String sTemp2 = ID.ToString(System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+            String sTemp2 = ID.ToString(System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
             String sCmd = sTemp + "(" + sTemp2;
             sCmd += ")";
             String sRead = String.Empty;
@@ -911,7 +911,7 @@ namespace CommandInterfaceHXP
             return (String.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
-        /// IndexPoint is sent as written in the current culture's number format, followed by a
+        /// IndexPoint is sent as written in the invariant culture's number format, followed by a
         /// "char*" marker asking for one buffer line.
         /// </summary>
         public int GatheringDataGet(int IndexPoint, out String DataBufferLine, out String errstring)
@@ -925,7 +925,7 @@ namespace CommandInterfaceHXP
                 return -1;
             }
             String sTemp = "GatheringDataGet";
-            String sTemp2 = IndexPoint.ToString(System.Globalization.CultureInfo.CurrentCulture.NumberFormat) + ",char*";
+            String sTemp2 = IndexPoint.ToString(System.Globalization.CultureInfo.InvariantCulture.NumberFormat) + ",char*";
             String sCmd = sTemp + "(" + sTemp2;
             sCmd += ")";
             String sRead = String.Empty;

@@ -333,8 +333,8 @@ namespace CommandInterfaceHXP
 			else 
 			{ 
 				string commandName			= "ErrorStringGet";
-				// The code is written with the current culture's number format.
-				string commandParameter = ErrorCode.ToString(CultureInfo.CurrentCulture.NumberFormat)+",char*";
+				// The code is written with the invariant culture's number format.
+				string commandParameter = ErrorCode.ToString(CultureInfo.InvariantCulture.NumberFormat)+",char*";
 
 				string	fullCmd				= commandName + "("+commandParameter;
 
@@ -797,9 +797,9 @@ namespace CommandInterfaceHXP
 			else 
 			{ 
 				string commandName			= "TimerSet";
-				// The tick count is written with the current culture's number format before it is
+				// The tick count is written with the invariant culture's number format before it is
 				// sent.
-				string commandParameter = TimerName.Trim()+","+FrequencyTicks.ToString(CultureInfo.CurrentCulture.NumberFormat);
+				string commandParameter = TimerName.Trim()+","+FrequencyTicks.ToString(CultureInfo.InvariantCulture.NumberFormat);
 
 				string	fullCmd				= commandName + "("+commandParameter;
 

@@ -121,7 +121,7 @@ namespace CommandInterfaceHXP
             string function = "GPIODigitalSet";
             // Mask and DigitalOutputValue are sent as plain integers, for example
             // "GPIODigitalSet(GPIO1,3,1)". The two values follow the pin name in this order.
-            string param = GPIOName.Trim() + "," + Mask.ToString(CultureInfo.CurrentCulture.NumberFormat) + "," + DigitalOutputValue.ToString(CultureInfo.CurrentCulture.NumberFormat);
+            string param = GPIOName.Trim() + "," + Mask.ToString(CultureInfo.InvariantCulture.NumberFormat) + "," + DigitalOutputValue.ToString(CultureInfo.InvariantCulture.NumberFormat);
             string query = function + "(" + param;
             query = query + ")";
 
@@ -367,9 +367,9 @@ namespace CommandInterfaceHXP
             // TargetDisplacement must hold at least nbItems entries, or indexing throws.
             for (int i = 0; i < nbItems; i++)
             {
-                // Each value is written with the current culture's number format. Parsing in the
-                // Get methods uses the invariant culture.
-                subString = TargetDisplacement[i].ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+                // Each value is written with the invariant culture's number format, as the
+                // Get methods parse it.
+                subString = TargetDisplacement[i].ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
                 // When the group name is empty, the first value follows "(" directly, so the list
                 // does not start with a comma.
                 if (i == 0 && string.IsNullOrEmpty(param)) // no parameters, none group ...
@@ -453,13 +453,13 @@ namespace CommandInterfaceHXP
             string query = function + "(" + param;
             // All six positions are always sent, because the controller function takes exactly six
             // values. Unused axes still need a value.
-            query = query + "," + UserPosition1.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
-            query = query + "," + UserPosition2.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
-            query = query + "," + UserPosition3.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
-            query = query + "," + UserPosition4.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
-            query = query + "," + UserPosition5.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+            query = query + "," + UserPosition1.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
+            query = query + "," + UserPosition2.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
+            query = query + "," + UserPosition3.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
+            query = query + "," + UserPosition4.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
+            query = query + "," + UserPosition5.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
             // The order of the six positions on the wire is the order of the parameters, 1 to 6.
-            query = query + "," + UserPosition6.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);   // we can't set just 3 values, we have 6 params in function
+            query = query + "," + UserPosition6.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);   // we can't set just 3 values, we have 6 params in function
             query = query + ")";
 
             string response = string.Empty;
@@ -801,7 +801,7 @@ namespace CommandInterfaceHXP
                 // Target positions are written in array order, one per axis, up to nbItems. With
                 // group "G" and {1, 2}, the query becomes "GroupMoveAbsolute(G,1,2)" plus the
                 // m_strPrecision formatting.
-                subString = TargetPosition[i].ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+                subString = TargetPosition[i].ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
                 if (i == 0 && string.IsNullOrEmpty(param)) // no parameters, none group ...
                     query += subString;
                 else
@@ -879,7 +879,7 @@ namespace CommandInterfaceHXP
             // TargetDisplacement must hold at least nbItems entries.
             for (int i = 0; i < nbItems; i++)
             {
-                subString = TargetDisplacement[i].ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+                subString = TargetDisplacement[i].ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
                 if (i == 0 && string.IsNullOrEmpty(param)) // no parameters, none group ...
                     query += subString;
                 else
@@ -1089,8 +1089,8 @@ namespace CommandInterfaceHXP
             string function = "GroupPositionCorrectedProfilerGet";
             // X is sent before Y, and then two "double*" placeholders follow for the two outputs.
             // This gives "GroupPositionCorrectedProfilerGet(G,x,y,double*,double*)".
-            string param = GroupName.Trim() + "," + PositionX.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
-            param += "," + PositionY.ToString(m_strPrecision, CultureInfo.CurrentCulture.NumberFormat);
+            string param = GroupName.Trim() + "," + PositionX.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
+            param += "," + PositionY.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
             param += ",double*,double*";
             string query = function + "(" + param;
             query = query + ")";
