@@ -66,6 +66,14 @@ namespace Tests
                     Assert.NotEmpty(version);
                     Assert.Equal(version, Row(applet, "Controller version "));
                 }
+
+                // An empty part between two "::" keeps its place and the parse goes on past it.
+                HXPApplet spaced = new HXPApplet();
+                System.Threading.Thread start = new System.Threading.Thread(() => spaced.StartApplet(new[] { "InstrumentKey" }, new[] { "TCPIP::127.0.0.1::" + controller.Port + "::::SN" })) { IsBackground = true };
+                start.Start();
+                Assert.True(start.Join(10000), "StartApplet did not return");
+                Assert.Equal(controller.Port, spaced.m_TCPPort);
+                spaced.Dispose();
             }
         }
 
@@ -114,6 +122,7 @@ namespace Tests
             string bin = Path.Combine(Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/')).FullName, "Bin");
             Directory.CreateDirectory(bin);
             File.Copy(typeof(HXP).Assembly.Location, Path.Combine(bin, "CommandInterfaceHXP.dll"), true);
+            File.WriteAllText(Path.Combine(bin, "Native.dll"), "no assembly metadata");
             try
             {
                 int port = StandInController.FreePort();
@@ -126,6 +135,7 @@ namespace Tests
                     Assert.Equal("127.0.0.1", Row(applet, "Address"));
                     Assert.Equal(port.ToString(), Row(applet, "Port"));
                     Assert.Equal(typeof(HXP).Assembly.GetName().Version.ToString(), Row(applet, "CommandInterfaceHXP"));
+                    Assert.Equal(string.Empty, Row(applet, "Native"));
                 }
             }
             finally

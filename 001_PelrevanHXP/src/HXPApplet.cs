@@ -73,8 +73,9 @@ namespace Pelrevan.HXP
                   int p2 = 0;
                   int len = 0;
                   // This splits the key on "::" into at most 5 parts. For example,
-                  // "TCPIP::host::5001::HPIB::SN" gives "TCPIP", "host", "5001", "HPIB", "SN". The
-                  // last part is stored only when it is not empty.
+                  // "TCPIP::host::5001::HPIB::SN" gives "TCPIP", "host", "5001", "HPIB", "SN". An
+                  // empty part between two "::" is stored empty and keeps its place; the last part
+                  // is stored only when it is not empty.
                   do
                   {
                      p2 = deviceKey.IndexOf("::", p1);
@@ -86,7 +87,7 @@ namespace Pelrevan.HXP
                         if (len > 0)
                            res[count] = deviceKey.Substring(p1, len);
                      }
-                     else if (p2 > p1)
+                     else
                      {
                         len = p2 - p1;
                         res[count] = deviceKey.Substring(p1, len);
@@ -286,7 +287,17 @@ namespace Pelrevan.HXP
                {
                   // Reflection-only loading reads the name and version from metadata without
                   // running any code from the file.
-                  assy = Assembly.ReflectionOnlyLoadFrom(parentPath + "\\Bin\\" + fileInfo[index].Name);
+                  try
+                  {
+                     assy = Assembly.ReflectionOnlyLoadFrom(parentPath + "\\Bin\\" + fileInfo[index].Name);
+                  }
+                  catch (BadImageFormatException)
+                  {
+                     // A native DLL has no assembly metadata: it is listed by its file name alone.
+                     m_strAssName[index] = Path.GetFileNameWithoutExtension(fileInfo[index].Name);
+                     m_strAssVers[index] = string.Empty;
+                     continue;
+                  }
 
                   assyName = assy.GetName();
                   assyVersion = assyName.Version;
