@@ -56,11 +56,14 @@ namespace Tests
             return position;
         }
 
-        /// <summary>Runs the calls under a culture whose decimal separator is a comma.</summary>
-        private static void WithDecimalComma(Action calls)
+        /// <summary>
+        /// Runs the calls, and the threads they start, under a culture whose decimal separator is
+        /// a comma and whose group separator is a period.
+        /// </summary>
+        internal static void WithDecimalComma(Action calls)
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+            CultureInfo.DefaultThreadCurrentCulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             try
             {
                 calls();
@@ -68,6 +71,7 @@ namespace Tests
             finally
             {
                 Thread.CurrentThread.CurrentCulture = culture;
+                CultureInfo.DefaultThreadCurrentCulture = null;
             }
         }
 

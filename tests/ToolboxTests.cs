@@ -206,9 +206,14 @@ namespace Tests
 
                 step.Text = " ";
                 Assert.False(increment.Enabled);
+                step.Text = "-";
+                Assert.False(increment.Enabled);
                 step.Text = "0.5";
-                increment.PerformClick();
-                Find<Button>(motion, "buttonDecrement1").PerformClick();
+                CommandInterfaceTests.WithDecimalComma(() =>
+                {
+                    increment.PerformClick();
+                    Find<Button>(motion, "buttonDecrement1").PerformClick();
+                });
 
                 Assert.Equal(new[] { 0.5, -0.5 }, applet.Stages[X].Values("MoveRelative"));
             }
@@ -222,7 +227,7 @@ namespace Tests
                 Control target = Find<Control>(applet.Cyclic, "targetMotionControl2");
                 applet.ShowPage(target);
                 Find<TextBox>(target, "textBoxTMotion1").Text = "1.5";
-                Find<Button>(target, "buttonTIncrement").PerformClick();
+                CommandInterfaceTests.WithDecimalComma(() => Find<Button>(target, "buttonTIncrement").PerformClick());
 
                 Assert.Equal(new[] { "MoveAbsolute 1.5", "CheckErrorInCommand PA|Target move failed: |Target move done" }, applet.Stages[X].Calls);
             }
@@ -257,13 +262,30 @@ namespace Tests
         {
             using (Applet applet = new Applet())
             {
-                StartCycles(applet, "2", "1", "2");
-
-                Assert.True(Pump(() => applet.StatusLines.Length == 2));
+                CommandInterfaceTests.WithDecimalComma(() =>
+                {
+                    StartCycles(applet, "2", "0.5", "2");
+                    Assert.True(Pump(() => applet.StatusLines.Length == 2));
+                });
                 Assert.Equal(new[] { "1 cycle(s) completed", "2 cycle(s) completed" }, applet.StatusLines);
-                Assert.Equal(new[] { 1.0, 2, 1, 2, 1 }, applet.Stages[X].Values("MoveAbsolute"));
-                Assert.Equal(1, applet.Stages[X].Position);
+                Assert.Equal(new[] { 0.5, 2, 0.5, 2, 0.5 }, applet.Stages[X].Values("MoveAbsolute"));
+                Assert.Equal(0.5, applet.Stages[X].Position);
                 Assert.Equal("2/2", Find<TextBox>(applet.Cyclic, "textBoxCurrentLoop").Text);
+
+                // A count that is no number leaves the button off.
+                Button cyclic = Find<Button>(applet.Cyclic, "buttonCyclic");
+                Find<TextBox>(applet.Cyclic, "textBoxLoop").Text = "-";
+                Assert.False(cyclic.Enabled);
+
+                // Start, stop, and start again while the stopped cycle still makes its first move:
+                // that cycle ends alone, and no second one starts beside it.
+                Find<TextBox>(applet.Cyclic, "textBoxLoop").Text = "2";
+                cyclic.PerformClick();
+                cyclic.PerformClick();
+                cyclic.PerformClick();
+                Assert.True(Pump(() => applet.StatusBar == "Motion stopped"));
+                Pump(() => false, 500);
+                Assert.Equal(new[] { 0.5, 2, 0.5, 2, 0.5, 0.5 }, applet.Stages[X].Values("MoveAbsolute"));
             }
         }
 
@@ -280,26 +302,59 @@ namespace Tests
             }
         }
 
+        /// <summary>Whether the panel, as painted, is black at the point.</summary>
+        private static bool PaintedBlack(Panel panel, int x, int y)
+        {
+            using (Bitmap bitmap = new Bitmap(panel.Width, panel.Height))
+            {
+                panel.DrawToBitmap(bitmap, new Rectangle(0, 0, panel.Width, panel.Height));
+                return bitmap.GetPixel(x, y).ToArgb() == Color.Black.ToArgb();
+            }
+        }
+
         [Fact]
         public void J16_BoundGestureJogsAndTheExitGestureStops()
         {
-            using (Applet applet = new Applet())
+            // The jog thread must leave the controls to the UI thread.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
             {
-                Panel panel = Find<Panel>(applet.Joystick, "panelPositionJoystick");
-                applet.ShowPage(panel);
-                Stage stage = applet.Stages[X];
+                using (Applet applet = new Applet())
+                {
+                    Panel panel = Find<Panel>(applet.Joystick, "panelPositionJoystick");
+                    applet.ShowPage(panel);
+                    Stage stage = applet.Stages[X];
 
-                Mouse(panel, "OnMouseDown", MouseButtons.Left, panel.Width / 2, panel.Height / 2);
-                Pump(() => false, 200);
-                Mouse(panel, "OnMouseMove", MouseButtons.Left, panel.Width * 3 / 4, panel.Height / 2);
-                Assert.True(Pump(() => stage.Values("MoveJogging").Any(v => v > 10 && v < 15)));
-                Assert.All(applet.Stages[Y].Values("MoveJogging"), v => Assert.True(Math.Abs(v) < 0.01));
+                    // The stage marker shows where the stage is, after a sensibility step too.
+                    stage.MoveAbsolute(2.5);
+                    Mouse(panel, "OnMouseWheel", MouseButtons.None, 0, 0, 120);
+                    Assert.True(PaintedBlack(panel, panel.Width * 3 / 4, panel.Height / 2));
 
-                Mouse(panel, "OnMouseUp", MouseButtons.Left, panel.Width * 3 / 4, panel.Height / 2);
-                Assert.Contains("StopMotion ", stage.Calls);
-                int jogs = stage.Values("MoveJogging").Length;
-                Pump(() => false, 300);
-                Assert.Equal(jogs, stage.Values("MoveJogging").Length);
+                    Mouse(panel, "OnMouseDown", MouseButtons.Left, panel.Width / 2, panel.Height / 2);
+                    Pump(() => false, 200);
+                    Mouse(panel, "OnMouseMove", MouseButtons.Left, panel.Width * 3 / 4, panel.Height / 2);
+                    Assert.True(Pump(() => stage.Values("MoveJogging").Any(v => v > 10 && v < 15)));
+                    Assert.All(applet.Stages[Y].Values("MoveJogging"), v => Assert.True(Math.Abs(v) < 0.01));
+
+                    Mouse(panel, "OnMouseUp", MouseButtons.Left, panel.Width * 3 / 4, panel.Height / 2);
+                    Assert.Contains("StopMotion ", stage.Calls);
+                    Assert.Contains("StopMotion ", applet.Stages[Y].Calls);
+                    int jogs = stage.Values("MoveJogging").Length;
+                    Pump(() => false, 300);
+                    Assert.Equal(jogs, stage.Values("MoveJogging").Length);
+
+                    // A stop handled before the jog thread runs still ends it.
+                    Mouse(panel, "OnMouseDown", MouseButtons.Left, panel.Width / 2, panel.Height / 2);
+                    Mouse(panel, "OnMouseUp", MouseButtons.Left, panel.Width / 2, panel.Height / 2);
+                    Pump(() => false, 200);
+                    jogs = stage.Values("MoveJogging").Length;
+                    Pump(() => false, 300);
+                    Assert.Equal(jogs, stage.Values("MoveJogging").Length);
+                }
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
             }
         }
 
@@ -327,6 +382,38 @@ namespace Tests
                 Mouse(panel, "OnMouseMove", MouseButtons.None, panel.Width / 4, panel.Height / 2);
                 Pump(() => false, 300);
                 Assert.True(stage.Position > 2);
+
+                // A starting sensibility of 0 is the whole stage.
+                applet.Tracking.SetParameters(0, 0.001, 0.001, 20, 20, 0.01, false, false);
+                Assert.Equal(1, applet.Tracking.ZoomPosition);
+            }
+
+            // With the X stage alone, the tracking thread drives X only, and leaves the controls
+            // to the UI thread.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                using (Form form = new Form())
+                {
+                    Stage stage = new Stage();
+                    TrackingControl tracking = new TrackingControl();
+                    tracking.initializeInterface(X, stage);
+                    tracking.LoadMouseConfiguration(ReadMouseConfiguration(MOUSE_XML));
+                    form.Controls.Add(tracking);
+                    form.Show();
+                    Panel panel = Find<Panel>(tracking, "panelPositionTracking");
+
+                    Mouse(panel, "OnMouseClick", MouseButtons.Left, panel.Width / 2, panel.Height / 2);
+                    Pump(() => false, 200);
+                    Mouse(panel, "OnMouseMove", MouseButtons.None, panel.Width * 3 / 4, panel.Height / 2);
+                    Assert.True(Pump(() => stage.Position > 4 && stage.Position < 6));
+                    Mouse(panel, "OnMouseClick", MouseButtons.Right, 0, 0);
+                    Pump(() => false, 200);
+                }
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
             }
         }
 
@@ -420,6 +507,13 @@ namespace Tests
                 positions.Goto(0);
                 Assert.Equal(new[] { 1.0 }, applet.Stages[X].Values("MoveAbsolute"));
                 Assert.Equal(new[] { 2.0 }, applet.Stages[Y].Values("MoveAbsolute"));
+
+                // A position without a value for an axis is saved and restored without it.
+                positions.AddPosition(new Dictionary<int, double> { { X, 5 } });
+                string partial = positions.ConfigurationString;
+                Assert.StartsWith("Position #3;5;;", partial);
+                positions.ConfigurationString = partial;
+                Assert.Equal(partial, positions.ConfigurationString);
             }
         }
 

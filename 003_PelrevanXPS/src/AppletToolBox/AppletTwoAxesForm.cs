@@ -117,7 +117,7 @@ namespace Pelrevan.XPS.AppletToolBox
                     for (int j = 1; j < maxAxes + 1; j++)
                     {
                         // An axis missing from a position leaves its slot null, which Join writes
-                        // as an empty field and the setter then fails to parse.
+                        // as an empty field; the setter leaves that axis out again.
                         if (memorizePositions[i].Positions.ContainsKey(j - 1))
                             positionArray[(i * (maxAxes + 1) + j)] = memorizePositions[i].Positions[j - 1].ToString();
                     }
@@ -155,10 +155,12 @@ namespace Pelrevan.XPS.AppletToolBox
                             memorizePosition.Positions = new Dictionary<int, double>();
                             for (int j = 1; j < maxAxes + 1; j++)
                             {
-                                // A blank or non-numeric coordinate makes double.Parse throw,
-                                // after Reseted has fired and earlier entries have been inserted,
-                                // so the list is left partly restored.
-                                memorizePosition.Positions.Add((j - 1), double.Parse(allPositions[i + j]));
+                                // An empty field is an axis the position does not hold. A blank or
+                                // non-numeric coordinate makes double.Parse throw, after Reseted
+                                // has fired and earlier entries have been inserted, so the list is
+                                // left partly restored.
+                                if (allPositions[i + j] != string.Empty)
+                                    memorizePosition.Positions.Add((j - 1), double.Parse(allPositions[i + j]));
                             }
 
                             memorizePositions.Insert(0, memorizePosition);
@@ -213,9 +215,9 @@ namespace Pelrevan.XPS.AppletToolBox
             newMemorizePosition.Name = string.Format("Position #{0}", (currentMemorizePositionsIndex + 1));
             newMemorizePosition.Positions = positions;
 
-            // At capacity the last, oldest entry is evicted before the new one goes on top. Only
-            // equality is tested, so a list already larger than a lowered maximum is not trimmed.
-            if (memorizePositions.Count == maxMemorizePosition)
+            // At capacity the last, oldest entries are evicted before the new one goes on top, so
+            // a list already larger than a lowered maximum is trimmed to it.
+            while (memorizePositions.Count >= maxMemorizePosition)
             {
                 int index = memorizePositions.Count - 1;
                 memorizePositions.RemoveAt(index);

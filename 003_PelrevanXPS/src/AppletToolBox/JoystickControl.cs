@@ -516,6 +516,7 @@ namespace Pelrevan.XPS.AppletToolBox
             {
                 SolidBrush greenBrush = new SolidBrush(Color.Black);
                 e.Graphics.FillEllipse(greenBrush, m_positionRect);
+                greenBrush.Dispose();
             }
             catch (System.OverflowException)
             {
@@ -564,6 +565,7 @@ namespace Pelrevan.XPS.AppletToolBox
             m_joystickRect.Height = 12;
             m_joystickRect.Width = 12;
             e.Graphics.FillEllipse(cursorBrush, m_joystickRect);
+            cursorBrush.Dispose();
             p.Dispose();
         }
 
@@ -818,8 +820,8 @@ namespace Pelrevan.XPS.AppletToolBox
         private void UpdatePanelLimits()
         {
             Int32[] Position = new Int32[2];
-            Position[Y] = m_positionRect.X;
-            Position[X] = m_positionRect.Y;
+            Position[X] = m_positionRect.X;
+            Position[Y] = m_positionRect.Y;
 
             // The marker grows by 5 px per zoom step, so the zoom level stays visible.
             m_positionRect.Height = CURSOR_HEIGHT * m_zoomPosition;
@@ -855,13 +857,13 @@ namespace Pelrevan.XPS.AppletToolBox
                     switch (axis)
                     {
                         case 0:
-                            // x axis is vertical
-                            m_positionRect.Y = Position[axis];
+                            // x axis is horizontal
+                            m_positionRect.X = Position[axis];
                             break;
 
                         case 1:
-                            // y axis is horizonal
-                            m_positionRect.X = Position[axis];
+                            // y axis is vertical
+                            m_positionRect.Y = Position[axis];
                             break;
                     }
 
@@ -1013,6 +1015,10 @@ namespace Pelrevan.XPS.AppletToolBox
         /// </summary>
         public void StartJoystickMode()
         {
+            // The flag is raised here, before the thread starts, so a stop handled before the
+            // thread runs still ends it.
+            m_isJoystickPositionMode = true;
+
             // A new background thread is created on each start, so it will not keep the process
             // alive on exit.
             m_threadJoystickPosition = new Thread(Joystick);
@@ -1026,8 +1032,9 @@ namespace Pelrevan.XPS.AppletToolBox
         /// </summary>
         public void StopJoystickMode()
         {
-            // stop X move
-            m_Device[0].StopMotion();
+            // stop the move of every shown axis
+            for (Int32 axis = X; axis < MAX_AXES; axis++)
+                if (m_bShowAxis[axis]) m_Device[axis].StopMotion();
 
             // Jog values are zeroed so that a later jog thread starts from rest.
             for (Int32 axis = X; axis < MAX_AXES; axis++)
@@ -1040,17 +1047,13 @@ namespace Pelrevan.XPS.AppletToolBox
 
         /// <summary>
         /// Body of the jog thread. Each pass sends the current jog value to every shown axis, reads
-        /// back its error, shows the pair and redraws the marker, then sleeps m_joystickTempo ms
+        /// back its error, has the UI thread show the pair and redraw the marker, then sleeps m_joystickTempo ms
         /// (100 by default). The loop ends only when m_isJoystickPositionMode is cleared, which
         /// MoveModeStop does.
         /// </summary>
         private void Joystick(object obj)
         {
             String Err = String.Empty;
-
-            // The flag is raised on the jog thread itself, so Joystick and MoveModeStop both read
-            // and write it.
-            m_isJoystickPositionMode = true;
 
             while (m_isJoystickPositionMode)
             {
@@ -1068,11 +1071,17 @@ namespace Pelrevan.XPS.AppletToolBox
                     }
                 }
 
-                labelMessage.Text = "(" + m_currentJogValue[0].ToString(m_strPrecisionFormat) + ", " + m_currentJogValue[1].ToString(m_strPrecisionFormat) + ")";
-
-                // The flag is tested again before redrawing and before sleeping, so a stop request
-                // takes effect without waiting one more period.
-                if (m_isJoystickPositionMode) RefreshPanelPositionJoystick();
+                // The label and the marker belong to the UI thread, so they are updated there.
+                BeginInvoke(new MethodInvoker(delegate
+                {
+                    // The flag is tested again on the UI thread, so a stop request handled
+                    // meanwhile is followed by no more pair or redraw.
+                    if (m_isJoystickPositionMode)
+                    {
+                        labelMessage.Text = "(" + m_currentJogValue[0].ToString(m_strPrecisionFormat) + ", " + m_currentJogValue[1].ToString(m_strPrecisionFormat) + ")";
+                        RefreshPanelPositionJoystick();
+                    }
+                }));
 
                 if (m_isJoystickPositionMode) Thread.Sleep(m_joystickTempo);
             }
@@ -1273,8 +1282,8 @@ namespace Pelrevan.XPS.AppletToolBox
         }
 
         /// <summary>
-        /// drawRepere, drawJoystickZones and drawJoystick run in this order, so the stick is
-        /// painted over the guides.
+        /// drawRepere, drawJoystickZones, drawJoystick and drawCurrentPosition run in this order,
+        /// so the stick is painted over the guides and the stage marker over the stick.
         /// </summary>
         private void panelPositionJoystick_Paint(object sender, PaintEventArgs e)
         {
@@ -1283,6 +1292,7 @@ namespace Pelrevan.XPS.AppletToolBox
                 drawRepere(e);
                 drawJoystickZones(e);
                 drawJoystick(e);
+                drawCurrentPosition(e);
             }
             catch (NullReferenceException)
             {

@@ -196,10 +196,10 @@ namespace Pelrevan.XPS.AppletToolBox
 			get{return m_zoomPosition;}
 			set{
 				m_zoomPosition = value;
-				// Levels above ZOOM_LEVEL_MAX are clamped to it, and negative levels fall back to
-				// the default level rather than to 0.
+				// Levels above ZOOM_LEVEL_MAX are clamped to it, and levels below 1 fall back to
+				// the default level, since level 0 would show twice the stage.
 				if (m_zoomPosition > ZOOM_LEVEL_MAX) m_zoomPosition = ZOOM_LEVEL_MAX;
-				if (m_zoomPosition < 0) m_zoomPosition = DEFAULT_ZOOM_POSITION;
+				if (m_zoomPosition < 1) m_zoomPosition = DEFAULT_ZOOM_POSITION;
 
 				// Each zoom level halves the visible fraction of the stage: level 1 gives 1 (the
 				// whole stage), level 3 gives 1/2^2 = 0.25.
@@ -311,6 +311,9 @@ namespace Pelrevan.XPS.AppletToolBox
 				if (m_Device[axis] != null)
 					m_Device[axis].ActivateTrackingMode();
 
+			// The flag is raised before the thread starts, so a stop handled before the thread
+			// runs still ends it.
+			m_isTrackingPositionMode = true;
 			m_threadTrackingPosition = new Thread(new ParameterizedThreadStart(TrackPosition));
 			m_threadTrackingPosition.IsBackground = true;
 			m_threadTrackingPosition.Start();
@@ -533,6 +536,7 @@ namespace Pelrevan.XPS.AppletToolBox
 			{
 				SolidBrush brush = new SolidBrush(Color.Black);
 				e.Graphics.FillEllipse(brush, m_positionRect);
+				brush.Dispose();
 			}
 			catch (OverflowException)
 			{
@@ -995,7 +999,7 @@ namespace Pelrevan.XPS.AppletToolBox
 					RefreshPanel();
 			}
 			else
-				if ((nb <= 0) && ((m_precisionPurcent[X] < PRECISION_MAX) || (m_precisionPurcent[Y] < PRECISION_MIN)))
+				if ((nb <= 0) && ((m_precisionPurcent[X] < PRECISION_MAX) || (m_precisionPurcent[Y] < PRECISION_MAX)))
 			{
 				ZoomPosition += nb;
 				RefreshPanel();
@@ -1037,6 +1041,13 @@ namespace Pelrevan.XPS.AppletToolBox
 			if( disposing && (components != null) )
 			{
 				components.Dispose();
+			}
+			// Tracking still running is stopped, and its thread ended, before the handle it posts
+			// to goes.
+			if (disposing && m_isTrackingPositionMode)
+			{
+				StopTrackPosition();
+				m_threadTrackingPosition.Join();
 			}
 			base.Dispose( disposing );
 		}
@@ -1287,23 +1298,24 @@ namespace Pelrevan.XPS.AppletToolBox
 
 		/// <summary>
 		/// Runs on a background thread until m_isTrackingPositionMode is cleared. Each cycle either
-		/// steps or moves absolutely per visible axis, then repaints, every TEMPO (100) ms.
+		/// steps or moves absolutely per visible axis that has a device, then has the UI thread
+		/// repaint, every TEMPO (100) ms.
 		/// </summary>
 		private void TrackPosition(object obj)
 		{
 			
-			m_isTrackingPositionMode = true;
 			while (m_isTrackingPositionMode)
 			{
 				for (int axis = 0; axis < MAX_AXES; axis++)
-				if (m_bShowAxis[axis])
+				if (m_bShowAxis[axis] && (m_Device[axis] != null))
 				{
 					if (m_IncrementDirection[axis] != 0)
 						ExecuteIncrementDisplacement(axis);
 					else
 						ExecuteTrackingPositionDisplacement(axis);
 				}
-				RefreshPanelPositionTracking();
+				// The cursor rectangles, the refresh flag and the panel belong to the UI thread.
+				BeginInvoke(new MethodInvoker(RefreshPanelPositionTracking));
 				Thread.Sleep(trackingTempo);
 			}
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows.Forms;
 using Pelrevan.XPS.AppletFormInterface;
 
@@ -131,12 +132,13 @@ namespace Pelrevan.XPS.AppletToolBox.Controls
 
 
 		/// <summary>
-		/// Both direction buttons follow whether the step field holds any non-blank text; content
-		/// such as "-" or "." still enables them and then fails conversion on click.
+		/// Both direction buttons follow whether the step field holds a number, with '.' as the
+		/// decimal separator as the key filter allows; content such as "-" or "." disables them.
 		/// </summary>
 		private void textBoxIMotion1_TextChanged(object sender, System.EventArgs e)
 		{
-			if (textBoxIMotion1.Text.Trim() == "")
+			double step;
+			if (!double.TryParse(textBoxIMotion1.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out step))
 			{
 				buttonIncrement1.Enabled = false;
 				buttonDecrement1.Enabled = false;
@@ -157,7 +159,7 @@ namespace Pelrevan.XPS.AppletToolBox.Controls
 		{
             // Clicks before a device is assigned do nothing.
             if (Device != null)
-                Device.MoveRelative(Convert.ToDouble(textBoxIMotion1.Text));
+                Device.MoveRelative(Convert.ToDouble(textBoxIMotion1.Text, CultureInfo.InvariantCulture));
 		}
 
         /// <summary>
@@ -169,7 +171,7 @@ namespace Pelrevan.XPS.AppletToolBox.Controls
         {
             // The decrement sends the same step with its sign flipped; a typed 0.5 moves by -0.5
             // and a typed -0.5 moves by +0.5.
-            double position = Convert.ToDouble(textBoxIMotion1.Text) * -1;
+            double position = Convert.ToDouble(textBoxIMotion1.Text, CultureInfo.InvariantCulture) * -1;
             if (Device != null)
                 Device.MoveRelative(position);
         }

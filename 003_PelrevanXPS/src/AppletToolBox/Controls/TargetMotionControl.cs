@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows.Forms;
 using Pelrevan.XPS.AppletFormInterface;
 
@@ -121,7 +122,8 @@ namespace Pelrevan.XPS.AppletToolBox.Controls
             {
                 if (Device != null)
                 {
-                    Device.MoveAbsolute(Convert.ToDouble(this.Target));
+                    // The key filter allows '.' alone as the decimal separator, whatever the culture.
+                    Device.MoveAbsolute(Convert.ToDouble(this.Target, CultureInfo.InvariantCulture));
 
                     // Raised only after MoveAbsolute returns without throwing, and never when
                     // Device is null.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Threading;
 using Pelrevan.XPS.AppletFormInterface;
@@ -40,6 +41,11 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
 		/// Delegate
 		/// </summary>
 		SetTextboxCurrentLoopValue m_setTextBoxDelegate;
+
+		/// <summary>
+		/// The last cycle thread started
+		/// </summary>
+		Pelrevan.XPS.AppletToolBox.ThreadInfo m_threadInfo;
 
 		#endregion
 
@@ -173,9 +179,9 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
 			// The wait between state checks is the device polling interval plus 150 ms, capped at
 			// 1000 ms; a 200 ms polling interval gives 350 ms, a 900 ms one gives 1000 ms.
 			int iMsEventRate = Device.PollingInterval + THREAD_SLEEP_MORE_THAN_POLLING > GENERAL_EVENT_RATE ? GENERAL_EVENT_RATE : Device.PollingInterval + THREAD_SLEEP_MORE_THAN_POLLING;
-            // The target text is converted with the current culture, so a decimal separator other
-            // than the culture's makes this call throw on the worker thread.
-            Device.MoveAbsolute(Convert.ToDouble(targetPosition));
+            // The target text is converted with '.' as the decimal separator, as the key filter of
+            // the target controls allows.
+            Device.MoveAbsolute(Convert.ToDouble(targetPosition, CultureInfo.InvariantCulture));
             // Only state 1 (reached) or state 0 (failed) ends the wait; any other value keeps
             // polling, so a device that never reports 0 or 1 keeps this loop and its thread
             // running.
@@ -204,12 +210,10 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
         /// <param name="targetMotion">Target position loop</param>
         private void StartCycle(object targetMotion)
         {
-            // The flag is set here on the worker thread, not by the click handler, so a second
-            // click before the thread starts can launch a second cycle thread.
-            m_startCycle = true;
-            // The loop field accepts digits and '-', so it may hold "-" or a value out of Int32
-            // range, which makes this conversion throw; zero or a negative count runs only the
-            // first move to target 1.
+            // The flag is set by the click handler before this thread starts, so a second click
+            // stops this cycle rather than launching a second cycle thread.
+            // The button is enabled only when the loop field holds an Int32; zero or a negative
+            // count runs only the first move to target 1.
             int iLoopNumber = Convert.ToInt32(textBoxLoop.Text.Trim());
             int iTimerBetweenTwoPosition = 0;
 
@@ -302,6 +306,7 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
             // The argument passed to StartCycle is not used there; the targets are read again from
             // the target controls.
             threadInfo.m_threadForCycle.Start(threadInfo.m_targetValue);
+            m_threadInfo = threadInfo;
 		}
 		#endregion
 
@@ -309,10 +314,15 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
         private void buttonCyclic_Click(object sender, System.EventArgs e)
         {
             // The same button starts a cycle when none runs and requests a stop otherwise; the
-            // stop takes effect only at the next flag check in StartCycle.
+            // stop takes effect only at the next flag check in StartCycle. A stopped cycle thread
+            // still finishing its move is left to end before a new cycle can start.
             if (!m_startCycle)
             {
-                StartThread(targetMotionControl1.Target.Trim());
+                if ((m_threadInfo == null) || !m_threadInfo.m_threadForCycle.IsAlive)
+                {
+                    m_startCycle = true;
+                    StartThread(targetMotionControl1.Target.Trim());
+                }
             } // if
             else
                 StopCycle();
@@ -325,15 +335,18 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
         private bool CalculateCyclicEnabled()
         {
             bool returnValue = false;
-            // The button is enabled only when the cycle count, both targets and the dwell are all
-            // non-empty after trimming.
+            int count;
+            double target;
+            // The button is enabled only when the cycle count and the dwell are Int32 values and
+            // both targets are numbers with '.' as the decimal separator, as the cycle thread
+            // converts them.
             if (textBoxLoop.Text.Trim() == string.Empty || targetMotionControl1.Target.Trim() == string.Empty || 
 				targetMotionControl2.Target.Trim() == string.Empty || textBoxTempoTime.Text.Trim() == string.Empty)
                 returnValue = false;
             else
             {
-                if (textBoxLoop.Text.Trim() != string.Empty && targetMotionControl1.Target.Trim() != string.Empty && 
-					targetMotionControl2.Target.Trim() != string.Empty && textBoxTempoTime.Text.Trim() != string.Empty)
+                if (int.TryParse(textBoxLoop.Text.Trim(), out count) && double.TryParse(targetMotionControl1.Target.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out target) &&
+					double.TryParse(targetMotionControl2.Target.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out target) && int.TryParse(textBoxTempoTime.Text.Trim(), out count))
                     returnValue = true;
             } // if
 
