@@ -286,6 +286,11 @@ namespace Tests
                 Assert.True(Pump(() => applet.StatusBar == "Motion stopped"));
                 Pump(() => false, 500);
                 Assert.Equal(new[] { 0.5, 2, 0.5, 2, 0.5, 0.5 }, applet.Stages[X].Values("MoveAbsolute"));
+
+                // A target that is no number stops the cycle with its message.
+                Find<TextBox>(Find<Control>(applet.Cyclic, "targetMotionControl1"), "textBoxTMotion1").Text = ".";
+                cyclic.PerformClick();
+                Assert.True(Pump(() => applet.StatusLines.Contains(" Cyclic motion stopped")));
             }
         }
 

@@ -851,7 +851,7 @@ namespace CommandInterfaceHXP
             }
             string ArgsCmd = "DoubleGlobalArraySet";
             // The value is formatted with m_strPrecision and the invariant culture, so the sent text
-            // depends on both.
+            // depends on the precision alone.
             string ArgsList = Number.ToString(CultureInfo.InvariantCulture.NumberFormat) + "," +
 			DoubleValue.ToString(m_strPrecision, CultureInfo.InvariantCulture.NumberFormat);
 

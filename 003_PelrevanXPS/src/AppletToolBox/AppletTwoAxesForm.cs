@@ -155,10 +155,10 @@ namespace Pelrevan.XPS.AppletToolBox
                             memorizePosition.Positions = new Dictionary<int, double>();
                             for (int j = 1; j < maxAxes + 1; j++)
                             {
-                                // An empty field is an axis the position does not hold. A blank or
-                                // non-numeric coordinate makes double.Parse throw, after Reseted
-                                // has fired and earlier entries have been inserted, so the list is
-                                // left partly restored.
+                                // An empty field is an axis the position does not hold. A blank
+                                // (white space) or non-numeric coordinate makes double.Parse
+                                // throw, after Reseted has fired and earlier entries have been
+                                // inserted, so the list is left partly restored.
                                 if (allPositions[i + j] != string.Empty)
                                     memorizePosition.Positions.Add((j - 1), double.Parse(allPositions[i + j]));
                             }

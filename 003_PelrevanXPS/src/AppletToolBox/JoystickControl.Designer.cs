@@ -17,14 +17,6 @@ namespace Pelrevan.XPS.AppletToolBox
             {
                 components.Dispose();
             }
-            // A jog still running is stopped, and its thread ended, before the handle it posts to
-            // goes.
-            if (disposing && m_isJoystickPositionMode)
-            {
-                m_isJoystickPositionMode = false;
-                m_threadJoystickPosition.Join();
-                StopJoystickMode();
-            }
             base.Dispose(disposing);
         }
 

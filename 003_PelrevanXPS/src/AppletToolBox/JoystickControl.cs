@@ -200,7 +200,7 @@ namespace Pelrevan.XPS.AppletToolBox
 
         /// <summary>
         /// Stores the new stage position and computes where the marker will go. The marker itself
-        /// moves on the next RefreshPanelPositionJoystick. While jogging, that call comes from the
+        /// moves on the next RefreshPanelPositionJoystick. While jogging, that call is posted by the
         /// jog thread, so it is not made here.
         /// </summary>
         private void Device_PositionChanged(Int32 axis, Double newPosition, String strFormat)
@@ -956,7 +956,7 @@ namespace Pelrevan.XPS.AppletToolBox
         /// <summary>
         /// Recomputes the window and marker, recentres the mouse and redraws. m_isRefreshing is
         /// held for the whole call so that RefreshPanelPositionJoystick, whether from a device
-        /// event or the jog thread, does nothing meanwhile.
+        /// event or posted by the jog thread, does nothing meanwhile.
         /// </summary>
         private void RefreshPanel()
         {
@@ -1048,14 +1048,14 @@ namespace Pelrevan.XPS.AppletToolBox
         /// <summary>
         /// Body of the jog thread. Each pass sends the current jog value to every shown axis, reads
         /// back its error, has the UI thread show the pair and redraw the marker, then sleeps m_joystickTempo ms
-        /// (100 by default). The loop ends only when m_isJoystickPositionMode is cleared, which
-        /// MoveModeStop does.
+        /// (100 by default). The loop ends when m_isJoystickPositionMode is cleared, which
+        /// MoveModeStop does, or when a newer jog thread has replaced this one.
         /// </summary>
         private void Joystick(object obj)
         {
             String Err = String.Empty;
 
-            while (m_isJoystickPositionMode)
+            while (m_isJoystickPositionMode && (m_threadJoystickPosition == Thread.CurrentThread))
             {
                 // The flag is checked again between axes so that a stop request skips the next
                 // MoveJogging call instead of sending one more jog command.
@@ -1347,6 +1347,21 @@ namespace Pelrevan.XPS.AppletToolBox
             RefreshPanel();
 
             m_alreadyLoaded = true;
+        }
+
+        /// <summary>
+        /// A jog still running is stopped, and its thread ended, before the handle it posts to
+        /// goes.
+        /// </summary>
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            if (m_isJoystickPositionMode)
+            {
+                m_isJoystickPositionMode = false;
+                m_threadJoystickPosition.Join();
+                StopJoystickMode();
+            }
+            base.OnHandleDestroyed(e);
         }
 
         #endregion methods

@@ -1042,13 +1042,6 @@ namespace Pelrevan.XPS.AppletToolBox
 			{
 				components.Dispose();
 			}
-			// Tracking still running is stopped, and its thread ended, before the handle it posts
-			// to goes.
-			if (disposing && m_isTrackingPositionMode)
-			{
-				StopTrackPosition();
-				m_threadTrackingPosition.Join();
-			}
 			base.Dispose( disposing );
 		}
 		#endregion
@@ -1297,14 +1290,15 @@ namespace Pelrevan.XPS.AppletToolBox
 		Thread m_threadTrackingPosition;
 
 		/// <summary>
-		/// Runs on a background thread until m_isTrackingPositionMode is cleared. Each cycle either
+		/// Runs on a background thread until m_isTrackingPositionMode is cleared or a newer tracking
+		/// thread has replaced this one. Each cycle either
 		/// steps or moves absolutely per visible axis that has a device, then has the UI thread
 		/// repaint, every TEMPO (100) ms.
 		/// </summary>
 		private void TrackPosition(object obj)
 		{
 			
-			while (m_isTrackingPositionMode)
+			while (m_isTrackingPositionMode && (m_threadTrackingPosition == Thread.CurrentThread))
 			{
 				for (int axis = 0; axis < MAX_AXES; axis++)
 				if (m_bShowAxis[axis] && (m_Device[axis] != null))
@@ -1518,6 +1512,20 @@ namespace Pelrevan.XPS.AppletToolBox
 			// refresh immediately.
 			RefreshPanel();
 			m_isLoaded = true;
+		}
+
+		/// <summary>
+		/// Tracking still running is stopped, and its thread ended, before the handle it posts to
+		/// goes.
+		/// </summary>
+		protected override void OnHandleDestroyed(EventArgs e)
+		{
+			if (m_isTrackingPositionMode)
+			{
+				StopTrackPosition();
+				m_threadTrackingPosition.Join();
+			}
+			base.OnHandleDestroyed(e);
 		}
 		#endregion
 	}

@@ -179,9 +179,13 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
 			// The wait between state checks is the device polling interval plus 150 ms, capped at
 			// 1000 ms; a 200 ms polling interval gives 350 ms, a 900 ms one gives 1000 ms.
 			int iMsEventRate = Device.PollingInterval + THREAD_SLEEP_MORE_THAN_POLLING > GENERAL_EVENT_RATE ? GENERAL_EVENT_RATE : Device.PollingInterval + THREAD_SLEEP_MORE_THAN_POLLING;
-            // The target text is converted with '.' as the decimal separator, as the key filter of
-            // the target controls allows.
-            Device.MoveAbsolute(Convert.ToDouble(targetPosition, CultureInfo.InvariantCulture));
+            // The target text is read with '.' as the decimal separator, as the key filter of the
+            // target controls allows. It may be edited while the cycle runs; a text that is no
+            // number, such as ".", fails the move.
+            double target;
+            if (!double.TryParse(targetPosition, NumberStyles.Float, CultureInfo.InvariantCulture, out target))
+                return false;
+            Device.MoveAbsolute(target);
             // Only state 1 (reached) or state 0 (failed) ends the wait; any other value keeps
             // polling, so a device that never reports 0 or 1 keeps this loop and its thread
             // running.
@@ -336,17 +340,15 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
         {
             bool returnValue = false;
             int count;
-            double target;
-            // The button is enabled only when the cycle count and the dwell are Int32 values and
-            // both targets are numbers with '.' as the decimal separator, as the cycle thread
-            // converts them.
+            // The button is enabled only when all four fields are non-empty after trimming, and
+            // the cycle count and the dwell are Int32 values, as the cycle thread converts them.
             if (textBoxLoop.Text.Trim() == string.Empty || targetMotionControl1.Target.Trim() == string.Empty || 
 				targetMotionControl2.Target.Trim() == string.Empty || textBoxTempoTime.Text.Trim() == string.Empty)
                 returnValue = false;
             else
             {
-                if (int.TryParse(textBoxLoop.Text.Trim(), out count) && double.TryParse(targetMotionControl1.Target.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out target) &&
-					double.TryParse(targetMotionControl2.Target.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out target) && int.TryParse(textBoxTempoTime.Text.Trim(), out count))
+                if (int.TryParse(textBoxLoop.Text.Trim(), out count) && targetMotionControl1.Target.Trim() != string.Empty &&
+					targetMotionControl2.Target.Trim() != string.Empty && int.TryParse(textBoxTempoTime.Text.Trim(), out count))
                     returnValue = true;
             } // if
 
