@@ -1291,9 +1291,8 @@ namespace Pelrevan.XPS.AppletToolBox
 
 		/// <summary>
 		/// Runs on a background thread until m_isTrackingPositionMode is cleared or a newer tracking
-		/// thread has replaced this one. Each cycle either
-		/// steps or moves absolutely per visible axis that has a device, then has the UI thread
-		/// repaint, every TEMPO (100) ms.
+		/// thread has replaced this one. Each cycle either steps or moves absolutely per visible
+		/// axis that has a device, then has the UI thread repaint, every TEMPO (100) ms.
 		/// </summary>
 		private void TrackPosition(object obj)
 		{
