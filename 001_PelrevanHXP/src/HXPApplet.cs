@@ -129,7 +129,7 @@ namespace Pelrevan.HXP
             }
             if (validParameter == true)
             {
-               bool connected = m_HXP.InitializeApplet(m_TCPAddress, m_TCPPort, out connectionErrorMsg);
+               m_HXP.InitializeApplet(m_TCPAddress, m_TCPPort, out connectionErrorMsg);
 
                // Caption is matched exactly, unlike InstrumentKey. When it is missing, a single
                // space is used as the window title.
@@ -207,8 +207,8 @@ namespace Pelrevan.HXP
             string version = assembly.GetName().Version.ToString();
             // Each of these attributes must be present in the assembly, because element [0] is
             // read directly.
-            string assemblyCopyright = ((System.Reflection.AssemblyCopyrightAttribute)(assembly.GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false)[0])).Copyright;
-            string assemblyTitle = ((System.Reflection.AssemblyTitleAttribute)(assembly.GetCustomAttributes(typeof(AssemblyTitleAttribute), false)[0])).Title;
+            string assemblyCopyright = ((AssemblyCopyrightAttribute)(assembly.GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false)[0])).Copyright;
+            string assemblyTitle = ((AssemblyTitleAttribute)(assembly.GetCustomAttributes(typeof(AssemblyTitleAttribute), false)[0])).Title;
             string assemblyFileVersion = ((AssemblyFileVersionAttribute)(assembly.GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false)[0])).Version;
 
             GetAssembliesFromBinFolder();
@@ -231,11 +231,7 @@ namespace Pelrevan.HXP
             // The controller row appears only after a firmware version has been read.
             if ((null != m_HXP) && (string.Empty != m_HXP.ControllerVersion))
             {
-               string str = m_HXP.ControllerVersion;
-               if (str != string.Empty)
-               {
-                  dtAbout.Rows.Add(string.Format("{0} {1}", Properties.Resources.Controller_Version, m_HXP.ShortName), str.Trim());
-               }
+               dtAbout.Rows.Add(string.Format("{0} {1}", Properties.Resources.Controller_Version, m_HXP.ShortName), m_HXP.ControllerVersion.Trim());
             }
 
             if (m_nbAssemblies > 0)
