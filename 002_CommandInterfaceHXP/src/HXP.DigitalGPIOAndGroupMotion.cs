@@ -50,18 +50,18 @@ namespace CommandInterfaceHXP
                     // is checked.
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
                         // The first field is the controller's status code. A field that cannot be
-                        // parsed leaves intValue at 0, so it is treated as success.
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        // parsed leaves errorCode at 0, so it is treated as success.
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
                             // A non-zero status is returned as its decimal text. The caller gets
                             // the controller error code, not a message.
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -134,16 +134,16 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     // Even a command with no output values needs at least a status field and one
                     // more field to count as a full reply.
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -226,17 +226,17 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     // The status field plus one field per requested item must all be present. A
                     // shorter reply is treated as an error, and the whole reply text is returned
                     // as errstring.
                     if (resp.Length >= nbItems + 1)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -302,16 +302,16 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
                         // Only the status field matters for this command. A zero status with any
                         // extra fields counts as success.
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -388,14 +388,14 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -471,14 +471,14 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -537,14 +537,14 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -604,14 +604,14 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -671,14 +671,14 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -738,14 +738,14 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -818,14 +818,14 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -896,14 +896,14 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -962,14 +962,14 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -1028,14 +1028,14 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     if (resp.Length >= 2)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {
@@ -1104,15 +1104,15 @@ namespace CommandInterfaceHXP
                     response = response.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + query + "\n" + m_getResourceResponseStr + response);
 
-                    int intValue = 0;
+                    int errorCode = 0;
                     string[] resp = response.Split(',');
                     // A valid reply needs the status field plus the two corrected positions.
                     if (resp.Length >= 3)
                     {
-                        Int32.TryParse(resp[0], out intValue);
-                        if (intValue != 0)
+                        Int32.TryParse(resp[0], out errorCode);
+                        if (errorCode != 0)
                         {
-                            errstring = intValue.ToString();        // get error code
+                            errstring = errorCode.ToString();        // get error code
                         }
                         else
                         {

@@ -49,14 +49,14 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
+                    string[] responseFields = response.Split(',');
                     // A reply with a single field carries no separate error code. The whole
                     // trimmed text is returned as the error string.
-                    if (errorStrings.Length >= 2)
+                    if (responseFields.Length >= 2)
                     {
                         // If the first field is not an integer, TryParse leaves errorID at 0, and
                         // the reply counts as success.
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -136,10 +136,10 @@ namespace CommandInterfaceHXP
                     int errorID = 0;
                     // Only the error code in the first field is checked. Any further fields in the
                     // reply are ignored.
-                    string[] errorStrings = response.Split(',');
-                    if (errorStrings.Length >= 2)
+                    string[] responseFields = response.Split(',');
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -209,10 +209,10 @@ namespace CommandInterfaceHXP
                     int errorID = 0;
                     // A nonzero device code is returned as its number in text form, for example
                     // "-17", not as a description.
-                    string[] errorStrings = response.Split(',');
-                    if (errorStrings.Length >= 2)
+                    string[] responseFields = response.Split(',');
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -304,10 +304,10 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
-                    if (errorStrings.Length >= 2)
+                    string[] responseFields = response.Split(',');
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -383,15 +383,15 @@ namespace CommandInterfaceHXP
                     // The reply is comma-separated: the error code comes first and the requested
                     // value follows. Only the second field is kept, so a reply with more fields
                     // returns only the first type after the code.
-                    string[] errorStrings = response.Split(',');
-                    if (errorStrings.Length >= 2)
+                    string[] responseFields = response.Split(',');
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
 						else
-							Type = errorStrings[1].Trim();
+							Type = responseFields[1].Trim();
 
                     }
                     else
@@ -466,13 +466,13 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
+                    string[] responseFields = response.Split(',');
                     // This reply needs three fields: the error code, the current number and the
                     // maximum number. A shorter reply is treated as error text and passed back
                     // whole in errstring.
-                    if (errorStrings.Length >= 3)
+                    if (responseFields.Length >= 3)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -481,8 +481,8 @@ namespace CommandInterfaceHXP
 							// The reply is parsed with the invariant culture whatever the local
 							// culture is. A field that is not an integer makes int.Parse throw
 							// instead of returning -1.
-							CurrentNumber = int.Parse((errorStrings[1]).Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
-							MaximumSamplesNumber = int.Parse((errorStrings[2]).Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
+							CurrentNumber = int.Parse((responseFields[1]).Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
+							MaximumSamplesNumber = int.Parse((responseFields[2]).Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
 						}
 
 
@@ -552,10 +552,10 @@ namespace CommandInterfaceHXP
                     int errorID = 0;
                     // Only the error code is checked. A nonzero code is returned as its decimal
                     // text in errstring.
-                    string[] errorStrings = response.Split(',');
-                    if (errorStrings.Length >= 2)
+                    string[] responseFields = response.Split(',');
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -628,10 +628,10 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
-                    if (errorStrings.Length >= 2)
+                    string[] responseFields = response.Split(',');
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         // ValueString stays empty unless the error code is 0, so an empty
                         // ValueString alone does not tell success apart from failure. Check the
@@ -639,7 +639,7 @@ namespace CommandInterfaceHXP
                         if (errorID != 0)
                             errstring = errorID.ToString();
 						else
-							ValueString = errorStrings[1].Trim();
+							ValueString = responseFields[1].Trim();
 
                     }
                     else
@@ -708,10 +708,10 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
-                    if (errorStrings.Length >= 2)
+                    string[] responseFields = response.Split(',');
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -786,10 +786,10 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
-                    if (errorStrings.Length >= 2)
+                    string[] responseFields = response.Split(',');
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -798,7 +798,7 @@ namespace CommandInterfaceHXP
 							// This field is parsed with the invariant culture, so the device must
 							// send a '.' decimal separator. Text that cannot be parsed throws
 							// instead of returning -1.
-							DoubleValue = double.Parse((errorStrings[1]).Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
+							DoubleValue = double.Parse((responseFields[1]).Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
 
 						}
 
@@ -870,10 +870,10 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
-                    if (errorStrings.Length >= 2)
+                    string[] responseFields = response.Split(',');
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -961,12 +961,12 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
+                    string[] responseFields = response.Split(',');
                     // The reply must carry one value per requested name after the error code. For
                     // two names, "0,1.25,3.5" needs at least 3 fields.
-                    if (errorStrings.Length >= (ArgsCount+1))
+                    if (responseFields.Length >= (ArgsCount+1))
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -976,7 +976,7 @@ namespace CommandInterfaceHXP
 							// to GPIOName[i]. A field that is not a number makes double.Parse
 							// throw.
 							for (int i = 0; i < (ArgsCount); ++i)
-								AnalogValue[i] = double.Parse(errorStrings[i + 1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
+								AnalogValue[i] = double.Parse(responseFields[i + 1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
 						}
 
 
@@ -1059,12 +1059,12 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
+                    string[] responseFields = response.Split(',');
                     // Only the error code matters for a set command. Two fields are needed so that
                     // a single-field reply is treated as error text.
-                    if (errorStrings.Length >= 2)
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
@@ -1150,19 +1150,19 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
+                    string[] responseFields = response.Split(',');
                     // Like GPIOAnalogGet, the reply needs the error code plus one gain per
                     // requested name. For three names, "0,1,2,-1" has the 4 fields needed.
-                    if (errorStrings.Length >= (ArgsCount+1))
+                    if (responseFields.Length >= (ArgsCount+1))
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();
 						else
 						{
 							for (int i = 0; i < (ArgsCount); ++i)
-								AnalogInputGainValue[i] = int.Parse(errorStrings[i + 1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
+								AnalogInputGainValue[i] = int.Parse(responseFields[i + 1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
 						}
 
 
@@ -1246,12 +1246,12 @@ namespace CommandInterfaceHXP
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdSend + "\n" + m_getResourceResponseStr + response);
 
                     int errorID = 0;
-                    string[] errorStrings = response.Split(',');
+                    string[] responseFields = response.Split(',');
                     // Only the error code matters here. A reply with a single field is treated as
                     // error text and makes the method return -1.
-                    if (errorStrings.Length >= 2)
+                    if (responseFields.Length >= 2)
                     {
-                        int.TryParse(errorStrings[0], out errorID);
+                        int.TryParse(responseFields[0], out errorID);
                         
                         if (errorID != 0)
                             errstring = errorID.ToString();

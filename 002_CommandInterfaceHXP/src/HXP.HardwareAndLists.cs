@@ -60,23 +60,23 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            // DeviceQuery blocks until a reply arrives. The reply text comes back in sendData, and
+            string response = string.Empty;
+            // DeviceQuery blocks until a reply arrives. The reply text comes back in response, and
             // the status code tells transport success from a server-side error.
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
                     // The reply is trimmed before it is logged and split, so trailing line ends or
                     // spaces do not end up in the last field.
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,double,double,double,double,double,double,double,double" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Nine fields are needed: the error code plus eight voltages. A shorter reply
                     // is handed back whole as the error text, so whatever the server said stays
                     // visible.
@@ -106,23 +106,23 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
                     // A status-0 reply with no text is still treated as a failure.
                     // LogResponseError sets errstring from the Error_005 resource.
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
                 // On a server-side error, any text the server sent is logged and passed on as it
                 // stands. A generic resource message is used only when there was no text.
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -168,19 +168,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,double,double" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Three fields are needed: the error code, the temperature and the fan speed.
                     // A shorter reply becomes the error text as it stands.
                     if (tokens.Length >= 3)
@@ -198,19 +198,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -254,19 +254,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Two fields are needed: the error code and the list. Only the second field is
                     // kept, so any text after a further comma is not part of ActionList.
                     if (tokens.Length >= 2)
@@ -284,19 +284,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -338,19 +338,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code is kept. Text past a further comma is
                     // not part of the result.
                     if (tokens.Length >= 2)
@@ -364,19 +364,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -418,19 +418,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes Method. Text past a further
                     // comma is not part of it.
                     if (tokens.Length >= 2)
@@ -444,19 +444,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -498,19 +498,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes Method. Text past a further
                     // comma is not part of it.
                     if (tokens.Length >= 2)
@@ -524,19 +524,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -577,19 +577,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes ErrorsList. Text past a further
                     // comma is not part of it.
                     if (tokens.Length >= 2)
@@ -603,19 +603,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -656,19 +656,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes EventList. Text past a further
                     // comma is not part of it.
                     if (tokens.Length >= 2)
@@ -682,19 +682,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -735,19 +735,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes list. Text past a further comma
                     // is not part of it.
                     if (tokens.Length >= 2)
@@ -761,19 +761,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -814,19 +814,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes list. Text past a further comma
                     // is not part of it.
                     if (tokens.Length >= 2)
@@ -840,19 +840,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -893,19 +893,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes list. Text past a further comma
                     // is not part of it.
                     if (tokens.Length >= 2)
@@ -919,19 +919,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -972,19 +972,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes GroupStatusList. Text past a
                     // further comma is not part of it.
                     if (tokens.Length >= 2)
@@ -998,19 +998,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -1052,19 +1052,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes InternalHardwareList. Text past
                     // a further comma is not part of it.
                     if (tokens.Length >= 2)
@@ -1078,19 +1078,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -1137,19 +1137,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Three fields are needed: the error code, the driver name and the stage name.
                     // A shorter reply becomes the error text as it stands.
                     if (tokens.Length >= 3)
@@ -1167,19 +1167,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -1221,19 +1221,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes ObjectsList. Text past a further
                     // comma is not part of it.
                     if (tokens.Length >= 2)
@@ -1247,19 +1247,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {
@@ -1300,19 +1300,19 @@ namespace CommandInterfaceHXP
 
             // send the command
             //
-            string sendData = string.Empty;
-            int socketStatus = m_socket.DeviceQuery(cmdString, out sendData);
+            string response = string.Empty;
+            int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
             if (socketStatus == 0)
             {   // status==0: OK
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    sendData = sendData.Trim();
-                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + sendData);
+                    response = response.Trim();
+                    m_logData.Trace(m_logSource, m_getResourceCmdStr + cmdString + "\n" + m_getResourceResponseStr + response);
                     int errcode = 0;
                     // NOTE: expects "int,char*" format.
                     // Must be changed if another response format is expected.
-                    string[] tokens = sendData.Split(',');
+                    string[] tokens = response.Split(',');
                     // Only the field after the error code becomes PositionerErrorList. Text past a
                     // further comma is not part of it.
                     if (tokens.Length >= 2)
@@ -1326,19 +1326,19 @@ namespace CommandInterfaceHXP
                         }
                     }
                     else
-                        errstring = sendData;
+                        errstring = response;
                 }
                 else
                 {
-                    LogResponseError("Error_005", out errstring, cmdString, sendData);
+                    LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
             else if (socketStatus == -1)
             {   // status==-1: error from server
-                if (sendData.Length > 0)
+                if (response.Length > 0)
                 {
-                    m_logData.Error(m_logSource, sendData);
-                    errstring = sendData;
+                    m_logData.Error(m_logSource, response);
+                    errstring = response;
                 }
                 else
                 {

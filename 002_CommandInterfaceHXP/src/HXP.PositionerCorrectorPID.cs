@@ -76,7 +76,7 @@ namespace CommandInterfaceHXP
             string strcmdsend = cmdstem + "(" + strParameter;
             strcmdsend += ")";
 
-            string strSentCmd = string.Empty;
+            string strResponse = string.Empty;
             int result;
             #endregion
 
@@ -84,9 +84,7 @@ namespace CommandInterfaceHXP
 
 
             #region Call Device Query to send command to socket
-            // Despite its name, strSentCmd receives the device's reply, not the command that was
-            // sent.
-            result = m_socket.DeviceQuery(strcmdsend, out strSentCmd);
+            result = m_socket.DeviceQuery(strcmdsend, out strResponse);
             #endregion
 
             #region Check results from socket
@@ -94,19 +92,19 @@ namespace CommandInterfaceHXP
             // success.
             if (result == 0)
             {
-                if (strSentCmd.Length > 0)
+                if (strResponse.Length > 0)
                 {
                     //Log the response
-                    strSentCmd = strSentCmd.Trim();
+                    strResponse = strResponse.Trim();
 
-                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strSentCmd);
+                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strResponse);
 
                     int iErrorCode = 0;
 
                     //The response string from Positioner should like this:   "-1,SD677B error: Value out of limits". 
                     //The first parameter(-1) is the error code, the second message is the description of error code"
 
-                    string[] strValue = strSentCmd.Split(new[] { ',' });
+                    string[] strValue = strResponse.Split(new[] { ',' });
 
                     // A reply such as "0," or "-1,message" splits into at least two fields. A
                     // reply with no comma is treated as invalid and returned whole as errstring,
@@ -123,13 +121,13 @@ namespace CommandInterfaceHXP
                     else
                     {
                         //Else the response string is invalid, likes responsing "errorCode" or resopnse without any characters
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
                 else
                 {
                     //Wrong! Response string is empty. 
-                    LogResponseError("Error_005", out errstring, strcmdsend, strSentCmd);
+                    LogResponseError("Error_005", out errstring, strcmdsend, strResponse);
                 }
             }
             else
@@ -140,16 +138,16 @@ namespace CommandInterfaceHXP
                 {
                     // A failed exchange with no text gets the resource message Error_007. A failed
                     // exchange with text is logged as an error and passed back as errstring.
-                    if (strSentCmd.Length == 0)
+                    if (strResponse.Length == 0)
                     {
                         errstring = this.m_resManager.GetString("Error_007");
                     }
                     else
                     {
                         //Log Error :
-                        this.m_logData.Error(this.m_logSource, strSentCmd);
+                        this.m_logData.Error(this.m_logSource, strResponse);
 
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
             }
@@ -221,30 +219,30 @@ namespace CommandInterfaceHXP
             string strcmdsend = cmdstem + "(" + strParameter;
             strcmdsend += ")";
 
-            string strSentCmd = string.Empty;
+            string strResponse = string.Empty;
             int result;
             #endregion
 
             #region Call Device Query to send command to socket
-            result = m_socket.DeviceQuery(strcmdsend, out strSentCmd);
+            result = m_socket.DeviceQuery(strcmdsend, out strResponse);
             #endregion
 
             #region Check results from socket
             if (result == 0)
             {
-                if (strSentCmd.Length > 0)
+                if (strResponse.Length > 0)
                 {
                     //Log the response
-                    strSentCmd = strSentCmd.Trim();
+                    strResponse = strResponse.Trim();
 
-                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strSentCmd);
+                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strResponse);
 
                     int iErrorCode = 0;
 
                     //The response string from Positioner should like this:   "-1,SD677B error: Value out of limits". 
                     //The first parameter(-1) is the error code, the second message is the description of error code"
 
-                    string[] strValue = strSentCmd.Split(new[] { ',' });
+                    string[] strValue = strResponse.Split(new[] { ',' });
 
                     // 13 is the error code plus the 12 requested values, for example
                     // "0,True,10,0.5,...". Extra trailing fields are ignored. A shorter reply is
@@ -289,29 +287,29 @@ namespace CommandInterfaceHXP
                     else
                     {
                         //Else the response string is invalid. 
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
                 else
                 {
                     //Wrong! Response string is empty. 
-                    LogResponseError("Error_005", out errstring, strcmdsend, strSentCmd);
+                    LogResponseError("Error_005", out errstring, strcmdsend, strResponse);
                 }
             }
             else
             {
                 if (result == -1)
                 {
-                    if (strSentCmd.Length == 0)
+                    if (strResponse.Length == 0)
                     {
                         errstring = this.m_resManager.GetString("Error_007");
                     }
                     else
                     {
                         //Log Error :
-                        this.m_logData.Error(this.m_logSource, strSentCmd);
+                        this.m_logData.Error(this.m_logSource, strResponse);
 
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
             }
@@ -375,7 +373,7 @@ namespace CommandInterfaceHXP
             string strcmdsend = cmdstem + "(" + strParameter;
             strcmdsend += ")";
 
-            string strSentCmd = string.Empty;
+            string strResponse = string.Empty;
             int result;
             #endregion
 
@@ -383,25 +381,25 @@ namespace CommandInterfaceHXP
 
 
             #region Call Device Query to send command to socket
-            result = m_socket.DeviceQuery(strcmdsend, out strSentCmd);
+            result = m_socket.DeviceQuery(strcmdsend, out strResponse);
             #endregion
 
             #region Check results from socket
             if (result == 0)
             {
-                if (strSentCmd.Length > 0)
+                if (strResponse.Length > 0)
                 {
                     //Log the response
-                    strSentCmd = strSentCmd.Trim();
+                    strResponse = strResponse.Trim();
 
-                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strSentCmd);
+                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strResponse);
 
                     int iErrorCode = 0;
 
                     //The response string from Positioner should like this:   "-1,SD677B error: Value out of limits". 
                     //The first parameter(-1) is the error code, the second message is the description of error code"
 
-                    string[] strValue = strSentCmd.Split(new[] { ',' });
+                    string[] strValue = strResponse.Split(new[] { ',' });
 
                     if (strValue.Length >= 2)
                     {
@@ -413,29 +411,29 @@ namespace CommandInterfaceHXP
                     else
                     {
                         //Else the response string is invalid, likes responsing "errorCode" or resopnse without any characters
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
                 else
                 {
                     //Wrong! Response string is empty. 
-                    LogResponseError("Error_005", out errstring, strcmdsend, strSentCmd);
+                    LogResponseError("Error_005", out errstring, strcmdsend, strResponse);
                 }
             }
             else
             {
                 if (result == -1)
                 {
-                    if (strSentCmd.Length == 0)
+                    if (strResponse.Length == 0)
                     {
                         errstring = this.m_resManager.GetString("Error_007");
                     }
                     else
                     {
                         //Log Error :
-                        this.m_logData.Error(this.m_logSource, strSentCmd);
+                        this.m_logData.Error(this.m_logSource, strResponse);
 
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
             }
@@ -499,30 +497,30 @@ namespace CommandInterfaceHXP
             string strcmdsend = cmdstem + "(" + strParameter;
             strcmdsend += ")";
 
-            string strSentCmd = string.Empty;
+            string strResponse = string.Empty;
             int result;
             #endregion
 
             #region Call Device Query to send command to socket
-            result = m_socket.DeviceQuery(strcmdsend, out strSentCmd);
+            result = m_socket.DeviceQuery(strcmdsend, out strResponse);
             #endregion
 
             #region Check results from socket
             if (result == 0)
             {
-                if (strSentCmd.Length > 0)
+                if (strResponse.Length > 0)
                 {
                     //Log the response
-                    strSentCmd = strSentCmd.Trim();
+                    strResponse = strResponse.Trim();
 
-                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strSentCmd);
+                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strResponse);
 
                     int iErrorCode = 0;
 
                     //The response string from Positioner should like this:   "-1,SD677B error: Value out of limits". 
                     //The first parameter(-1) is the error code, the second message is the description of error code"
 
-                    string[] strValue = strSentCmd.Split(new[] { ',' });
+                    string[] strValue = strResponse.Split(new[] { ',' });
 
                     // 13 fields are the error code plus 12 values; index 12 is the last one
                     // parsed.
@@ -554,29 +552,29 @@ namespace CommandInterfaceHXP
                     else
                     {
                         //Else the response string is invalid. 
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
                 else
                 {
                     //Wrong! Response string is empty. 
-                    LogResponseError("Error_005", out errstring, strcmdsend, strSentCmd);
+                    LogResponseError("Error_005", out errstring, strcmdsend, strResponse);
                 }
             }
             else
             {
                 if (result == -1)
                 {
-                    if (strSentCmd.Length == 0)
+                    if (strResponse.Length == 0)
                     {
                         errstring = this.m_resManager.GetString("Error_007");
                     }
                     else
                     {
                         //Log Error :
-                        this.m_logData.Error(this.m_logSource, strSentCmd);
+                        this.m_logData.Error(this.m_logSource, strResponse);
 
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
             }
@@ -644,7 +642,7 @@ namespace CommandInterfaceHXP
             string strcmdsend = cmdstem + "(" + strParameter;
             strcmdsend += ")";
 
-            string strSentCmd = string.Empty;
+            string strResponse = string.Empty;
             int result;
             #endregion
 
@@ -652,25 +650,25 @@ namespace CommandInterfaceHXP
 
 
             #region Call Device Query to send command to socket
-            result = m_socket.DeviceQuery(strcmdsend, out strSentCmd);
+            result = m_socket.DeviceQuery(strcmdsend, out strResponse);
             #endregion
 
             #region Check results from socket
             if (result == 0)
             {
-                if (strSentCmd.Length > 0)
+                if (strResponse.Length > 0)
                 {
                     //Log the response
-                    strSentCmd = strSentCmd.Trim();
+                    strResponse = strResponse.Trim();
 
-                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strSentCmd);
+                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strResponse);
 
                     int iErrorCode = 0;
 
                     //The response string from Positioner should like this:   "-1,SD677B error: Value out of limits". 
                     //The first parameter(-1) is the error code, the second message is the description of error code"
 
-                    string[] strValue = strSentCmd.Split(new[] { ',' });
+                    string[] strValue = strResponse.Split(new[] { ',' });
 
                     if (strValue.Length >= 2)
                     {
@@ -682,29 +680,29 @@ namespace CommandInterfaceHXP
                     else
                     {
                         //Else the response string is invalid, likes responsing "errorCode" or resopnse without any characters
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
                 else
                 {
                     //Wrong! Response string is empty. 
-                    LogResponseError("Error_005", out errstring, strcmdsend, strSentCmd);
+                    LogResponseError("Error_005", out errstring, strcmdsend, strResponse);
                 }
             }
             else
             {
                 if (result == -1)
                 {
-                    if (strSentCmd.Length == 0)
+                    if (strResponse.Length == 0)
                     {
                         errstring = this.m_resManager.GetString("Error_007");
                     }
                     else
                     {
                         //Log Error :
-                        this.m_logData.Error(this.m_logSource, strSentCmd);
+                        this.m_logData.Error(this.m_logSource, strResponse);
 
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
             }
@@ -774,30 +772,30 @@ namespace CommandInterfaceHXP
             string strcmdsend = cmdstem + "(" + strParameter;
             strcmdsend += ")";
 
-            string strSentCmd = string.Empty;
+            string strResponse = string.Empty;
             int result;
             #endregion
 
             #region Call Device Query to send command to socket
-            result = m_socket.DeviceQuery(strcmdsend, out strSentCmd);
+            result = m_socket.DeviceQuery(strcmdsend, out strResponse);
             #endregion
 
             #region Check results from socket
             if (result == 0)
             {
-                if (strSentCmd.Length > 0)
+                if (strResponse.Length > 0)
                 {
                     //Log the response
-                    strSentCmd = strSentCmd.Trim();
+                    strResponse = strResponse.Trim();
 
-                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strSentCmd);
+                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strResponse);
 
                     int iErrorCode = 0;
 
                     //The response string from Positioner should like this:   "-1,SD677B error: Value out of limits". 
                     //The first parameter(-1) is the error code, the second message is the description of error code"
 
-                    string[] strValue = strSentCmd.Split(new[] { ',' });
+                    string[] strValue = strResponse.Split(new[] { ',' });
 
                     // 15 fields are the error code plus 14 values, for example "0,True,...,0.2"
                     // ending with Friction.
@@ -829,29 +827,29 @@ namespace CommandInterfaceHXP
                     else
                     {
                         //Else the response string is invalid. 
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
                 else
                 {
                     //Wrong! Response string is empty. 
-                    LogResponseError("Error_005", out errstring, strcmdsend, strSentCmd);
+                    LogResponseError("Error_005", out errstring, strcmdsend, strResponse);
                 }
             }
             else
             {
                 if (result == -1)
                 {
-                    if (strSentCmd.Length == 0)
+                    if (strResponse.Length == 0)
                     {
                         errstring = this.m_resManager.GetString("Error_007");
                     }
                     else
                     {
                         //Log Error :
-                        this.m_logData.Error(this.m_logSource, strSentCmd);
+                        this.m_logData.Error(this.m_logSource, strResponse);
 
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
             }
@@ -900,7 +898,7 @@ namespace CommandInterfaceHXP
             string strcmdsend = cmdstem + "(" + strParameter;
             strcmdsend += ")";
 
-            string strSentCmd = string.Empty;
+            string strResponse = string.Empty;
             int result;
             #endregion
 
@@ -908,25 +906,25 @@ namespace CommandInterfaceHXP
 
 
             #region Call Device Query to send command to socket
-            result = m_socket.DeviceQuery(strcmdsend, out strSentCmd);
+            result = m_socket.DeviceQuery(strcmdsend, out strResponse);
             #endregion
 
             #region Check results from socket
             if (result == 0)
             {
-                if (strSentCmd.Length > 0)
+                if (strResponse.Length > 0)
                 {
                     //Log the response
-                    strSentCmd = strSentCmd.Trim();
+                    strResponse = strResponse.Trim();
 
-                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strSentCmd);
+                    this.m_logData.Trace(this.m_logSource, this.m_getResourceCmdStr + strcmdsend + "\n" + this.m_getResourceResponseStr + strResponse);
 
                     int iErrorCode = 0;
 
                     //The response string from Positioner should like this:   "-1,SD677B error: Value out of limits". 
                     //The first parameter(-1) is the error code, the second message is the description of error code"
 
-                    string[] strValue = strSentCmd.Split(new[] { ',' });
+                    string[] strValue = strResponse.Split(new[] { ',' });
 
                     // A reply without a comma is returned whole as errstring, so the method
                     // returns -1.
@@ -940,13 +938,13 @@ namespace CommandInterfaceHXP
                     else
                     {
                         //Else the response string is invalid, likes responsing "errorCode" or resopnse without any characters
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
                 else
                 {
                     //Wrong! Response string is empty. 
-                    LogResponseError("Error_005", out errstring, strcmdsend, strSentCmd);
+                    LogResponseError("Error_005", out errstring, strcmdsend, strResponse);
                 }
             }
             else
@@ -955,16 +953,16 @@ namespace CommandInterfaceHXP
                 // errstring.
                 if (result == -1)
                 {
-                    if (strSentCmd.Length == 0)
+                    if (strResponse.Length == 0)
                     {
                         errstring = this.m_resManager.GetString("Error_007");
                     }
                     else
                     {
                         //Log Error :
-                        this.m_logData.Error(this.m_logSource, strSentCmd);
+                        this.m_logData.Error(this.m_logSource, strResponse);
 
-                        errstring = strSentCmd;
+                        errstring = strResponse;
                     }
                 }
             }

@@ -53,19 +53,19 @@ namespace CommandInterfaceHXP
 			        // The exchange is traced before any parsing, so it is logged even when a Parse
 			        // call below throws.
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        // A reply needs five fields: one status field plus four values. A shorter
 			        // reply is passed back whole as the error text.
 			        if (words.Length >= 5)
 			        {
-                        // If the first field is not an integer, TryParse leaves tempi at 0 and the
+                        // If the first field is not an integer, TryParse leaves errorCode at 0 and the
                         // reply is parsed as a success.
-                        int.TryParse(words[0], out tempi);
+                        int.TryParse(words[0], out errorCode);
                         // A non-zero status becomes errstring as its numeric text only, and the
                         // value fields are not read.
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                         {
                             // Boolean.Parse accepts only "true" or "false", in any case. Any other
@@ -138,14 +138,14 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        // Two fields are needed: the status and the type name.
 			        if (words.Length >= 2)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                             CorrectorType = words[1].Trim();
 			        }
@@ -203,14 +203,14 @@ namespace CommandInterfaceHXP
                 {
                     sResponse = sResponse.Trim();
                     m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-                    int tempi = 0;
+                    int errorCode = 0;
                     string[] words = sResponse.Split(',');
                     // The second field is never read. A status of 0 is enough for success.
                     if (words.Length >= 2)
                     {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                     }
                     else
                         errstring = sResponse;
@@ -266,14 +266,14 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        // Three fields are needed: one status and two values.
 			        if (words.Length >= 3)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                         {
                             CurrentVelocityCutOffFrequency = Double.Parse(words[1].Trim(), NumberStyles.Any, NumberFormatInfo.InvariantInfo);
@@ -333,13 +333,13 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        if (words.Length >= 2)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                         {
                             // NumberStyles.Any also lets signs, spaces and separators through. A
@@ -402,13 +402,13 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        if (words.Length >= 2)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                             PositionerDriverStatusString = words[1].Trim();
 			        }
@@ -468,15 +468,15 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        // Five fields are needed: one status plus four amplitudes. The order of
 			        // words[1] to words[4] must match the out parameters.
 			        if (words.Length >= 5)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                         {
                             CalibrationSinusAmplitude = Double.Parse(words[1].Trim(), NumberStyles.Any, NumberFormatInfo.InvariantInfo);
@@ -541,15 +541,15 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        // Five fields are needed. A reply with more fields is accepted, and the extra
 			        // fields are ignored.
 			        if (words.Length >= 5)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                         {
                             SinusOffset = Double.Parse(words[1].Trim(), NumberStyles.Any, NumberFormatInfo.InvariantInfo);
@@ -611,13 +611,13 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        if (words.Length >= 2)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                         {
                             ErrorCode = Int32.Parse(words[1].Trim(), NumberStyles.Any, NumberFormatInfo.InvariantInfo);
@@ -676,13 +676,13 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        if (words.Length >= 2)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                         {
                             ErrorCode = Int32.Parse(words[1].Trim(), NumberStyles.Any, NumberFormatInfo.InvariantInfo);
@@ -742,13 +742,13 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        if (words.Length >= 2)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                             PositionerErrorString = words[1].Trim();
 			        }
@@ -804,13 +804,13 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        if (words.Length >= 2)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                         {
                             HardwareStatus = Int32.Parse(words[1].Trim(), NumberStyles.Any, NumberFormatInfo.InvariantInfo);
@@ -868,13 +868,13 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        if (words.Length >= 2)
 			        {
-                        int.TryParse(words[0], out tempi);
-                        if (tempi != 0)
-                            errstring = tempi.ToString();
+                        int.TryParse(words[0], out errorCode);
+                        if (errorCode != 0)
+                            errstring = errorCode.ToString();
                         else
                             PositionerHardwareStatusString = words[1].Trim();
 			        }
@@ -931,15 +931,15 @@ namespace CommandInterfaceHXP
 		        {
 			        sResponse = sResponse.Trim();
 			        m_logData.Trace(m_logSource, m_getResourceCmdStr + sCmd + "\n" + m_getResourceResponseStr + sResponse);
-			        int tempi = 0;
+			        int errorCode = 0;
                     string[] words = sResponse.Split(',');
 			        // Two fields are needed: the status and the factor. A factor that does not
 			        // parse as an int throws.
 			        if (words.Length >= 2)
 			        {
-				        int.TryParse(words[0], out tempi);
-				        if (tempi != 0)
-					        errstring = tempi.ToString();
+				        int.TryParse(words[0], out errorCode);
+				        if (errorCode != 0)
+					        errstring = errorCode.ToString();
 				        else
 					        InterpolationFactor = Int32.Parse(words[1].Trim(), NumberStyles.Any, NumberFormatInfo.InvariantInfo);
 			        }

@@ -22,7 +22,7 @@ namespace CommandInterfaceHXP
 			// Outputs start empty so that callers see a defined value on every failure path.
 			errstring = string.Empty; PositionerHardwareStatusList = string.Empty; 			
 
-			string cmd,input,retToDevice = string.Empty;
+			string cmd,input,response = string.Empty;
 
 			int ret;
 			string[] SplitResponse;	
@@ -45,30 +45,30 @@ namespace CommandInterfaceHXP
 				cmd += ")";
 				// Cleared before every query so that the length checks below never see text from
 				// an earlier call.
-				retToDevice = string.Empty;						
+				response = string.Empty;						
 				
 				
 				// Send command to server
-				ret = m_socket.DeviceQuery(cmd, out retToDevice);
+				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
 				if (ret == 0)
 				{
 					//Check returned string
-					if (retToDevice.Length > 0)
+					if (response.Length > 0)
 					{
 						// Remove end line
-						retToDevice = retToDevice.Trim();
+						response = response.Trim();
 						
 						// Log query								
-						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + retToDevice);
+						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + response);
 
 						// Check if an error occured
 						// Set default value
 						ret = 0;						
 						// The list is taken from field 1 only. If the list itself contains commas,
 						// everything after the first comma is dropped.
-						SplitResponse = retToDevice.Split(',');
+						SplitResponse = response.Split(',');
 						// A reply with no comma (a bare status or a server message) fails this
 						// test, and the whole trimmed reply becomes the error text.
 						if (SplitResponse.Length >= 2)
@@ -88,10 +88,10 @@ namespace CommandInterfaceHXP
 							PositionerHardwareStatusList = SplitResponse[1].Trim();					
 						}
 						else
-							errstring = retToDevice ;		
+							errstring = response ;		
 					}
 					else
-						LogResponseError( "Error_005", out errstring, cmd, retToDevice) ;
+						LogResponseError( "Error_005", out errstring, cmd, response) ;
 				}
 				else
 				{
@@ -101,12 +101,12 @@ namespace CommandInterfaceHXP
 					{
 						// An empty reply with status -1 gets the resource text Error_007.
 						// Otherwise the server's own text is logged and returned.
-						if (retToDevice.Length == 0)
+						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
 						else
 						{
-							m_logData.Error(m_logSource, retToDevice);
-							errstring = retToDevice;
+							m_logData.Error(m_logSource, response);
+							errstring = response;
 						}
 					}
 				}
@@ -131,7 +131,7 @@ namespace CommandInterfaceHXP
 		{
 			errstring = string.Empty; PositionerDriverStatusList = string.Empty; 			
 
-			string cmd,input,retToDevice = string.Empty;
+			string cmd,input,response = string.Empty;
 
 			int ret;
 			string[] SplitResponse;	
@@ -150,30 +150,30 @@ namespace CommandInterfaceHXP
 				// Add parameters between brackets
 				cmd += "(" + input;
 				cmd += ")";
-				retToDevice = string.Empty;						
+				response = string.Empty;						
 				
 				
 				// Send command to server
-				ret = m_socket.DeviceQuery(cmd, out retToDevice);
+				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
 				if (ret == 0)
 				{
 					//Check returned string
-					if (retToDevice.Length > 0)
+					if (response.Length > 0)
 					{
 						// Remove end line
-						retToDevice = retToDevice.Trim();
+						response = response.Trim();
 						
 						// Log query								
-						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + retToDevice);
+						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + response);
 
 						// Check if an error occured
 						// Set default value
 						ret = 0;						
 						// Same reply layout as the hardware list: the status in field 0 and the
 						// list in field 1, with later fields ignored.
-						SplitResponse = retToDevice.Split(',');
+						SplitResponse = response.Split(',');
 						if (SplitResponse.Length >= 2)
 						{				
 							// Get error number
@@ -190,21 +190,21 @@ namespace CommandInterfaceHXP
 							PositionerDriverStatusList = SplitResponse[1].Trim();					
 						}
 						else
-							errstring = retToDevice ;		
+							errstring = response ;		
 					}
 					else
-						LogResponseError( "Error_005", out errstring, cmd, retToDevice) ;
+						LogResponseError( "Error_005", out errstring, cmd, response) ;
 				}
 				else
 				{
 					if (ret == -1)
 					{
-						if (retToDevice.Length == 0)
+						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
 						else
 						{
-							m_logData.Error(m_logSource, retToDevice);
-							errstring = retToDevice;
+							m_logData.Error(m_logSource, response);
+							errstring = response;
 						}
 					}
 				}
@@ -226,7 +226,7 @@ namespace CommandInterfaceHXP
 		{
 			errstring = string.Empty; list = string.Empty; 			
 
-			string cmd,input,retToDevice = string.Empty;
+			string cmd,input,response = string.Empty;
 
 			int ret;
 			string[] SplitResponse;	
@@ -245,30 +245,30 @@ namespace CommandInterfaceHXP
 				// Add parameters between brackets
 				cmd += "(" + input;
 				cmd += ")";
-				retToDevice = string.Empty;						
+				response = string.Empty;						
 				
 				
 				// Send command to server
-				ret = m_socket.DeviceQuery(cmd, out retToDevice);
+				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
 				if (ret == 0)
 				{
 					//Check returned string
-					if (retToDevice.Length > 0)
+					if (response.Length > 0)
 					{
 						// Remove end line
-						retToDevice = retToDevice.Trim();
+						response = response.Trim();
 						
 						// Log query								
-						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + retToDevice);
+						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + response);
 
 						// Check if an error occured
 						// Set default value
 						ret = 0;						
 						// Field 0 is the status and field 1 the action list. Commas inside the
 						// list truncate it.
-						SplitResponse = retToDevice.Split(',');
+						SplitResponse = response.Split(',');
 						if (SplitResponse.Length >= 2)
 						{				
 							// Get error number
@@ -285,21 +285,21 @@ namespace CommandInterfaceHXP
 							list = SplitResponse[1].Trim();					
 						}
 						else
-							errstring = retToDevice ;		
+							errstring = response ;		
 					}
 					else
-						LogResponseError( "Error_005", out errstring, cmd, retToDevice) ;
+						LogResponseError( "Error_005", out errstring, cmd, response) ;
 				}
 				else
 				{
 					if (ret == -1)
 					{
-						if (retToDevice.Length == 0)
+						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
 						else
 						{
-							m_logData.Error(m_logSource, retToDevice);
-							errstring = retToDevice;
+							m_logData.Error(m_logSource, response);
+							errstring = response;
 						}
 					}
 				}
@@ -321,7 +321,7 @@ namespace CommandInterfaceHXP
 		{
 			errstring = string.Empty; list = string.Empty; 			
 
-			string cmd,input,retToDevice = string.Empty;
+			string cmd,input,response = string.Empty;
 
 			int ret;
 			string[] SplitResponse;	
@@ -340,30 +340,30 @@ namespace CommandInterfaceHXP
 				// Add parameters between brackets
 				cmd += "(" + input;
 				cmd += ")";
-				retToDevice = string.Empty;						
+				response = string.Empty;						
 				
 				
 				// Send command to server
-				ret = m_socket.DeviceQuery(cmd, out retToDevice);
+				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
 				if (ret == 0)
 				{
 					//Check returned string
-					if (retToDevice.Length > 0)
+					if (response.Length > 0)
 					{
 						// Remove end line
-						retToDevice = retToDevice.Trim();
+						response = response.Trim();
 						
 						// Log query								
-						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + retToDevice);
+						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + response);
 
 						// Check if an error occured
 						// Set default value
 						ret = 0;						
 						// Field 0 is the status and field 1 the sensor list. Commas inside the
 						// list truncate it.
-						SplitResponse = retToDevice.Split(',');
+						SplitResponse = response.Split(',');
 						if (SplitResponse.Length >= 2)
 						{				
 							// Get error number
@@ -380,21 +380,21 @@ namespace CommandInterfaceHXP
 							list = SplitResponse[1].Trim();					
 						}
 						else
-							errstring = retToDevice ;		
+							errstring = response ;		
 					}
 					else
-						LogResponseError( "Error_005", out errstring, cmd, retToDevice) ;
+						LogResponseError( "Error_005", out errstring, cmd, response) ;
 				}
 				else
 				{
 					if (ret == -1)
 					{
-						if (retToDevice.Length == 0)
+						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
 						else
 						{
-							m_logData.Error(m_logSource, retToDevice);
-							errstring = retToDevice;
+							m_logData.Error(m_logSource, response);
+							errstring = response;
 						}
 					}
 				}
@@ -425,7 +425,7 @@ namespace CommandInterfaceHXP
 			// error code or too few fields.
 			errstring = string.Empty; UserData1 = double.MinValue; UserData2 = double.MinValue; UserData3 = double.MinValue; UserData4 = double.MinValue; UserData5 = double.MinValue; UserData6 = double.MinValue; UserData7 = double.MinValue; UserData8 = double.MinValue; 			
 
-			string cmd,input,retToDevice = string.Empty;
+			string cmd,input,response = string.Empty;
 
 			int ret;
 			string[] SplitResponse;	
@@ -444,28 +444,28 @@ namespace CommandInterfaceHXP
 				// Add parameters between brackets
 				cmd += "(" + input;
 				cmd += ")";
-				retToDevice = string.Empty;						
+				response = string.Empty;						
 				
 				
 				// Send command to server
-				ret = m_socket.DeviceQuery(cmd, out retToDevice);
+				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
 				if (ret == 0)
 				{
 					//Check returned string
-					if (retToDevice.Length > 0)
+					if (response.Length > 0)
 					{
 						// Remove end line
-						retToDevice = retToDevice.Trim();
+						response = response.Trim();
 						
 						// Log query								
-						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + retToDevice);
+						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + response);
 
 						// Check if an error occured
 						// Set default value
 						ret = 0;						
-						SplitResponse = retToDevice.Split(',');
+						SplitResponse = response.Split(',');
 						// The reply must hold the status plus eight values, so at least 9 fields.
 						// Extra trailing fields are ignored.
 						if (SplitResponse.Length >= 9)
@@ -490,21 +490,21 @@ namespace CommandInterfaceHXP
 							UserData8 = double.Parse(SplitResponse[8].Trim(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);					
 						}
 						else
-							errstring = retToDevice ;		
+							errstring = response ;		
 					}
 					else
-						LogResponseError( "Error_005", out errstring, cmd, retToDevice) ;
+						LogResponseError( "Error_005", out errstring, cmd, response) ;
 				}
 				else
 				{
 					if (ret == -1)
 					{
-						if (retToDevice.Length == 0)
+						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
 						else
 						{
-							m_logData.Error(m_logSource, retToDevice);
-							errstring = retToDevice;
+							m_logData.Error(m_logSource, response);
+							errstring = response;
 						}
 					}
 				}
@@ -532,7 +532,7 @@ namespace CommandInterfaceHXP
 			// All six periods default to double.MinValue until a full reply is parsed.
 			errstring = string.Empty; MinimumCorrectorPeriod = double.MinValue; MaximumCorrectorPeriod = double.MinValue; MinimumProfilerPeriod = double.MinValue; MaximumProfilerPeriod = double.MinValue; MinimumServitudesPeriod = double.MinValue; MaximumServitudesPeriod = double.MinValue; 			
 
-			string cmd,input,retToDevice = string.Empty;
+			string cmd,input,response = string.Empty;
 
 			int ret;
 			string[] SplitResponse;	
@@ -551,28 +551,28 @@ namespace CommandInterfaceHXP
 				// Add parameters between brackets
 				cmd += "(" + input;
 				cmd += ")";
-				retToDevice = string.Empty;						
+				response = string.Empty;						
 				
 				
 				// Send command to server
-				ret = m_socket.DeviceQuery(cmd, out retToDevice);
+				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
 				if (ret == 0)
 				{
 					//Check returned string
-					if (retToDevice.Length > 0)
+					if (response.Length > 0)
 					{
 						// Remove end line
-						retToDevice = retToDevice.Trim();
+						response = response.Trim();
 						
 						// Log query								
-						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + retToDevice);
+						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + response);
 
 						// Check if an error occured
 						// Set default value
 						ret = 0;						
-						SplitResponse = retToDevice.Split(',');
+						SplitResponse = response.Split(',');
 						// The reply must hold the status plus six periods, ordered as corrector,
 						// profiler and servitudes, each given as a min/max pair.
 						if (SplitResponse.Length >= 7)
@@ -595,21 +595,21 @@ namespace CommandInterfaceHXP
 							MaximumServitudesPeriod = double.Parse(SplitResponse[6].Trim(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);					
 						}
 						else
-							errstring = retToDevice ;		
+							errstring = response ;		
 					}
 					else
-						LogResponseError( "Error_005", out errstring, cmd, retToDevice) ;
+						LogResponseError( "Error_005", out errstring, cmd, response) ;
 				}
 				else
 				{
 					if (ret == -1)
 					{
-						if (retToDevice.Length == 0)
+						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
 						else
 						{
-							m_logData.Error(m_logSource, retToDevice);
-							errstring = retToDevice;
+							m_logData.Error(m_logSource, response);
+							errstring = response;
 						}
 					}
 				}
@@ -630,7 +630,7 @@ namespace CommandInterfaceHXP
 		{
 			errstring = string.Empty; 			
 
-			string cmd,input,retToDevice = string.Empty;
+			string cmd,input,response = string.Empty;
 
 			int ret;
 			string[] SplitResponse;	
@@ -649,28 +649,28 @@ namespace CommandInterfaceHXP
 				// Add parameters between brackets
 				cmd += "(" + input;
 				cmd += ")";
-				retToDevice = string.Empty;						
+				response = string.Empty;						
 				
 				
 				// Send command to server
-				ret = m_socket.DeviceQuery(cmd, out retToDevice);
+				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
 				if (ret == 0)
 				{
 					//Check returned string
-					if (retToDevice.Length > 0)
+					if (response.Length > 0)
 					{
 						// Remove end line
-						retToDevice = retToDevice.Trim();
+						response = response.Trim();
 						
 						// Log query								
-						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + retToDevice);
+						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + response);
 
 						// Check if an error occured
 						// Set default value
 						ret = 0;						
-						SplitResponse = retToDevice.Split(',');
+						SplitResponse = response.Split(',');
 						// A reset reply carries only the status, yet at least two fields are still
 						// required. A lone "0" with no comma would be treated as an error and
 						// returned as the text "0".
@@ -685,21 +685,21 @@ namespace CommandInterfaceHXP
 							}
 						}
 						else
-							errstring = retToDevice ;		
+							errstring = response ;		
 					}
 					else
-						LogResponseError( "Error_005", out errstring, cmd, retToDevice) ;
+						LogResponseError( "Error_005", out errstring, cmd, response) ;
 				}
 				else
 				{
 					if (ret == -1)
 					{
-						if (retToDevice.Length == 0)
+						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
 						else
 						{
-							m_logData.Error(m_logSource, retToDevice);
-							errstring = retToDevice;
+							m_logData.Error(m_logSource, response);
+							errstring = response;
 						}
 					}
 				}
@@ -722,7 +722,7 @@ namespace CommandInterfaceHXP
 		{
 			errstring = string.Empty; ReturnString = string.Empty; 			
 
-			string cmd,input,retToDevice = string.Empty;
+			string cmd,input,response = string.Empty;
 
 			int ret;
 			string[] SplitResponse;	
@@ -741,28 +741,28 @@ namespace CommandInterfaceHXP
 				// Add parameters between brackets
 				cmd += "(" + input;
 				cmd += ")";
-				retToDevice = string.Empty;						
+				response = string.Empty;						
 				
 				
 				// Send command to server
-				ret = m_socket.DeviceQuery(cmd, out retToDevice);
+				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
 				if (ret == 0)
 				{
 					//Check returned string
-					if (retToDevice.Length > 0)
+					if (response.Length > 0)
 					{
 						// Remove end line
-						retToDevice = retToDevice.Trim();
+						response = response.Trim();
 						
 						// Log query								
-						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + retToDevice);
+						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + response);
 
 						// Check if an error occured
 						// Set default value
 						ret = 0;						
-						SplitResponse = retToDevice.Split(',');
+						SplitResponse = response.Split(',');
 						if (SplitResponse.Length >= 2)
 						{				
 							// Get error number
@@ -777,21 +777,21 @@ namespace CommandInterfaceHXP
 							ReturnString = SplitResponse[1].Trim();					
 						}
 						else
-							errstring = retToDevice ;		
+							errstring = response ;		
 					}
 					else
-						LogResponseError( "Error_005", out errstring, cmd, retToDevice) ;
+						LogResponseError( "Error_005", out errstring, cmd, response) ;
 				}
 				else
 				{
 					if (ret == -1)
 					{
-						if (retToDevice.Length == 0)
+						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
 						else
 						{
-							m_logData.Error(m_logSource, retToDevice);
-							errstring = retToDevice;
+							m_logData.Error(m_logSource, response);
+							errstring = response;
 						}
 					}
 				}
@@ -812,7 +812,7 @@ namespace CommandInterfaceHXP
 		{
 			errstring = string.Empty; 			
 
-			string cmd,input,retToDevice = string.Empty;
+			string cmd,input,response = string.Empty;
 
 			int ret;
 			string[] SplitResponse;	
@@ -831,28 +831,28 @@ namespace CommandInterfaceHXP
 				// Add parameters between brackets
 				cmd += "(" + input;
 				cmd += ")";
-				retToDevice = string.Empty;						
+				response = string.Empty;						
 				
 				
 				// Send command to server
-				ret = m_socket.DeviceQuery(cmd, out retToDevice);
+				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
 				if (ret == 0)
 				{
 					//Check returned string
-					if (retToDevice.Length > 0)
+					if (response.Length > 0)
 					{
 						// Remove end line
-						retToDevice = retToDevice.Trim();
+						response = response.Trim();
 						
 						// Log query								
-						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + retToDevice);
+						m_logData.Trace(m_logSource, m_getResourceCmdStr+ cmd+"\n"+m_getResourceResponseStr + response);
 
 						// Check if an error occured
 						// Set default value
 						ret = 0;						
-						SplitResponse = retToDevice.Split(',');
+						SplitResponse = response.Split(',');
 						// As with the reset, a reply holding only a status fails this length check
 						// and is reported as an error.
 						if (SplitResponse.Length >= 2)
@@ -866,21 +866,21 @@ namespace CommandInterfaceHXP
 							}
 						}
 						else
-							errstring = retToDevice ;		
+							errstring = response ;		
 					}
 					else
-						LogResponseError( "Error_005", out errstring, cmd, retToDevice) ;
+						LogResponseError( "Error_005", out errstring, cmd, response) ;
 				}
 				else
 				{
 					if (ret == -1)
 					{
-						if (retToDevice.Length == 0)
+						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
 						else
 						{
-							m_logData.Error(m_logSource, retToDevice);
-							errstring = retToDevice;
+							m_logData.Error(m_logSource, response);
+							errstring = response;
 						}
 					}
 				}
