@@ -481,8 +481,8 @@ namespace CommandInterfaceHXP
 							// The reply is parsed with the invariant culture whatever the local
 							// culture is. A field that is not an integer makes int.Parse throw
 							// instead of returning -1.
-							CurrentNumber = int.Parse((responseFields[1]).Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
-							MaximumSamplesNumber = int.Parse((responseFields[2]).Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
+							CurrentNumber = int.Parse(responseFields[1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
+							MaximumSamplesNumber = int.Parse(responseFields[2].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
 						}
 
 
@@ -798,7 +798,7 @@ namespace CommandInterfaceHXP
 							// This field is parsed with the invariant culture, so the device must
 							// send a '.' decimal separator. Text that cannot be parsed throws
 							// instead of returning -1.
-							DoubleValue = double.Parse((responseFields[1]).Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
+							DoubleValue = double.Parse(responseFields[1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
 
 						}
 
@@ -925,7 +925,7 @@ namespace CommandInterfaceHXP
 			// The output array is sized to the request and preset to double.MinValue before the
 			// socket check. A failed call therefore still hands back an array of the right length.
 			AnalogValue = new double[ArgsCount];
-            for (int i = 0; i < (ArgsCount); ++i)
+            for (int i = 0; i < ArgsCount; ++i)
 				AnalogValue[i] = double.MinValue;
             if (m_socket == null)
             {
@@ -975,7 +975,7 @@ namespace CommandInterfaceHXP
 							// Values are taken in request order, so AnalogValue[i] always belongs
 							// to GPIOName[i]. A field that is not a number makes double.Parse
 							// throw.
-							for (int i = 0; i < (ArgsCount); ++i)
+							for (int i = 0; i < ArgsCount; ++i)
 								AnalogValue[i] = double.Parse(responseFields[i + 1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
 						}
 
@@ -1116,7 +1116,7 @@ namespace CommandInterfaceHXP
 			// The gains are preset to int.MinValue and are only overwritten when the device
 			// reports error code 0 and sends enough fields.
 			AnalogInputGainValue = new int[ArgsCount];
-            for (int i = 0; i < (ArgsCount); ++i)
+            for (int i = 0; i < ArgsCount; ++i)
 				AnalogInputGainValue[i] = int.MinValue;
             if (m_socket == null)
             {
@@ -1161,7 +1161,7 @@ namespace CommandInterfaceHXP
                             errstring = errorID.ToString();
 						else
 						{
-							for (int i = 0; i < (ArgsCount); ++i)
+							for (int i = 0; i < ArgsCount; ++i)
 								AnalogInputGainValue[i] = int.Parse(responseFields[i + 1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
 						}
 

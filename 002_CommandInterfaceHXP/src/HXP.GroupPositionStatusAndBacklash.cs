@@ -5,7 +5,6 @@ using System.Diagnostics;
 using Pelrevan.Communication.TCPIP;
 using Diagnostics.Logging.Applet;
 using System.Resources;
-using CommandInterfaceHXP;
 
 namespace CommandInterfaceHXP
 {
@@ -147,7 +146,7 @@ namespace CommandInterfaceHXP
             #endregion
             // Success is decided only by errstring being empty; the controller's own numeric code
             // is never returned directly. This is 0 on success and -1 on every failure path.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Get one group position decrived by linear and circular axes.
@@ -264,7 +263,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Get one group target position.
@@ -377,7 +376,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Return the group status.
@@ -472,7 +471,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Return the group status string corresponding to the group status code.
@@ -562,7 +561,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Emergency brake for the instrument.
@@ -648,7 +647,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Restart the application and components.
@@ -731,7 +730,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Get the backlash value and its status.
@@ -828,7 +827,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Set the backlash value.
@@ -917,7 +916,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Enable the backlash compensation.
@@ -1001,7 +1000,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Disable the backlash compensation.
@@ -1085,7 +1084,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Set corrector notch filters parameters.
@@ -1186,7 +1185,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
         /// <summary>
         /// Get corrector notch filters parameters.
@@ -1294,7 +1293,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) == true ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
         }
     }
 }

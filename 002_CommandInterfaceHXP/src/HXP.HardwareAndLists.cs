@@ -1129,7 +1129,7 @@ namespace CommandInterfaceHXP
             // written into the request ahead of the two output placeholders.
             string cmd = "HardwareDriverAndStageGet";
             //generate the response parameter string corresponding to the command signature i.e. "(int, char*)"
-            string paramsStr = "" + PlugNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) + ",char*,char*";
+            string paramsStr = PlugNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) + ",char*,char*";
             //generate the command string corresponding to the command signature
             string cmdString = cmd + "(" + paramsStr;
             // With PlugNumber 2 the request reads "HardwareDriverAndStageGet(2,char*,char*)".

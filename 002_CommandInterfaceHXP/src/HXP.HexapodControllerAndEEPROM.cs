@@ -823,7 +823,7 @@ namespace CommandInterfaceHXP
 			cmdName = "EEPROMCIESet";
 			// The card number and trimmed reference text are sent as two arguments. Only the error
 			// code in the reply matters.
-			cmdParameters =  CardNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) +"," + ReferenceString.Trim () +"";
+			cmdParameters =  CardNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) +"," + ReferenceString.Trim ();
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
             cmdResponse = "";
@@ -981,7 +981,7 @@ namespace CommandInterfaceHXP
 
 			cmdName = "EEPROMDriverSet";
 			// This has the same layout as EEPROMCIESet, but the first argument is a plug number.
-			cmdParameters =  PlugNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) +"," + ReferenceString.Trim () +"";
+			cmdParameters =  PlugNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) +"," + ReferenceString.Trim ();
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
             cmdResponse = "";
@@ -1058,7 +1058,7 @@ namespace CommandInterfaceHXP
 			cmdName = "EEPROMINTSet";
 			// The card number and trimmed reference text form the only two arguments. A null
 			// ReferenceString throws on Trim.
-			cmdParameters =  CardNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) +"," + ReferenceString.Trim () +"";
+			cmdParameters =  CardNumber.ToString(CultureInfo.InvariantCulture.NumberFormat) +"," + ReferenceString.Trim ();
             cmdStr = cmdName + "(" + cmdParameters;
             cmdStr += ")";
 			cmdResponse = "";

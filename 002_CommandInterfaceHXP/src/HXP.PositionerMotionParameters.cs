@@ -96,10 +96,9 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
 			// Success is decided only by whether any path set the error text, so every failure
 			// branch above must set it to something non-empty.
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -185,10 +184,9 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
 			// Returns 0 only when the error text stayed empty. The outputs are meaningful only in
 			// that case.
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -280,10 +278,9 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
 			// Returns 0 only when the error text stayed empty. The five outputs are meaningful
 			// only in that case.
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -362,8 +359,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -443,8 +439,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -533,8 +528,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -612,8 +606,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -696,8 +689,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -777,8 +769,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -854,8 +845,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -938,8 +928,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -1015,8 +1004,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 		/// <summary>
 		/// Move a set of motors to an absolute position.
@@ -1099,8 +1087,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			int result = string.IsNullOrEmpty (errstring) ? 0 : -1;
-			return result;
+			return string.IsNullOrEmpty (errstring) ? 0 : -1;
 		}
 	}
 }

@@ -926,7 +926,7 @@ namespace CommandInterfaceHXP
             // loop through each character in a string
             for (int i = 0; i < s.Length; i++)
             {
-                int x = (int)s[i];
+                int x = s[i];
                 
                 for (int a = 0 ; a <8 ; a ++)
                 {
