@@ -28,7 +28,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GPIODigitalGet";
@@ -41,7 +41,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -82,7 +82,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 // A failed exchange with no reply text gets the resource message. When there is
                 // reply text, that text is logged and returned instead.
@@ -99,7 +99,7 @@ namespace CommandInterfaceHXP
 
             // The return value depends only on whether errstring ended up non-empty. Every error
             // path above sets it, and success leaves it empty.
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Set or toggle digital I/O pin</summary>
@@ -115,7 +115,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GPIODigitalSet";
@@ -127,7 +127,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -157,7 +157,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -170,7 +170,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Read the corrector output (position and velocity) of the group</summary>
@@ -192,7 +192,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupCorrectorOutputGet";
@@ -219,7 +219,7 @@ namespace CommandInterfaceHXP
             query = query + ")";
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -256,7 +256,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -269,7 +269,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Start group home search sequence</summary>
@@ -283,7 +283,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupHomeSearch";
@@ -295,7 +295,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -327,7 +327,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -340,7 +340,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Start group home search sequence and relative move</summary>
@@ -356,7 +356,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupHomeSearchAndRelativeMove";
@@ -381,7 +381,7 @@ namespace CommandInterfaceHXP
             query = query + ")";
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -409,7 +409,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -425,7 +425,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Wait and know when the group is ready at the user position</summary>
@@ -445,7 +445,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupReadyAtPosition";
@@ -464,7 +464,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -492,7 +492,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -505,7 +505,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Initialization sequence</summary>
@@ -519,7 +519,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupInitialize";
@@ -530,7 +530,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -558,7 +558,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -571,7 +571,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Initialization sequence with encoder calibration</summary>
@@ -585,7 +585,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupInitializeWithEncoderCalibration";
@@ -597,7 +597,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -625,7 +625,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -638,7 +638,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Kill the group</summary>
@@ -652,7 +652,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupKill";
@@ -664,7 +664,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -692,7 +692,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -705,7 +705,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Abort a move and come back to the former position</summary>
@@ -719,7 +719,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupMoveAbort";
@@ -731,7 +731,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -759,7 +759,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -772,7 +772,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Absolute move</summary>
@@ -788,7 +788,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupMoveAbsolute";
@@ -811,7 +811,7 @@ namespace CommandInterfaceHXP
             query = query + ")";
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -839,7 +839,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -852,7 +852,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Relative move</summary>
@@ -868,7 +868,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupMoveRelative";
@@ -889,7 +889,7 @@ namespace CommandInterfaceHXP
             query = query + ")";
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -917,7 +917,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -930,7 +930,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Switch OFF motion for servitudes.</summary>
@@ -944,7 +944,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupMotionDisable";
@@ -955,7 +955,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -983,7 +983,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -996,7 +996,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Switch ON motion for servitudes.</summary>
@@ -1010,7 +1010,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupMotionEnable";
@@ -1021,7 +1021,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -1049,7 +1049,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -1062,7 +1062,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
 
         /// <summary>Get the corrected profiler position for given stage position and return the corrected profiler position.</summary>
@@ -1083,7 +1083,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string function = "GroupPositionCorrectedProfilerGet";
@@ -1097,7 +1097,7 @@ namespace CommandInterfaceHXP
 
             string response = string.Empty;
             int ret = m_socket.DeviceQuery(query, out response);
-            if (ret == 0)
+            if (ret == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -1130,7 +1130,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring,query, response);
                 }
             }
-            else if (ret == -1)
+            else if (ret == FAILURE)
             {
                 if (response.Length <= 0)
                 {
@@ -1143,7 +1143,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return (string.IsNullOrEmpty(errstring)) ? 0 : -1;
+            return (string.IsNullOrEmpty(errstring)) ? SUCCESS : FAILURE;
         }
     }
 }

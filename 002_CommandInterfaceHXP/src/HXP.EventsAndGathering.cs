@@ -14,7 +14,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "EventWait";
             // Each argument is trimmed and joined with commas, so a null argument throws here
@@ -27,7 +27,7 @@ namespace CommandInterfaceHXP
             // DeviceQuery sends the command text and fills sRead with the raw reply. A return of 0
             // means a reply came back and -1 means the exchange failed.
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -54,7 +54,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 // On a failed exchange, any text sRead holds is logged as an error and returned as
                 // is. An empty sRead falls back to the Error_007 resource string.
@@ -69,7 +69,7 @@ namespace CommandInterfaceHXP
            
             // Success depends only on errstring being empty, which is the same rule every method
             // in this class follows.
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Entry i of every parameter array belongs to ExtendedEventName[i], so each array must
@@ -86,7 +86,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "EventExtendedConfigurationTriggerSet";
             // sTemp2 stays empty, so the check in the loop skips the separator only before the
@@ -111,7 +111,7 @@ namespace CommandInterfaceHXP
           
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -132,7 +132,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -143,7 +143,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         public int EventExtendedConfigurationTriggerGet(out String EventTriggerConfiguration, out String errstring)
         {
@@ -153,7 +153,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "EventExtendedConfigurationTriggerGet";
             // "char*" marks the output argument the controller should fill in its reply. It does
@@ -163,7 +163,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -190,7 +190,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -201,7 +201,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// This has the same layout rules as the trigger setter: parallel arrays indexed by
@@ -217,7 +217,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "EventExtendedConfigurationActionSet";
             String sTemp2 = String.Empty;
@@ -235,7 +235,7 @@ namespace CommandInterfaceHXP
           
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -256,7 +256,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -267,7 +267,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         public int EventExtendedConfigurationActionGet(out String ActionConfiguration, out String errstring)
         {
@@ -277,7 +277,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "EventExtendedConfigurationActionGet";
             // "char*" asks the controller to return the action configuration text in the reply.
@@ -286,7 +286,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -313,7 +313,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -324,7 +324,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// The trigger and action configurations set before this call are what get started. ID
@@ -340,7 +340,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "EventExtendedStart";
             // "int*" asks the controller to return the new event ID in the reply.
@@ -349,7 +349,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -378,7 +378,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -389,7 +389,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         public int EventExtendedAllGet(out String EventActionConfigurations, out String errstring)
         {
@@ -399,7 +399,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "EventExtendedAllGet";
             String sTemp2 = "char*";
@@ -407,7 +407,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -435,7 +435,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -446,7 +446,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         public int EventExtendedGet(Int32 ID, out String EventTriggerConfiguration, out String ActionConfiguration, out String errstring)
         {
@@ -457,7 +457,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "EventExtendedGet";
             // The ID is written with the invariant culture's number format, followed by two "char*"
@@ -467,7 +467,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -497,7 +497,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -508,7 +508,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// ID is the value returned by EventExtendedStart. The reply carries no output besides the
@@ -521,7 +521,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "EventExtendedRemove";
             String sTemp2 = ID.ToString(System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
@@ -529,7 +529,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -550,7 +550,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -561,7 +561,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// The call returns only once the controller replies, so it blocks for as long as
@@ -574,7 +574,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "EventExtendedWait";
             // There are no arguments and no output markers, so the command text is just
@@ -584,7 +584,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -605,7 +605,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -616,7 +616,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
 
         //************* Gathering *************
@@ -628,7 +628,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "GatheringConfigurationGet";
             // "char*" asks the controller to return the current gathering type list.
@@ -637,7 +637,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -665,7 +665,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -676,7 +676,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Each element of Type is trimmed and sent as one argument. {"A","B"} becomes
@@ -691,7 +691,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "GatheringConfigurationSet";
             // An empty sTemp2 keeps the loop from writing a comma before the first type.
@@ -710,7 +710,7 @@ namespace CommandInterfaceHXP
           
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -731,7 +731,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -742,7 +742,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         public int GatheringCurrentNumberGet(out Int32 CurrentNumber, out Int32 MaximumSamplesNumber, out String errstring)
         {
@@ -753,7 +753,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "GatheringCurrentNumberGet";
             // Two "int*" markers ask for the current sample count and the maximum sample count, in
@@ -763,7 +763,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -795,7 +795,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -806,7 +806,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// The reply carries only the error code. Any saved data is not returned to the caller.
@@ -818,7 +818,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "GatheringStopAndSave";
             String sTemp2 = String.Empty;
@@ -826,7 +826,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -847,7 +847,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -858,7 +858,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         public int GatheringDataAcquire(out String errstring)
         {
@@ -867,7 +867,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             // There are no arguments, so the command text is "GatheringDataAcquire()".
             String sTemp = "GatheringDataAcquire";
@@ -876,7 +876,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -897,7 +897,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -908,7 +908,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// IndexPoint is sent as written in the invariant culture's number format, followed by a
@@ -922,7 +922,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             String sTemp = "GatheringDataGet";
             String sTemp2 = IndexPoint.ToString(System.Globalization.CultureInfo.InvariantCulture.NumberFormat) + ",char*";
@@ -930,7 +930,7 @@ namespace CommandInterfaceHXP
             sCmd += ")";
             String sRead = String.Empty;
             int iRc = m_socket.DeviceQuery(sCmd, out sRead);
-            if (iRc == 0)
+            if (iRc == SUCCESS)
             {
                 if (sRead.Length > 0)
                 {
@@ -958,7 +958,7 @@ namespace CommandInterfaceHXP
                 else
                     LogResponseError("Error_005", out errstring, sCmd, sRead);
             }
-            else if (iRc == -1)
+            else if (iRc == FAILURE)
             {
                 if (sRead.Length > 0)
                 {
@@ -969,7 +969,7 @@ namespace CommandInterfaceHXP
                     errstring = m_resManager.GetString("Error_007");
             }
            
-            return (String.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (String.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             // The command takes no arguments and is sent as "GatheringReset()".
             string ArgsCmd = "GatheringReset";
@@ -39,7 +39,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -75,7 +75,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 // When the socket reports failure, any text it returned becomes the error string.
                 // Only an empty reply falls back to the "Error_007" resource text.
@@ -92,7 +92,7 @@ namespace CommandInterfaceHXP
 
             // The return value is derived only from errstring. A DeviceQuery result other than 0
             // or -1 leaves errstring empty, so the method returns 0.
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "GatheringRun";
             // The counts are formatted with the invariant culture and joined by a comma. For
@@ -126,7 +126,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -156,7 +156,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -169,7 +169,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             // The command takes no arguments and is sent as "GatheringStop()".
             string ArgsCmd = "GatheringStop";
@@ -199,7 +199,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -229,7 +229,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -242,7 +242,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "GatheringExternalConfigurationSet";
             string ArgsList = string.Empty;
@@ -296,7 +296,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -324,7 +324,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -337,7 +337,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -358,7 +358,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "GatheringExternalConfigurationGet";
             // "char*" is passed as a placeholder argument that stands for the string the device
@@ -372,7 +372,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -406,7 +406,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -419,7 +419,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -444,7 +444,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "GatheringExternalCurrentNumberGet";
             // The two "int*" placeholders match the two integers expected back after the error
@@ -458,7 +458,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -499,7 +499,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -512,7 +512,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -529,7 +529,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             // The command takes no arguments and is sent as "GatheringExternalStopAndSave()".
             string ArgsCmd = "GatheringExternalStopAndSave";
@@ -542,7 +542,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -572,7 +572,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -585,7 +585,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -606,7 +606,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "GlobalArrayGet";
             // The array number is sent first, then the "char*" placeholder for the returned text.
@@ -620,7 +620,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -654,7 +654,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -667,7 +667,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -687,7 +687,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "GlobalArraySet";
             // The argument list is the number, then the value to store, as in DoubleGlobalArraySet.
@@ -700,7 +700,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -729,7 +729,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -742,7 +742,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -764,7 +764,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "DoubleGlobalArrayGet";
             // For example, 5 builds "DoubleGlobalArrayGet(5,double*)", and a reply like "0,2.5"
@@ -778,7 +778,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -815,7 +815,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -828,7 +828,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -847,7 +847,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "DoubleGlobalArraySet";
             // The value is formatted with m_strPrecision and the invariant culture, so the sent text
@@ -862,7 +862,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -890,7 +890,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -903,7 +903,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -930,7 +930,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "GPIOAnalogGet";
             string ArgsList = string.Empty;
@@ -953,7 +953,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -993,7 +993,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -1006,7 +1006,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -1028,7 +1028,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "GPIOAnalogSet";
             string ArgsList = string.Empty;
@@ -1051,7 +1051,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -1081,7 +1081,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -1094,7 +1094,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -1121,7 +1121,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "GPIOAnalogGainGet";
             string ArgsList = string.Empty;
@@ -1142,7 +1142,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -1179,7 +1179,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -1192,7 +1192,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -1214,7 +1214,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             string ArgsCmd = "GPIOAnalogGainSet";
             string ArgsList = string.Empty;
@@ -1238,7 +1238,7 @@ namespace CommandInterfaceHXP
             int result = m_socket.DeviceQuery(cmdSend, out response);
 
             
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (response.Length > 0)
                 {
@@ -1268,7 +1268,7 @@ namespace CommandInterfaceHXP
                 }
                 
             }
-            else if (result == -1)
+            else if (result == FAILURE)
             {
                 if (response.Length > 0)
                 {
@@ -1281,7 +1281,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
     }

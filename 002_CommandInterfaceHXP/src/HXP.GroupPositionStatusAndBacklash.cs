@@ -40,7 +40,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "GroupPositionCurrentGet";
@@ -68,7 +68,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -126,7 +126,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 // Any iRet value other than 0 or -1 matches neither branch, so errstring stays
                 // empty and the method returns 0 as if it had succeeded.
@@ -146,7 +146,7 @@ namespace CommandInterfaceHXP
             #endregion
             // Success is decided only by errstring being empty; the controller's own numeric code
             // is never returned directly. This is 0 on success and -1 on every failure path.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Get one group position decrived by linear and circular axes.
@@ -175,7 +175,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "GroupPositionSetpointGet";
@@ -199,7 +199,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -246,7 +246,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -263,7 +263,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Get one group target position.
@@ -290,7 +290,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "GroupPositionTargetGet";
@@ -313,7 +313,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -359,7 +359,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -376,7 +376,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Return the group status.
@@ -397,7 +397,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "GroupStatusGet";
@@ -413,7 +413,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -454,7 +454,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -471,7 +471,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Return the group status string corresponding to the group status code.
@@ -491,7 +491,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "GroupStatusStringGet";
@@ -506,7 +506,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -544,7 +544,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -561,7 +561,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Emergency brake for the instrument.
@@ -577,7 +577,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "KillAll";
@@ -591,7 +591,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -630,7 +630,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -647,7 +647,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Restart the application and components.
@@ -663,7 +663,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "RestartApplication";
@@ -677,7 +677,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -713,7 +713,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -730,7 +730,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Get the backlash value and its status.
@@ -752,7 +752,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "PositionerBacklashGet";
@@ -767,7 +767,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -810,7 +810,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -827,7 +827,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Set the backlash value.
@@ -845,7 +845,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "PositionerBacklashSet";
@@ -861,7 +861,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -899,7 +899,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -916,7 +916,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Enable the backlash compensation.
@@ -933,7 +933,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "PositionerBacklashEnable";
@@ -947,7 +947,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -983,7 +983,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -1000,7 +1000,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Disable the backlash compensation.
@@ -1017,7 +1017,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "PositionerBacklashDisable";
@@ -1031,7 +1031,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -1067,7 +1067,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -1084,7 +1084,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Set corrector notch filters parameters.
@@ -1107,7 +1107,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "PositionerCorrectorNotchFiltersSet";
@@ -1130,7 +1130,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -1168,7 +1168,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -1185,7 +1185,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
         /// <summary>
         /// Get corrector notch filters parameters.
@@ -1215,7 +1215,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #region Command formatting
             string cmd = "PositionerCorrectorNotchFiltersGet";
@@ -1230,7 +1230,7 @@ namespace CommandInterfaceHXP
             #region Send command, format response and send it back
             string sRet = string.Empty;
             int iRet = m_socket.DeviceQuery(str, out sRet);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sRet.Length > 0)
                 {
@@ -1276,7 +1276,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, str, sRet);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sRet.Length > 0)
                 {
@@ -1293,7 +1293,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
             // The method returns 0 only when errstring is still empty; otherwise it returns -1.
-            return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+            return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
         }
     }
 }

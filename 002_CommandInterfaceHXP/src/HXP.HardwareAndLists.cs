@@ -43,7 +43,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             // The command text must match the server's function name exactly, because the name and
@@ -65,7 +65,7 @@ namespace CommandInterfaceHXP
             // the status code tells transport success from a server-side error.
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -115,7 +115,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 // On a server-side error, any text the server sent is logged and passed on as it
                 // stands. A generic resource message is used only when there was no text.
@@ -132,9 +132,9 @@ namespace CommandInterfaceHXP
             // The return value comes only from whether errstring is empty. Every failure branch
             // above must therefore leave errstring non-empty.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "CPUTemperatureAndFanSpeedGet";
@@ -171,7 +171,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -205,7 +205,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -219,9 +219,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "ActionListGet";
@@ -257,7 +257,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -291,7 +291,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -305,9 +305,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "ActionExtendedListGet";
@@ -341,7 +341,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -371,7 +371,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -385,9 +385,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "APIExtendedListGet";
@@ -421,7 +421,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -451,7 +451,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -465,9 +465,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -485,7 +485,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "APIListGet";
@@ -501,7 +501,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -531,7 +531,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -545,9 +545,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -564,7 +564,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "ErrorListGet";
@@ -580,7 +580,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -610,7 +610,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -624,9 +624,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -643,7 +643,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "EventListGet";
@@ -659,7 +659,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -689,7 +689,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -703,9 +703,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -722,7 +722,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "GatheringListGet";
@@ -738,7 +738,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -768,7 +768,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -782,9 +782,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -801,7 +801,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "GatheringExtendedListGet";
@@ -817,7 +817,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -847,7 +847,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -861,9 +861,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -880,7 +880,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "GatheringExternalListGet";
@@ -896,7 +896,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -926,7 +926,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -940,9 +940,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -959,7 +959,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "GroupStatusListGet";
@@ -975,7 +975,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -1005,7 +1005,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -1019,9 +1019,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         //**********************************************************************//
@@ -1039,7 +1039,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "HardwareInternalListGet";
@@ -1055,7 +1055,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -1085,7 +1085,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -1099,9 +1099,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -1122,7 +1122,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             // This is the only command here that carries an input value. The plug number is
@@ -1140,7 +1140,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -1174,7 +1174,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -1188,9 +1188,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
         //**********************************************************************//
 
@@ -1208,7 +1208,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "ObjectsListGet";
@@ -1224,7 +1224,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -1254,7 +1254,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -1268,9 +1268,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
 
         /// <summary>
@@ -1287,7 +1287,7 @@ namespace CommandInterfaceHXP
             if (m_socket == null)
             {
                 errstring = m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
 
             string cmd = "PositionerErrorListGet";
@@ -1303,7 +1303,7 @@ namespace CommandInterfaceHXP
             string response = string.Empty;
             int socketStatus = m_socket.DeviceQuery(cmdString, out response);
 
-            if (socketStatus == 0)
+            if (socketStatus == SUCCESS)
             {   // status==0: OK
                 if (response.Length > 0)
                 {
@@ -1333,7 +1333,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, cmdString, response);
                 }
             }
-            else if (socketStatus == -1)
+            else if (socketStatus == FAILURE)
             {   // status==-1: error from server
                 if (response.Length > 0)
                 {
@@ -1347,9 +1347,9 @@ namespace CommandInterfaceHXP
             }
             // Success means only that no branch set errstring.
             if (string.IsNullOrEmpty(errstring))
-                return 0;
+                return SUCCESS;
             else
-                return -1;
+                return FAILURE;
         }
         #endregion public API methods
     }

@@ -58,7 +58,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "HexapodMoveIncremental";
@@ -73,7 +73,7 @@ namespace CommandInterfaceHXP
             // DeviceQuery's return code picks the branch below. Any code other than 0 or -1 leaves
             // errstring empty, so the method then returns 0.
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				// An empty reply with a zero code is treated as a protocol error and reported
 				// through the Error_005 resource.
@@ -106,7 +106,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				// A -1 from DeviceQuery with no text falls back to the Error_007 resource.
 				// Otherwise the socket's own text is logged as an error and returned.
@@ -123,7 +123,7 @@ namespace CommandInterfaceHXP
  
 			// The result is only 0 or -1. The controller's own error number is available only as
 			// text in errstring.
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		/// <summary>
@@ -190,7 +190,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "HexapodCoordinatesGet";
@@ -201,7 +201,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
             cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -239,7 +239,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -252,7 +252,7 @@ namespace CommandInterfaceHXP
 				}
 			}
    
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		
@@ -297,7 +297,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "HexapodCoordinateSystemSet";
@@ -308,7 +308,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
             cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -331,7 +331,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -344,7 +344,7 @@ namespace CommandInterfaceHXP
 				}
 			}
    
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		/// <summary>
@@ -397,7 +397,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "HexapodCoordinateSystemGet";
@@ -408,7 +408,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
             cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -442,7 +442,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -455,7 +455,7 @@ namespace CommandInterfaceHXP
 				}
 			}	
   
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		/// <summary>
@@ -489,7 +489,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "OptionalModuleExecute";
@@ -500,7 +500,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
             cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -527,7 +527,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -540,7 +540,7 @@ namespace CommandInterfaceHXP
 				}
 			}
  
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		/// <summary>
@@ -569,7 +569,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "OptionalModuleKill";
@@ -579,7 +579,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
             cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -602,7 +602,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -615,7 +615,7 @@ namespace CommandInterfaceHXP
 				}
 			}	
  
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		/// <summary>
@@ -647,7 +647,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "ControllerStatusGet";
@@ -658,7 +658,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
             cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -687,7 +687,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -700,7 +700,7 @@ namespace CommandInterfaceHXP
 				}
 			}
  
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		/// <summary>
@@ -734,7 +734,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "ControllerStatusStringGet";
@@ -744,7 +744,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
             cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -771,7 +771,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -784,7 +784,7 @@ namespace CommandInterfaceHXP
 				}
 			}	
  
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		
@@ -817,7 +817,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "EEPROMCIESet";
@@ -828,7 +828,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
             cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -851,7 +851,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -864,7 +864,7 @@ namespace CommandInterfaceHXP
 				}
 			}	
   
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		
@@ -897,7 +897,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "EEPROMDACOffsetCIESet";
@@ -908,7 +908,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
             cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -931,7 +931,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -944,7 +944,7 @@ namespace CommandInterfaceHXP
 				}
 			}	
  
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		
@@ -976,7 +976,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "EEPROMDriverSet";
@@ -986,7 +986,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
             cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -1009,7 +1009,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -1022,7 +1022,7 @@ namespace CommandInterfaceHXP
 				}
 			}
    
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		
 		/// <summary>
@@ -1052,7 +1052,7 @@ namespace CommandInterfaceHXP
 			if (m_socket == null )  
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 
 			cmdName = "EEPROMINTSet";
@@ -1063,7 +1063,7 @@ namespace CommandInterfaceHXP
             cmdStr += ")";
 			cmdResponse = "";
             errCode = m_socket.DeviceQuery(cmdStr, out cmdResponse);
-			if ( errCode == 0 )  
+			if ( errCode == SUCCESS )  
 			{
 				if (cmdResponse.Length > 0)
 				{
@@ -1086,7 +1086,7 @@ namespace CommandInterfaceHXP
 					LogResponseError("Error_005", out errstring, cmdStr, cmdResponse);
 				}
 			}
-			else if ( errCode == -1)
+			else if ( errCode == FAILURE)
 			{
 				if (cmdResponse.Length == 0)
 				{
@@ -1100,7 +1100,7 @@ namespace CommandInterfaceHXP
 			}
    
 			// As in every command here, a nonempty errstring from any branch yields -1.
-			return (string.IsNullOrEmpty(errstring) ? 0 : -1);
+			return (string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE);
 		}
 		#endregion
 		

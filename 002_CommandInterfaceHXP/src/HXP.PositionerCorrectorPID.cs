@@ -45,7 +45,7 @@ namespace CommandInterfaceHXP
             if (this.m_socket is null)
             {
                 errstring = this.m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #endregion
 
@@ -90,7 +90,7 @@ namespace CommandInterfaceHXP
             #region Check results from socket
             // A result of 0 means the exchange completed, and the reply text still decides
             // success.
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (strResponse.Length > 0)
                 {
@@ -134,7 +134,7 @@ namespace CommandInterfaceHXP
             {
                 // Only -1 is handled here. Any other non-zero result leaves errstring empty, so
                 // the method returns 0.
-                if (result == -1)
+                if (result == FAILURE)
                 {
                     // A failed exchange with no text gets the resource message Error_007. A failed
                     // exchange with text is logged as an error and passed back as errstring.
@@ -155,7 +155,7 @@ namespace CommandInterfaceHXP
 
             // The return value is derived only from errstring: empty gives 0, anything else gives
             // -1. Every error path must therefore set errstring to non-empty text.
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace CommandInterfaceHXP
             if (this.m_socket is null)
             {
                 errstring = this.m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #endregion
 
@@ -228,7 +228,7 @@ namespace CommandInterfaceHXP
             #endregion
 
             #region Check results from socket
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (strResponse.Length > 0)
                 {
@@ -298,7 +298,7 @@ namespace CommandInterfaceHXP
             }
             else
             {
-                if (result == -1)
+                if (result == FAILURE)
                 {
                     if (strResponse.Length == 0)
                     {
@@ -315,7 +315,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -348,7 +348,7 @@ namespace CommandInterfaceHXP
             if (this.m_socket is null)
             {
                 errstring = this.m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #endregion
 
@@ -385,7 +385,7 @@ namespace CommandInterfaceHXP
             #endregion
 
             #region Check results from socket
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (strResponse.Length > 0)
                 {
@@ -422,7 +422,7 @@ namespace CommandInterfaceHXP
             }
             else
             {
-                if (result == -1)
+                if (result == FAILURE)
                 {
                     if (strResponse.Length == 0)
                     {
@@ -439,7 +439,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -485,7 +485,7 @@ namespace CommandInterfaceHXP
             if (this.m_socket is null)
             {
                 errstring = this.m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #endregion
 
@@ -506,7 +506,7 @@ namespace CommandInterfaceHXP
             #endregion
 
             #region Check results from socket
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (strResponse.Length > 0)
                 {
@@ -563,7 +563,7 @@ namespace CommandInterfaceHXP
             }
             else
             {
-                if (result == -1)
+                if (result == FAILURE)
                 {
                     if (strResponse.Length == 0)
                     {
@@ -580,7 +580,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -615,7 +615,7 @@ namespace CommandInterfaceHXP
             if (this.m_socket is null)
             {
                 errstring = this.m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #endregion
 
@@ -654,7 +654,7 @@ namespace CommandInterfaceHXP
             #endregion
 
             #region Check results from socket
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (strResponse.Length > 0)
                 {
@@ -691,7 +691,7 @@ namespace CommandInterfaceHXP
             }
             else
             {
-                if (result == -1)
+                if (result == FAILURE)
                 {
                     if (strResponse.Length == 0)
                     {
@@ -708,7 +708,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -758,7 +758,7 @@ namespace CommandInterfaceHXP
             if (this.m_socket is null)
             {
                 errstring = this.m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #endregion
 
@@ -781,7 +781,7 @@ namespace CommandInterfaceHXP
             #endregion
 
             #region Check results from socket
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (strResponse.Length > 0)
                 {
@@ -838,7 +838,7 @@ namespace CommandInterfaceHXP
             }
             else
             {
-                if (result == -1)
+                if (result == FAILURE)
                 {
                     if (strResponse.Length == 0)
                     {
@@ -855,7 +855,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -879,7 +879,7 @@ namespace CommandInterfaceHXP
             if (this.m_socket is null)
             {
                 errstring = this.m_resManager.GetString("Error_001");
-                return -1;
+                return FAILURE;
             }
             #endregion
 
@@ -910,7 +910,7 @@ namespace CommandInterfaceHXP
             #endregion
 
             #region Check results from socket
-            if (result == 0)
+            if (result == SUCCESS)
             {
                 if (strResponse.Length > 0)
                 {
@@ -951,7 +951,7 @@ namespace CommandInterfaceHXP
             {
                 // Only -1 is handled here. Any other non-zero result returns 0 with an empty
                 // errstring.
-                if (result == -1)
+                if (result == FAILURE)
                 {
                     if (strResponse.Length == 0)
                     {
@@ -968,7 +968,7 @@ namespace CommandInterfaceHXP
             }
             #endregion
 
-            return string.IsNullOrEmpty(errstring) ? 0 : -1;
+            return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
         #endregion
     }

@@ -26,7 +26,7 @@ namespace CommandInterfaceHXP
 				// Without an open socket nothing is sent, and the method fails at once with the
 				// resource message.
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -46,7 +46,7 @@ namespace CommandInterfaceHXP
 			// A zero code means a reply was received. A code of -1 means the exchange itself
 			// failed, and the reply text, if there is any, carries the reason.
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					// Trimming happens only after the empty check, so a reply made only of
@@ -81,7 +81,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					// Used when the exchange failed and no reason text came back.
@@ -98,7 +98,7 @@ namespace CommandInterfaceHXP
 			// Output : errstring
 			// Success is decided only by whether any path set the error text, so every failure
 			// branch above must set it to something non-empty.
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -119,7 +119,7 @@ namespace CommandInterfaceHXP
 				// Without an open socket the outputs keep their sentinel values and the method
 				// fails at once.
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -138,7 +138,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -171,7 +171,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -186,7 +186,7 @@ namespace CommandInterfaceHXP
 			// Output : errstring
 			// Returns 0 only when the error text stayed empty. The outputs are meaningful only in
 			// that case.
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -208,7 +208,7 @@ namespace CommandInterfaceHXP
 			if( m_socket == null  )
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -230,7 +230,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -265,7 +265,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -280,7 +280,7 @@ namespace CommandInterfaceHXP
 			// Output : errstring
 			// Returns 0 only when the error text stayed empty. The five outputs are meaningful
 			// only in that case.
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -295,7 +295,7 @@ namespace CommandInterfaceHXP
 			if( m_socket == null  )
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -317,7 +317,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -346,7 +346,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -359,7 +359,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -376,7 +376,7 @@ namespace CommandInterfaceHXP
 			if( m_socket == null  )
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -395,7 +395,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -426,7 +426,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -439,7 +439,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -460,7 +460,7 @@ namespace CommandInterfaceHXP
 			if( m_socket == null  )
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -481,7 +481,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -515,7 +515,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -528,7 +528,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -543,7 +543,7 @@ namespace CommandInterfaceHXP
 			if( m_socket == null  )
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -564,7 +564,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -593,7 +593,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -606,7 +606,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -625,7 +625,7 @@ namespace CommandInterfaceHXP
 			if( m_socket == null  )
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -644,7 +644,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -676,7 +676,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -689,7 +689,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -706,7 +706,7 @@ namespace CommandInterfaceHXP
 			if( m_socket == null  )
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -725,7 +725,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -756,7 +756,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -769,7 +769,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -784,7 +784,7 @@ namespace CommandInterfaceHXP
 			if( m_socket == null  )
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -803,7 +803,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -832,7 +832,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -845,7 +845,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -864,7 +864,7 @@ namespace CommandInterfaceHXP
 			if( m_socket == null  )
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -883,7 +883,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -915,7 +915,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -928,7 +928,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Hexapod Controller driver
@@ -943,7 +943,7 @@ namespace CommandInterfaceHXP
 			if( m_socket == null  )
 			{
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -962,7 +962,7 @@ namespace CommandInterfaceHXP
 			//Send and receive command
 			String response = String.Empty;
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -991,7 +991,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -1004,7 +1004,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 		/// <summary>
 		/// Move a set of motors to an absolute position.
@@ -1020,7 +1020,7 @@ namespace CommandInterfaceHXP
 			{
 				// No move is sent when the socket is missing.
 				errstring = m_resManager.GetString("Error_001");
-				return -1;
+				return FAILURE;
 			}
 		
 			//Write command : function name
@@ -1045,7 +1045,7 @@ namespace CommandInterfaceHXP
 			String response = String.Empty;
 			// The call returns only after the controller has answered the move command.
 			int errCode = m_socket.DeviceQuery (cmdStr, out response);
-			if (errCode == 0) {
+			if (errCode == SUCCESS) {
 				/// The socket sent the message and received the response
 				if (response.Length > 0) {
 					response = response.Trim ();
@@ -1074,7 +1074,7 @@ namespace CommandInterfaceHXP
 					//Response is not good
 					LogResponseError ("Error_005", out errstring, cmdStr, response);
 				}
-			} else if (errCode == -1) {
+			} else if (errCode == FAILURE) {
 				/// Error: Message structure error / connection lost / ...
 				if (response.Length <= 0) {
 					errstring = m_resManager.GetString ("Error_007");
@@ -1087,7 +1087,7 @@ namespace CommandInterfaceHXP
 
 			////Send and receive command
 			// Output : errstring
-			return string.IsNullOrEmpty (errstring) ? 0 : -1;
+			return string.IsNullOrEmpty (errstring) ? SUCCESS : FAILURE;
 		}
 	}
 }

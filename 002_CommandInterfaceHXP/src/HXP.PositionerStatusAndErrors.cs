@@ -29,7 +29,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerCorrectorPIPositionGet";
@@ -45,7 +45,7 @@ namespace CommandInterfaceHXP
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
 	        // A DeviceQuery result other than 0 or -1 sets no errstring, so the method then
 	        // returns 0 and the out values keep their sentinels.
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -89,7 +89,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        // On a -1 result, any reply text is itself the error message and is logged as an
 		        // error. With no text, the Error_007 resource text is used instead.
@@ -106,7 +106,7 @@ namespace CommandInterfaceHXP
 
 	        // The return code follows errstring alone: an empty errstring gives 0 and anything
 	        // else gives -1.
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerCorrectorTypeGet";
@@ -132,7 +132,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -157,7 +157,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -170,7 +170,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerCurrentVelocityAccelerationFiltersSet";
@@ -197,7 +197,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-            if (iRet == 0)
+            if (iRet == SUCCESS)
             {
                 if (sResponse.Length > 0)
                 {
@@ -220,7 +220,7 @@ namespace CommandInterfaceHXP
                     LogResponseError("Error_005", out errstring, sCmd, sResponse);
                 }
             }
-            else if (iRet == -1)
+            else if (iRet == FAILURE)
             {
                 if (sResponse.Length <= 0)
                 {
@@ -233,7 +233,7 @@ namespace CommandInterfaceHXP
                 }
             }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerCurrentVelocityAccelerationFiltersGet";
@@ -260,7 +260,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -288,7 +288,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -301,7 +301,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerDriverStatusGet";
@@ -327,7 +327,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -355,7 +355,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -368,7 +368,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -384,7 +384,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerDriverStatusStringGet";
@@ -396,7 +396,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -420,7 +420,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -433,7 +433,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -452,7 +452,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerEncoderAmplitudeValuesGet";
@@ -462,7 +462,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -493,7 +493,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -506,7 +506,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -525,7 +525,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerEncoderCalibrationParametersGet";
@@ -535,7 +535,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -566,7 +566,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -579,7 +579,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -595,7 +595,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerErrorGet";
@@ -605,7 +605,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -631,7 +631,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -644,7 +644,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -660,7 +660,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerErrorRead";
@@ -670,7 +670,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -696,7 +696,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -709,7 +709,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -725,7 +725,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerErrorStringGet";
@@ -736,7 +736,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -760,7 +760,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -773,7 +773,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -788,7 +788,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerHardwareStatusGet";
@@ -798,7 +798,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -824,7 +824,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -837,7 +837,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -852,7 +852,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerHardwareStatusStringGet";
@@ -862,7 +862,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -886,7 +886,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -899,7 +899,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
 
         /// <summary>
@@ -914,7 +914,7 @@ namespace CommandInterfaceHXP
 	        if (m_socket == null)
 	        {
 		        errstring = m_resManager.GetString("Error_001");
-		        return -1;
+		        return FAILURE;
 	        }
 
             string sAPI = "PositionerHardInterpolatorFactorGet";
@@ -925,7 +925,7 @@ namespace CommandInterfaceHXP
 	        string sResponse = string.Empty;
 
             int iRet = m_socket.DeviceQuery(sCmd, out sResponse);
-	        if (iRet == 0)
+	        if (iRet == SUCCESS)
 	        {
 		        if (sResponse.Length > 0)
 		        {
@@ -951,7 +951,7 @@ namespace CommandInterfaceHXP
 			        LogResponseError("Error_005", out errstring, sCmd, sResponse);
 		        }
 	        }
-	        else if (iRet == -1)
+	        else if (iRet == FAILURE)
 	        {
 		        if (sResponse.Length <= 0)
 		        {
@@ -964,7 +964,7 @@ namespace CommandInterfaceHXP
 		        }
 	        }
 
-	        return string.IsNullOrEmpty(errstring) ? 0 : -1;
+	        return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
         }
     }
 }

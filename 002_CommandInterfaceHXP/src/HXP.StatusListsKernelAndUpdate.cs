@@ -34,7 +34,7 @@ namespace CommandInterfaceHXP
 				if (m_socket == null ) 
 				{ 
 					errstring = m_resManager.GetString( "Error_001"); 
-					return -1; 
+					return FAILURE; 
 				}				
 				// Build command
 				cmd= "PositionerHardwareStatusListGet" ;
@@ -52,7 +52,7 @@ namespace CommandInterfaceHXP
 				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
-				if (ret == 0)
+				if (ret == SUCCESS)
 				{
 					//Check returned string
 					if (response.Length > 0)
@@ -97,7 +97,7 @@ namespace CommandInterfaceHXP
 				{
 					// Only -1 is mapped to an error. Other nonzero statuses from DeviceQuery fall
 					// through with errstring empty.
-					if (ret == -1)
+					if (ret == FAILURE)
 					{
 						// An empty reply with status -1 gets the resource text Error_007.
 						// Otherwise the server's own text is logged and returned.
@@ -117,7 +117,7 @@ namespace CommandInterfaceHXP
 			// Success is decided only by errstring being empty, not by ret. A DeviceQuery status
 			// other than 0 or -1 leaves errstring empty, so it is reported as success with the
 			// output still at its default.
-			return string.IsNullOrEmpty(errstring) ? 0 : -1;
+			return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
 		}
 		#endregion
 		#region PositionerDriverStatusListGet
@@ -141,7 +141,7 @@ namespace CommandInterfaceHXP
 				if (m_socket == null ) 
 				{ 
 					errstring = m_resManager.GetString( "Error_001"); 
-					return -1; 
+					return FAILURE; 
 				}				
 				// Build command
 				cmd= "PositionerDriverStatusListGet" ;
@@ -157,7 +157,7 @@ namespace CommandInterfaceHXP
 				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
-				if (ret == 0)
+				if (ret == SUCCESS)
 				{
 					//Check returned string
 					if (response.Length > 0)
@@ -197,7 +197,7 @@ namespace CommandInterfaceHXP
 				}
 				else
 				{
-					if (ret == -1)
+					if (ret == FAILURE)
 					{
 						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
@@ -212,7 +212,7 @@ namespace CommandInterfaceHXP
 				
 			} while (false);
 			
-			return string.IsNullOrEmpty(errstring) ? 0 : -1;
+			return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
 		}
 		#endregion
 		#region ReferencingActionListGet
@@ -236,7 +236,7 @@ namespace CommandInterfaceHXP
 				if (m_socket == null ) 
 				{ 
 					errstring = m_resManager.GetString( "Error_001"); 
-					return -1; 
+					return FAILURE; 
 				}				
 				// Build command
 				cmd= "ReferencingActionListGet" ;
@@ -252,7 +252,7 @@ namespace CommandInterfaceHXP
 				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
-				if (ret == 0)
+				if (ret == SUCCESS)
 				{
 					//Check returned string
 					if (response.Length > 0)
@@ -292,7 +292,7 @@ namespace CommandInterfaceHXP
 				}
 				else
 				{
-					if (ret == -1)
+					if (ret == FAILURE)
 					{
 						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
@@ -307,7 +307,7 @@ namespace CommandInterfaceHXP
 				
 			} while (false);
 			
-			return string.IsNullOrEmpty(errstring) ? 0 : -1;
+			return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
 		}
 		#endregion
 		#region ReferencingSensorListGet
@@ -331,7 +331,7 @@ namespace CommandInterfaceHXP
 				if (m_socket == null ) 
 				{ 
 					errstring = m_resManager.GetString( "Error_001"); 
-					return -1; 
+					return FAILURE; 
 				}				
 				// Build command
 				cmd= "ReferencingSensorListGet" ;
@@ -347,7 +347,7 @@ namespace CommandInterfaceHXP
 				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
-				if (ret == 0)
+				if (ret == SUCCESS)
 				{
 					//Check returned string
 					if (response.Length > 0)
@@ -387,7 +387,7 @@ namespace CommandInterfaceHXP
 				}
 				else
 				{
-					if (ret == -1)
+					if (ret == FAILURE)
 					{
 						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
@@ -402,7 +402,7 @@ namespace CommandInterfaceHXP
 				
 			} while (false);
 			
-			return string.IsNullOrEmpty(errstring) ? 0 : -1;
+			return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
 		}
 		#endregion
 		#region GatheringUserDatasGet
@@ -435,7 +435,7 @@ namespace CommandInterfaceHXP
 				if (m_socket == null ) 
 				{ 
 					errstring = m_resManager.GetString( "Error_001"); 
-					return -1; 
+					return FAILURE; 
 				}				
 				// Build command
 				cmd= "GatheringUserDatasGet" ;
@@ -451,7 +451,7 @@ namespace CommandInterfaceHXP
 				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
-				if (ret == 0)
+				if (ret == SUCCESS)
 				{
 					//Check returned string
 					if (response.Length > 0)
@@ -497,7 +497,7 @@ namespace CommandInterfaceHXP
 				}
 				else
 				{
-					if (ret == -1)
+					if (ret == FAILURE)
 					{
 						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
@@ -512,7 +512,7 @@ namespace CommandInterfaceHXP
 				
 			} while (false);
 			
-			return string.IsNullOrEmpty(errstring) ? 0 : -1;
+			return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
 		}
 		#endregion
 		#region ControllerMotionKernelPeriodMinMaxGet
@@ -542,7 +542,7 @@ namespace CommandInterfaceHXP
 				if (m_socket == null ) 
 				{ 
 					errstring = m_resManager.GetString( "Error_001"); 
-					return -1; 
+					return FAILURE; 
 				}				
 				// Build command
 				cmd= "ControllerMotionKernelPeriodMinMaxGet" ;
@@ -558,7 +558,7 @@ namespace CommandInterfaceHXP
 				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
-				if (ret == 0)
+				if (ret == SUCCESS)
 				{
 					//Check returned string
 					if (response.Length > 0)
@@ -602,7 +602,7 @@ namespace CommandInterfaceHXP
 				}
 				else
 				{
-					if (ret == -1)
+					if (ret == FAILURE)
 					{
 						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
@@ -617,7 +617,7 @@ namespace CommandInterfaceHXP
 				
 			} while (false);
 			
-			return string.IsNullOrEmpty(errstring) ? 0 : -1;
+			return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
 		}
 		#endregion
 		#region ControllerMotionKernelPeriodMinMaxReset
@@ -640,7 +640,7 @@ namespace CommandInterfaceHXP
 				if (m_socket == null ) 
 				{ 
 					errstring = m_resManager.GetString( "Error_001"); 
-					return -1; 
+					return FAILURE; 
 				}				
 				// Build command
 				cmd= "ControllerMotionKernelPeriodMinMaxReset" ;
@@ -656,7 +656,7 @@ namespace CommandInterfaceHXP
 				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
-				if (ret == 0)
+				if (ret == SUCCESS)
 				{
 					//Check returned string
 					if (response.Length > 0)
@@ -692,7 +692,7 @@ namespace CommandInterfaceHXP
 				}
 				else
 				{
-					if (ret == -1)
+					if (ret == FAILURE)
 					{
 						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
@@ -707,7 +707,7 @@ namespace CommandInterfaceHXP
 				
 			} while (false);
 			
-			return string.IsNullOrEmpty(errstring) ? 0 : -1;
+			return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
 		}
 		#endregion
 		#region TestTCP
@@ -732,7 +732,7 @@ namespace CommandInterfaceHXP
 				if (m_socket == null ) 
 				{ 
 					errstring = m_resManager.GetString( "Error_001"); 
-					return -1; 
+					return FAILURE; 
 				}				
 				// Build command
 				cmd= "TestTCP" ;
@@ -748,7 +748,7 @@ namespace CommandInterfaceHXP
 				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
-				if (ret == 0)
+				if (ret == SUCCESS)
 				{
 					//Check returned string
 					if (response.Length > 0)
@@ -784,7 +784,7 @@ namespace CommandInterfaceHXP
 				}
 				else
 				{
-					if (ret == -1)
+					if (ret == FAILURE)
 					{
 						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
@@ -799,7 +799,7 @@ namespace CommandInterfaceHXP
 				
 			} while (false);
 			
-			return string.IsNullOrEmpty(errstring) ? 0 : -1;
+			return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
 		}
 		#endregion
 		#region PrepareForUpdate
@@ -822,7 +822,7 @@ namespace CommandInterfaceHXP
 				if (m_socket == null ) 
 				{ 
 					errstring = m_resManager.GetString( "Error_001"); 
-					return -1; 
+					return FAILURE; 
 				}				
 				// Build command
 				cmd= "PrepareForUpdate" ;
@@ -838,7 +838,7 @@ namespace CommandInterfaceHXP
 				ret = m_socket.DeviceQuery(cmd, out response);
 
 				// Process command returned status
-				if (ret == 0)
+				if (ret == SUCCESS)
 				{
 					//Check returned string
 					if (response.Length > 0)
@@ -873,7 +873,7 @@ namespace CommandInterfaceHXP
 				}
 				else
 				{
-					if (ret == -1)
+					if (ret == FAILURE)
 					{
 						if (response.Length == 0)
 							errstring = m_resManager.GetString("Error_007");
@@ -888,7 +888,7 @@ namespace CommandInterfaceHXP
 				
 			} while (false);
 			
-			return string.IsNullOrEmpty(errstring) ? 0 : -1;
+			return string.IsNullOrEmpty(errstring) ? SUCCESS : FAILURE;
 		}
 		#endregion
 		#region MISCELLANEOUS FUNCTIONS
