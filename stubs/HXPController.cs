@@ -1,6 +1,6 @@
-// Stand-in for the HXP hexapod controller, a device that this project does not rebuild. Written
-// for this project's tests and tries from what its callers (002_CommandInterfaceHXP, class HXP)
-// send and parse; it is NOT the real controller and knows nothing of its firmware.
+// Stand-in for the HXP hexapod controller, a device that this project does not rebuild: a small
+// program for the tests and the examples that answers what class HXP (002_CommandInterfaceHXP)
+// sends and parses; it is NOT the real controller and knows nothing of its firmware.
 // Run: mono HXPController.exe [port]  (default 5001, 0 picks a free port); listens on 127.0.0.1
 // only, a thread per client, and prints one "listening" line once ready.
 // Protocol: Name(arg,...) with no line end in, "<code>,<values...>,EndOfAPI" with no line end out.
@@ -390,9 +390,9 @@ static class HXPController
         return result;
     }
 
-    static HashSet<string> Expand(string groups)   // "Prefix: a b|..." -> Prefixa, Prefixb, ...
+    static HashSet<string> Expand(string lists)   // "Prefix: a b|..." -> Prefixa, Prefixb, ...
     {
-        return new HashSet<string>(groups.Split('|').SelectMany(part => part.Split(':')[1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
+        return new HashSet<string>(lists.Split('|').SelectMany(part => part.Split(':')[1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
             .Select(n => part.Split(':')[0].Trim() + n)));
     }
 }

@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The command interface (part 002) through HXP against the stand-in controller, one test a job.
+    /// Class HXP against the stand-in controller: each group of commands, then the error paths.
     /// </summary>
     public class CommandInterfaceTests : IDisposable
     {
@@ -76,7 +76,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J4_ConnectionEchoesTimesOutAndClosesOtherSockets()
+        public void ConnectionEchoesTimesOutAndClosesOtherSockets()
         {
             string reply;
             Ok(m_hxp.SetTimeout(2000, 2000));
@@ -96,7 +96,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J5_ControllerInformationAndTimers()
+        public void ControllerInformationAndTimers()
         {
             string text;
             int ticks;
@@ -119,7 +119,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J6_GroupLifecycleAndMoves()
+        public void GroupLifecycleAndMoves()
         {
             int status;
             string text;
@@ -150,7 +150,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_HexapodMovesInCoordinateSystems()
+        public void HexapodMovesInCoordinateSystems()
         {
             double x, y, z, u, v, w;
             Ready();
@@ -165,7 +165,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_PositionerSettingsAreReadBack()
+        public void PositionerSettingsAreReadBack()
         {
             const string positioner = Group + ".1";
             double velocity, acceleration, minimumJerk, maximumJerk, minimum, maximum, backlash;
@@ -190,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J9_GatheringInternalAndExternal()
+        public void GatheringInternalAndExternal()
         {
             string type, line;
             int current, maximum;
@@ -211,7 +211,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J10_ExtendedEventsAndActions()
+        public void ExtendedEventsAndActions()
         {
             int id;
             string trigger, action;
@@ -226,7 +226,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11_GlobalArraysAndGPIO()
+        public void GlobalArraysAndGPIO()
         {
             string text;
             double number;
@@ -250,7 +250,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J12_ScriptsModulesLoginAndUpdate()
+        public void ScriptsModulesLoginAndUpdate()
         {
             string output, task;
             int status;
