@@ -195,7 +195,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J13_IncrementalMotionMovesByTheTypedStepBothWays()
+        public void IncrementalMotionMovesByTheTypedStepBothWays()
         {
             using (Applet applet = new Applet())
             {
@@ -220,7 +220,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J14_GoToMovesToTheTypedTargetThenChecksTheCommand()
+        public void GoToMovesToTheTypedTargetThenChecksTheCommand()
         {
             using (Applet applet = new Applet())
             {
@@ -258,7 +258,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J15_TwoCyclesBetweenTwoTargetsEndAtTheFirstWithTheirMessages()
+        public void TwoCyclesBetweenTwoTargetsEndAtTheFirstWithTheirMessages()
         {
             using (Applet applet = new Applet())
             {
@@ -318,7 +318,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_BoundGestureJogsAndTheExitGestureStops()
+        public void BoundGestureJogsAndTheExitGestureStops()
         {
             // The jog thread must leave the controls to the UI thread.
             Control.CheckForIllegalCrossThreadCalls = true;
@@ -364,7 +364,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J17_BoundGestureTracksTheMouseInTheZoomedWindowAndTheExitGestureStops()
+        public void BoundGestureTracksTheMouseInTheZoomedWindowAndTheExitGestureStops()
         {
             using (Applet applet = new Applet())
             {
@@ -423,7 +423,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J18_ConfigurationReadFromXmlBindsItsActionsAndAReloadReplacesThem()
+        public void ConfigurationReadFromXmlBindsItsActionsAndAReloadReplacesThem()
         {
             MouseConfiguration configuration = ReadMouseConfiguration(MOUSE_XML);
             Assert.True(configuration.IncreaseSensibility.MouseEventSpecified);
@@ -484,7 +484,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J19_MemorizedPositionsRenameMoveRemoveRestoreAndGoTo()
+        public void MemorizedPositionsRenameMoveRemoveRestoreAndGoTo()
         {
             using (Applet applet = new Applet())
             {
@@ -537,7 +537,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J20_TabsFollowTheAxesWithAboutLastAndTheStatusTakesWorkerMessages()
+        public void TabsFollowTheAxesWithAboutLastAndTheStatusTakesWorkerMessages()
         {
             using (Applet applet = new Applet())
             {
