@@ -212,31 +212,31 @@ namespace Pelrevan.XPS.AppletToolBox
             m_nextPositionRect.Height = m_positionRect.Height;
             m_nextPositionRect.Width = m_positionRect.Width;
 
-            Int32 yPositionRect;
+            Int32 rectPosition;
 
             // A hidden axis keeps the marker at the pixel for position 0 on that axis.
             if (m_bShowAxis[axis])
             {
                 m_cursorCurrentPosition[axis] = ControllerPositionToCursorPosition(axis, newPosition, false, false);
 
-                yPositionRect = ControllerPositionToCursorPosition(axis, newPosition, false, true);
+                rectPosition = ControllerPositionToCursorPosition(axis, newPosition, false, true);
             }
             else
             {
                 m_cursorCurrentPosition[axis] = ControllerPositionToCursorPosition(axis, 0, false, false);
 
-                yPositionRect = ControllerPositionToCursorPosition(axis, 0, false, true);
+                rectPosition = ControllerPositionToCursorPosition(axis, 0, false, true);
             }
 
             switch (axis)
             {
                 case Y:
                     // Y
-                    m_nextPositionRect.Y = yPositionRect;
+                    m_nextPositionRect.Y = rectPosition;
                     break;
                 case X:
                     // X
-                    m_nextPositionRect.X = yPositionRect;
+                    m_nextPositionRect.X = rectPosition;
                     break;
             }
 
@@ -300,20 +300,20 @@ namespace Pelrevan.XPS.AppletToolBox
             m_LOCATION_Panel = panelPositionJoystick.Location;
 
             // define margins
-            m_MIN[0] = 0;
-            m_MIN[1] = 0;
-            m_MAX[0] = panelPositionJoystick.Size.Width;
-            m_MAX[1] = panelPositionJoystick.Size.Height;
-            m_LENGTH[0] = m_MAX[0] - m_MIN[0];
-            m_LENGTH[1] = m_MAX[1] - m_MIN[1];
-            m_RATIO[0] = 1;
-            m_RATIO[1] = 1;
-            m_GRID_STEP[0] = m_LENGTH[0] / NB_DIV;
-            m_GRID_STEP[1] = m_LENGTH[1] / NB_DIV;
+            m_MIN[X] = 0;
+            m_MIN[Y] = 0;
+            m_MAX[X] = panelPositionJoystick.Size.Width;
+            m_MAX[Y] = panelPositionJoystick.Size.Height;
+            m_LENGTH[X] = m_MAX[X] - m_MIN[X];
+            m_LENGTH[Y] = m_MAX[Y] - m_MIN[Y];
+            m_RATIO[X] = 1;
+            m_RATIO[Y] = 1;
+            m_GRID_STEP[X] = m_LENGTH[X] / NB_DIV;
+            m_GRID_STEP[Y] = m_LENGTH[Y] / NB_DIV;
 
             // define center
-            m_CENTERPoint.X = m_MIN[0] + (Int32)(m_LENGTH[0] / 2.0);
-            m_CENTERPoint.Y = m_MIN[1] + (Int32)(m_LENGTH[1] / 2.0);
+            m_CENTERPoint.X = m_MIN[X] + (Int32)(m_LENGTH[X] / 2.0);
+            m_CENTERPoint.Y = m_MIN[Y] + (Int32)(m_LENGTH[Y] / 2.0);
             m_mousePositionCurrent.X = m_CENTERPoint.X;
             m_mousePositionCurrent.Y = m_CENTERPoint.Y;
 
@@ -443,33 +443,33 @@ namespace Pelrevan.XPS.AppletToolBox
             Pen p = new Pen(Brushes.LightGray);
             p.DashStyle = DashStyle.Dot;
 
-            if ((m_bShowAxis[0]) && (!(m_bShowAxis[1])))
+            if ((m_bShowAxis[X]) && (!(m_bShowAxis[Y])))
             {
                 for (Int32 i = 1; i < NB_DIV; i++)
                 {
-                    e.Graphics.DrawLine(p, (Single)(m_GRID_STEP[0] * i), (Single)(m_CENTERPoint.Y + SCALE_LENGTH), (Single)(m_GRID_STEP[0] * i), (Single)(m_CENTERPoint.Y - SCALE_LENGTH));
+                    e.Graphics.DrawLine(p, (Single)(m_GRID_STEP[X] * i), m_CENTERPoint.Y + SCALE_LENGTH, (Single)(m_GRID_STEP[X] * i), m_CENTERPoint.Y - SCALE_LENGTH);
                 }
             }
-            else if (m_bShowAxis[0])
+            else if (m_bShowAxis[X])
             {
                 for (Int32 i = 1; i < NB_DIV; i++)
                 {
-                    e.Graphics.DrawLine(p, (Single)(m_GRID_STEP[0] * i), (Single)(m_MIN[1]), (Single)(m_GRID_STEP[0] * i), (Single)(m_MAX[1]));
+                    e.Graphics.DrawLine(p, (Single)(m_GRID_STEP[X] * i), m_MIN[Y], (Single)(m_GRID_STEP[X] * i), m_MAX[Y]);
                 }
             }
 
-            if ((m_bShowAxis[1]) && (!(m_bShowAxis[0])))
+            if ((m_bShowAxis[Y]) && (!(m_bShowAxis[X])))
             {
                 for (Int32 i = 1; i < NB_DIV; i++)
                 {
-                    e.Graphics.DrawLine(p, (Single)(m_CENTERPoint.X - SCALE_LENGTH), (Single)(m_GRID_STEP[1] * i), (Single)(m_CENTERPoint.X + SCALE_LENGTH), (Single)(m_GRID_STEP[1] * i));
+                    e.Graphics.DrawLine(p, m_CENTERPoint.X - SCALE_LENGTH, (Single)(m_GRID_STEP[Y] * i), m_CENTERPoint.X + SCALE_LENGTH, (Single)(m_GRID_STEP[Y] * i));
                 }
             }
-            else if (m_bShowAxis[1])
+            else if (m_bShowAxis[Y])
             {
                 for (Int32 i = 1; i < NB_DIV; i++)
                 {
-                    e.Graphics.DrawLine(p, (Single)(m_MIN[0]), (Single)(m_GRID_STEP[1] * i), (Single)(m_MAX[0]), (Single)(m_GRID_STEP[1] * i));
+                    e.Graphics.DrawLine(p, m_MIN[X], (Single)(m_GRID_STEP[Y] * i), m_MAX[X], (Single)(m_GRID_STEP[Y] * i));
                 }
             }
 
@@ -484,18 +484,18 @@ namespace Pelrevan.XPS.AppletToolBox
                 p.DashStyle = DashStyle.Solid;
                 p.Width = LINE_WIDTH_REPERE;
 
-                if ((m_bShowAxis[0]) && (m_bShowAxis[1]))
+                if ((m_bShowAxis[X]) && (m_bShowAxis[Y]))
                 {
-                    e.Graphics.DrawLine(p, m_MIN[0], m_CENTERPoint.Y, m_MAX[0], m_CENTERPoint.Y);
-                    e.Graphics.DrawLine(p, m_CENTERPoint.X, m_MIN[1], m_CENTERPoint.X, m_MAX[1]);
+                    e.Graphics.DrawLine(p, m_MIN[X], m_CENTERPoint.Y, m_MAX[X], m_CENTERPoint.Y);
+                    e.Graphics.DrawLine(p, m_CENTERPoint.X, m_MIN[Y], m_CENTERPoint.X, m_MAX[Y]);
                 }
-                else if (!(m_bShowAxis[0]))
+                else if (!(m_bShowAxis[X]))
                 {
-                    e.Graphics.DrawLine(p, m_MIN[1], m_CENTERPoint.Y - SCALE_LENGTH, m_MAX[1], m_CENTERPoint.Y + SCALE_LENGTH);
+                    e.Graphics.DrawLine(p, m_MIN[Y], m_CENTERPoint.Y - SCALE_LENGTH, m_MAX[Y], m_CENTERPoint.Y + SCALE_LENGTH);
                 }
-                else if (m_bShowAxis[0])
+                else if (m_bShowAxis[X])
                 {
-                    e.Graphics.DrawLine(p, m_CENTERPoint.X - SCALE_LENGTH, m_MIN[0], m_CENTERPoint.X + SCALE_LENGTH, m_MAX[0]);
+                    e.Graphics.DrawLine(p, m_CENTERPoint.X - SCALE_LENGTH, m_MIN[X], m_CENTERPoint.X + SCALE_LENGTH, m_MAX[X]);
                 }
                 p.Dispose();
             }
@@ -514,9 +514,9 @@ namespace Pelrevan.XPS.AppletToolBox
         {
             try
             {
-                SolidBrush greenBrush = new SolidBrush(Color.Black);
-                e.Graphics.FillEllipse(greenBrush, m_positionRect);
-                greenBrush.Dispose();
+                SolidBrush brush = new SolidBrush(Color.Black);
+                e.Graphics.FillEllipse(brush, m_positionRect);
+                brush.Dispose();
             }
             catch (System.OverflowException)
             {
@@ -533,17 +533,17 @@ namespace Pelrevan.XPS.AppletToolBox
             Pen p = new Pen(Brushes.LightGray);
             p.DashStyle = DashStyle.Dot;
 
-            Int32 Xpos = m_CENTERPoint.X + m_Coef_B[0];
-            Int32 Xneg = m_CENTERPoint.X - m_Coef_B[0];
-            Int32 Yneg = m_CENTERPoint.Y - m_Coef_B[1];
-            Int32 Ypos = m_CENTERPoint.Y + m_Coef_B[1];
+            Int32 Xpos = m_CENTERPoint.X + m_Coef_B[X];
+            Int32 Xneg = m_CENTERPoint.X - m_Coef_B[X];
+            Int32 Yneg = m_CENTERPoint.Y - m_Coef_B[Y];
+            Int32 Ypos = m_CENTERPoint.Y + m_Coef_B[Y];
 
-            if ((m_bShowAxis[0]) && (m_bShowAxis[1]))
+            if ((m_bShowAxis[X]) && (m_bShowAxis[Y]))
             {
-                e.Graphics.DrawLine(p, m_MIN[0], (Int32)(COEF_Av * m_MIN[0]) + Yneg, m_MAX[0], (Int32)(COEF_Av * m_MAX[0]) + Yneg);
-                e.Graphics.DrawLine(p, m_MIN[0], (Int32)(-COEF_Av * m_MIN[0]) + Ypos, m_MAX[0], (Int32)(-COEF_Av * m_MAX[0]) + Ypos);
-                e.Graphics.DrawLine(p, (Int32)(m_MIN[1] / COEF_Au) + Xneg, m_MIN[1], (Int32)(m_MAX[1] / COEF_Au) + Xneg, m_MAX[1]);
-                e.Graphics.DrawLine(p, (Int32)(m_MIN[1] / -COEF_Au) + Xpos, m_MIN[1], (Int32)(m_MAX[1] / -COEF_Au) + Xpos, m_MAX[1]);
+                e.Graphics.DrawLine(p, m_MIN[X], (Int32)(COEF_Av * m_MIN[X]) + Yneg, m_MAX[X], (Int32)(COEF_Av * m_MAX[X]) + Yneg);
+                e.Graphics.DrawLine(p, m_MIN[X], (Int32)(-COEF_Av * m_MIN[X]) + Ypos, m_MAX[X], (Int32)(-COEF_Av * m_MAX[X]) + Ypos);
+                e.Graphics.DrawLine(p, (Int32)(m_MIN[Y] / COEF_Au) + Xneg, m_MIN[Y], (Int32)(m_MAX[Y] / COEF_Au) + Xneg, m_MAX[Y]);
+                e.Graphics.DrawLine(p, (Int32)(m_MIN[Y] / -COEF_Au) + Xpos, m_MIN[Y], (Int32)(m_MAX[Y] / -COEF_Au) + Xpos, m_MAX[Y]);
             }
             p.Dispose();
         }
@@ -576,43 +576,37 @@ namespace Pelrevan.XPS.AppletToolBox
         /// </summary>
         private void resizePanelMouseMove()
         {
-            // old values
-            Double oldLENGTHcolonne = m_LENGTH[0];
-            Double oldLENGTHligne = m_LENGTH[1];
-            Double oldRATIOcolonne = m_RATIO[0];
-            Double oldRATIOligne = m_RATIO[1];
-
             // define margins
-            m_MIN[1] = 0;
-            m_MIN[0] = 0;
-            m_MAX[1] = panelPositionJoystick.Size.Height;
-            m_MAX[0] = panelPositionJoystick.Size.Width;
-            m_LENGTH[1] = m_MAX[1] - m_MIN[1];
-            m_LENGTH[0] = m_MAX[0] - m_MIN[0];
-            m_RATIO[1] = 1;
-            m_RATIO[0] = 1;
-            m_GRID_STEP[1] = m_LENGTH[1] / NB_DIV;
-            m_GRID_STEP[0] = m_LENGTH[0] / NB_DIV;
+            m_MIN[Y] = 0;
+            m_MIN[X] = 0;
+            m_MAX[Y] = panelPositionJoystick.Size.Height;
+            m_MAX[X] = panelPositionJoystick.Size.Width;
+            m_LENGTH[Y] = m_MAX[Y] - m_MIN[Y];
+            m_LENGTH[X] = m_MAX[X] - m_MIN[X];
+            m_RATIO[Y] = 1;
+            m_RATIO[X] = 1;
+            m_GRID_STEP[Y] = m_LENGTH[Y] / NB_DIV;
+            m_GRID_STEP[X] = m_LENGTH[X] / NB_DIV;
 
             // define center
-            m_CENTERPoint.X = m_MIN[0] + (Int32)(m_LENGTH[0] / 2.0);
-            m_CENTERPoint.Y = m_MIN[1] + (Int32)(m_LENGTH[1] / 2.0);
+            m_CENTERPoint.X = m_MIN[X] + (Int32)(m_LENGTH[X] / 2.0);
+            m_CENTERPoint.Y = m_MIN[Y] + (Int32)(m_LENGTH[Y] / 2.0);
             m_mousePositionCurrent.X = m_CENTERPoint.X;
             m_mousePositionCurrent.Y = m_CENTERPoint.Y;
 
             // hyperbolic limits
-            m_Coef_B[1] = (Int32)(COEF_Av * m_CENTERPoint.X);
-            m_Coef_B[0] = (Int32)(m_CENTERPoint.Y / COEF_Au);
+            m_Coef_B[Y] = (Int32)(COEF_Av * m_CENTERPoint.X);
+            m_Coef_B[X] = (Int32)(m_CENTERPoint.Y / COEF_Au);
 
             // current position
-            m_cursorCurrentPosition[0] = m_CENTERPoint.X;
-            m_cursorCurrentPosition[1] = m_CENTERPoint.Y;
-            m_positionRect.X = (Int32)(m_cursorCurrentPosition[0] - (m_positionRect.Width / 2.0));
-            m_positionRect.Y = (Int32)(m_cursorCurrentPosition[1] - (m_positionRect.Height / 2.0));
+            m_cursorCurrentPosition[X] = m_CENTERPoint.X;
+            m_cursorCurrentPosition[Y] = m_CENTERPoint.Y;
+            m_positionRect.X = (Int32)(m_cursorCurrentPosition[X] - (m_positionRect.Width / 2.0));
+            m_positionRect.Y = (Int32)(m_cursorCurrentPosition[Y] - (m_positionRect.Height / 2.0));
 
             // adapt size
-            m_positionRect.Height = (Int32)(CURSOR_HEIGHT * m_RATIO[1]);
-            m_positionRect.Width = (Int32)(CURSOR_WIDTH * m_RATIO[0]);
+            m_positionRect.Height = (Int32)(CURSOR_HEIGHT * m_RATIO[Y]);
+            m_positionRect.Width = (Int32)(CURSOR_WIDTH * m_RATIO[X]);
 
             // next position
             m_nextPositionRect = m_positionRect;
@@ -664,13 +658,13 @@ namespace Pelrevan.XPS.AppletToolBox
                 }
                 switch (axis)
                 {
-                    case 0:
+                    case X:
                         position = (Int32)(m_MIN[axis] + Math.Abs(ControllerPosition - m_currentMinPosition[axis]) * (m_MAX[axis] - m_MIN[axis]) / (m_currentMaxPosition[axis] - m_currentMinPosition[axis]));
                         // bRectangleCoord returns the top-left corner of the marker rectangle
                         // instead of its centre, by subtracting half the marker size.
                         if (bRectangleCoord) position -= (Int32)(m_positionRect.Width / 2.0);
                         break;
-                    case 1:
+                    case Y:
                         position = (Int32)(m_MIN[axis] + Math.Abs(m_currentMaxPosition[axis] - ControllerPosition) * (m_MAX[axis] - m_MIN[axis]) / (m_currentMaxPosition[axis] - m_currentMinPosition[axis]));
                         if (bRectangleCoord) position -= (Int32)(m_positionRect.Height / 2.0);
                         break;
@@ -682,38 +676,38 @@ namespace Pelrevan.XPS.AppletToolBox
         /// <summary>
         /// Cursor position to controller position
         /// </summary>
-        /// <param name="Type"></param>
+        /// <param name="axis"></param>
         /// <param name="CursorPosition"></param>
         /// <returns></returns>
-        private Double CursorPositionToControllerPosition(Int32 Type, Double CursorPosition)
+        private Double CursorPositionToControllerPosition(Int32 axis, Double CursorPosition)
         {
             Double dControllerPosition = 0;
 
-            switch (Type)
+            switch (axis)
             {
-                case 0:
+                case X:
                     // x axis, View has the same direction as the controller
-                    if ((CursorPosition > m_MIN[0]) && (CursorPosition < m_MAX[0]))
-                        dControllerPosition = m_currentMinPosition[0] + ((CursorPosition - m_MIN[0]) * (m_currentMaxPosition[0] - m_currentMinPosition[0]) / (m_MAX[0] - m_MIN[0]));
+                    if ((CursorPosition > m_MIN[X]) && (CursorPosition < m_MAX[X]))
+                        dControllerPosition = m_currentMinPosition[X] + ((CursorPosition - m_MIN[X]) * (m_currentMaxPosition[X] - m_currentMinPosition[X]) / (m_MAX[X] - m_MIN[X]));
                     else
                     {
-                        if (CursorPosition <= m_MIN[0])
-                            dControllerPosition = m_currentMinPosition[0];
+                        if (CursorPosition <= m_MIN[X])
+                            dControllerPosition = m_currentMinPosition[X];
                         else
-                            dControllerPosition = m_currentMaxPosition[0];
+                            dControllerPosition = m_currentMaxPosition[X];
                     }
                     break;
 
-                case 1:
+                case Y:
                     // y axis, View has inverse direction compared to the controller
-                    if ((CursorPosition >= m_MIN[1]) && (CursorPosition <= m_MAX[1]))
-                        dControllerPosition = m_currentMinPosition[1] + ((m_MAX[1] - CursorPosition) * (m_currentMaxPosition[1] - m_currentMinPosition[1]) / (m_MAX[1] - m_MIN[1]));
+                    if ((CursorPosition >= m_MIN[Y]) && (CursorPosition <= m_MAX[Y]))
+                        dControllerPosition = m_currentMinPosition[Y] + ((m_MAX[Y] - CursorPosition) * (m_currentMaxPosition[Y] - m_currentMinPosition[Y]) / (m_MAX[Y] - m_MIN[Y]));
                     else
                     {
-                        if (CursorPosition <= m_MIN[1])
-                            dControllerPosition = m_currentMaxPosition[1];
+                        if (CursorPosition <= m_MIN[Y])
+                            dControllerPosition = m_currentMaxPosition[Y];
                         else
-                            dControllerPosition = m_currentMinPosition[1];
+                            dControllerPosition = m_currentMinPosition[Y];
                     }
                     break;
             }
@@ -738,10 +732,10 @@ namespace Pelrevan.XPS.AppletToolBox
                 tmp = Math.Pow(tmp, 1.0 / 3.0);
                 switch (axis)
                 {
-                    case 0:
+                    case X:
                         position = (Int32)(((m_MAX[axis] - m_MIN[axis]) / 2.0) * tmp) - m_MAX[axis];
                         break;
-                    case 1:
+                    case Y:
                         position = (Int32)(((m_MAX[axis] - m_MIN[axis]) / 2.0) * tmp) + m_MIN[axis];
                         break;
                 }
@@ -752,49 +746,49 @@ namespace Pelrevan.XPS.AppletToolBox
         /// <summary>
         /// convert View axis to % value
         /// </summary>
-        /// <param name="Type"></param>
+        /// <param name="axis"></param>
         /// <param name="CursorMousePosition"></param>
         /// <returns></returns>
-        private Double CursorPositionToPercentage(Int32 Type, Double CursorMousePosition)
+        private Double CursorPositionToPercentage(Int32 axis, Double CursorMousePosition)
         {
             Double Percentage = 0.0;
 
-            switch (Type)
+            switch (axis)
             {
                 // x axis
-                case 0:
-                    if ((CursorMousePosition >= m_MIN[0]) && (CursorMousePosition <= m_MAX[0]))
+                case X:
+                    if ((CursorMousePosition >= m_MIN[X]) && (CursorMousePosition <= m_MAX[X]))
                     {
-                        Percentage = CursorMousePosition * (2 / ((Double)m_MAX[0] - (Double)m_MIN[0])) - 1;
+                        Percentage = CursorMousePosition * (2 / ((Double)m_MAX[X] - (Double)m_MIN[X])) - 1;
                     }
                     else
                     {
-                        if (CursorMousePosition < m_MIN[0])
+                        if (CursorMousePosition < m_MIN[X])
                         {
                             Percentage = -1;
                         }
-                        else if (CursorMousePosition > m_MAX[0])
+                        else if (CursorMousePosition > m_MAX[X])
                         {
                             Percentage = 1;
                         }
                     }
                     break;
                 // y axis with inverted direction
-                case 1:
+                case Y:
                     // Screen Y grows downward, so the top edge gives +1 and the bottom edge gives
                     // -1. For example, y = 67.5 on a 270 px panel gives 67.5 * (2 / -270) + 1 =
                     // 0.5.
-                    if ((CursorMousePosition >= m_MIN[1]) && (CursorMousePosition <= m_MAX[1]))
+                    if ((CursorMousePosition >= m_MIN[Y]) && (CursorMousePosition <= m_MAX[Y]))
                     {
-                        Percentage = CursorMousePosition * (2 / ((Double)m_MIN[1] - (Double)m_MAX[1])) + 1;
+                        Percentage = CursorMousePosition * (2 / ((Double)m_MIN[Y] - (Double)m_MAX[Y])) + 1;
                     }
                     else
                     {
-                        if (CursorMousePosition < m_MIN[1])
+                        if (CursorMousePosition < m_MIN[Y])
                         {
                             Percentage = 1;
                         }
-                        else if (CursorMousePosition > m_MAX[1])
+                        else if (CursorMousePosition > m_MAX[Y])
                         {
                             Percentage = -1;
                         }
@@ -807,19 +801,17 @@ namespace Pelrevan.XPS.AppletToolBox
 
             // The sign flip set by SetParameters comes after the cube, so it reverses direction
             // without changing the magnitude.
-            if (m_negativeAxis[Type])
+            if (m_negativeAxis[axis])
             {
                 Percentage = Percentage * -1;
             }
 
-            Double retour = Percentage;
-
-            return retour;
+            return Percentage;
         }
 
         private void UpdatePanelLimits()
         {
-            Int32[] Position = new Int32[2];
+            Int32[] Position = new Int32[MAX_AXES];
             Position[X] = m_positionRect.X;
             Position[Y] = m_positionRect.Y;
 
@@ -852,16 +844,14 @@ namespace Pelrevan.XPS.AppletToolBox
                         Position[axis] = ControllerPositionToCursorPosition(axis, m_currentPosition[axis], false, true);
                     }
 
-                    Double midAmplitude = m_currentMinPosition[axis] + (m_currentAmplitude[axis] / 2.0);
-
                     switch (axis)
                     {
-                        case 0:
+                        case X:
                             // x axis is horizontal
                             m_positionRect.X = Position[axis];
                             break;
 
-                        case 1:
+                        case Y:
                             // y axis is vertical
                             m_positionRect.Y = Position[axis];
                             break;
@@ -888,23 +878,23 @@ namespace Pelrevan.XPS.AppletToolBox
         /// </summary>
         private void selectCursor()
         {
-            if ((m_currentJogValue[0] == 0) && (m_currentJogValue[1] == 0))
+            if ((m_currentJogValue[X] == 0) && (m_currentJogValue[Y] == 0))
                 panelPositionJoystick.Cursor = Cursors.Hand;
-            else if ((m_currentJogValue[0] < 0) && (m_currentJogValue[1] < 0))
+            else if ((m_currentJogValue[X] < 0) && (m_currentJogValue[Y] < 0))
                 panelPositionJoystick.Cursor = Cursors.PanSW;
-            else if ((m_currentJogValue[0] < 0) && (m_currentJogValue[1] > 0))
+            else if ((m_currentJogValue[X] < 0) && (m_currentJogValue[Y] > 0))
                 panelPositionJoystick.Cursor = Cursors.PanNW;
-            else if ((m_currentJogValue[0] > 0) && (m_currentJogValue[1] < 0))
+            else if ((m_currentJogValue[X] > 0) && (m_currentJogValue[Y] < 0))
                 panelPositionJoystick.Cursor = Cursors.PanSE;
-            else if ((m_currentJogValue[0] > 0) && (m_currentJogValue[1] > 0))
+            else if ((m_currentJogValue[X] > 0) && (m_currentJogValue[Y] > 0))
                 panelPositionJoystick.Cursor = Cursors.PanNE;
-            else if ((m_currentJogValue[0] > 0) && (m_currentJogValue[1] == 0))
+            else if ((m_currentJogValue[X] > 0) && (m_currentJogValue[Y] == 0))
                 panelPositionJoystick.Cursor = Cursors.PanEast;
-            else if ((m_currentJogValue[0] < 0) && (m_currentJogValue[1] == 0))
+            else if ((m_currentJogValue[X] < 0) && (m_currentJogValue[Y] == 0))
                 panelPositionJoystick.Cursor = Cursors.PanWest;
-            else if ((m_currentJogValue[0] == 0) && (m_currentJogValue[1] > 0))
+            else if ((m_currentJogValue[X] == 0) && (m_currentJogValue[Y] > 0))
                 panelPositionJoystick.Cursor = Cursors.PanNorth;
-            else if ((m_currentJogValue[0] == 0) && (m_currentJogValue[1] < 0))
+            else if ((m_currentJogValue[X] == 0) && (m_currentJogValue[Y] < 0))
                 panelPositionJoystick.Cursor = Cursors.PanSouth;
         }
 
@@ -999,7 +989,7 @@ namespace Pelrevan.XPS.AppletToolBox
         {
             Boolean bMove = false;
 
-            if ((e.X >= m_MIN[0]) && (e.X <= m_MAX[0]) && (e.Y >= m_MIN[1]) && (e.Y <= m_MAX[1])) bMove = true;
+            if ((e.X >= m_MIN[X]) && (e.X <= m_MAX[X]) && (e.Y >= m_MIN[Y]) && (e.Y <= m_MAX[Y])) bMove = true;
 
             return bMove;
         }
@@ -1078,7 +1068,7 @@ namespace Pelrevan.XPS.AppletToolBox
                     // meanwhile is followed by no more pair or redraw.
                     if (m_isJoystickPositionMode)
                     {
-                        labelMessage.Text = "(" + m_currentJogValue[0].ToString(m_strPrecisionFormat) + ", " + m_currentJogValue[1].ToString(m_strPrecisionFormat) + ")";
+                        labelMessage.Text = "(" + m_currentJogValue[X].ToString(m_strPrecisionFormat) + ", " + m_currentJogValue[Y].ToString(m_strPrecisionFormat) + ")";
                         RefreshPanelPositionJoystick();
                     }
                 }));
@@ -1167,8 +1157,8 @@ namespace Pelrevan.XPS.AppletToolBox
 
             m_mousePositionEnd.X = e.X;
             m_mousePositionEnd.Y = e.Y;
-            m_cursor[0] = m_mousePositionEnd.X;
-            m_cursor[1] = m_mousePositionEnd.Y;
+            m_cursor[X] = m_mousePositionEnd.X;
+            m_cursor[Y] = m_mousePositionEnd.Y;
 
             labelMessage.Text = String.Empty;
         }
@@ -1181,11 +1171,11 @@ namespace Pelrevan.XPS.AppletToolBox
             {
                 m_mousePositionCurrent.X = e.X;
                 m_mousePositionCurrent.Y = e.Y;
-                m_cursor[0] = m_mousePositionCurrent.X;
-                m_cursor[1] = m_mousePositionCurrent.Y;
+                m_cursor[X] = m_mousePositionCurrent.X;
+                m_cursor[Y] = m_mousePositionCurrent.Y;
 
                 // convert cursor position to % value
-                UpdateJogValueFormMouseLocation();
+                UpdateJogValueFromMouseLocation();
 
                 panelPositionJoystick.Invalidate();
             }
@@ -1195,10 +1185,10 @@ namespace Pelrevan.XPS.AppletToolBox
         /// Converts the stick position into per-axis jog percentages, clamps them to -100..100,
         /// then applies a dead band so a mostly straight stroke moves one axis only.
         /// </summary>
-        private void UpdateJogValueFormMouseLocation()
+        private void UpdateJogValueFromMouseLocation()
         {
             // convert cursor position to % value
-            Double[] dJogValue = new Double[2];
+            Double[] dJogValue = new Double[MAX_AXES];
 
             for (Int32 i = 0; i < MAX_AXES; i++)
             {
@@ -1217,39 +1207,39 @@ namespace Pelrevan.XPS.AppletToolBox
             }
 
             // check if 2 axis
-            if ((m_bShowAxis[1]) && (m_bShowAxis[0]))
+            if ((m_bShowAxis[Y]) && (m_bShowAxis[X]))
             {
                 // The sign of jog0 decides which way the bounds are ordered. For negative jog0,
                 // COEF_Av * jog0 is the lower bound and -COEF_Av * jog0 the upper one.
-                if (dJogValue[0] < 0)
+                if (dJogValue[X] < 0)
                 {
-                    if ((dJogValue[1] > (COEF_Av * dJogValue[0])) && (dJogValue[1] < (-COEF_Av * dJogValue[0])))
+                    if ((dJogValue[Y] > (COEF_Av * dJogValue[X])) && (dJogValue[Y] < (-COEF_Av * dJogValue[X])))
                     {
-                        dJogValue[1] = 0;
+                        dJogValue[Y] = 0;
                     }
                 }
                 else
                 {
-                    if ((dJogValue[1] < (COEF_Av * dJogValue[0])) && (dJogValue[1] > (-COEF_Av * dJogValue[0])))
+                    if ((dJogValue[Y] < (COEF_Av * dJogValue[X])) && (dJogValue[Y] > (-COEF_Av * dJogValue[X])))
                     {
-                        dJogValue[1] = 0;
+                        dJogValue[Y] = 0;
                     }
                 }
 
                 // The same test for the first axis, using the second axis as reference and COEF_Au
                 // = 4 as the divisor.
-                if (dJogValue[1] > 0)
+                if (dJogValue[Y] > 0)
                 {
-                    if ((dJogValue[0] > dJogValue[1] / -COEF_Au) && (dJogValue[0] < dJogValue[1] / COEF_Au))
+                    if ((dJogValue[X] > dJogValue[Y] / -COEF_Au) && (dJogValue[X] < dJogValue[Y] / COEF_Au))
                     {
-                        dJogValue[0] = 0;
+                        dJogValue[X] = 0;
                     }
                 }
                 else
                 {
-                    if ((dJogValue[0] < dJogValue[1] / -COEF_Au) && (dJogValue[0] > dJogValue[1] / COEF_Au))
+                    if ((dJogValue[X] < dJogValue[Y] / -COEF_Au) && (dJogValue[X] > dJogValue[Y] / COEF_Au))
                     {
-                        dJogValue[0] = 0;
+                        dJogValue[X] = 0;
                     }
                 }
             }
@@ -1257,13 +1247,13 @@ namespace Pelrevan.XPS.AppletToolBox
             {
                 // With a single axis shown, the other jog value is forced to 0 so that no command
                 // drives an axis without a device.
-                if (!(m_bShowAxis[1]))
+                if (!(m_bShowAxis[Y]))
                 {
-                    dJogValue[1] = 0;
+                    dJogValue[Y] = 0;
                 }
-                else if (!(m_bShowAxis[0]))
+                else if (!(m_bShowAxis[X]))
                 {
-                    dJogValue[0] = 0;
+                    dJogValue[X] = 0;
                 }
             }
 
@@ -1312,12 +1302,12 @@ namespace Pelrevan.XPS.AppletToolBox
 
         private void SelectXAxis(object sender, MouseEventArgs e)
         {
-            SelectAxis(0);
+            SelectAxis(X);
         }
 
         private void SelectYAxis(object sender, MouseEventArgs e)
         {
-            SelectAxis(1);
+            SelectAxis(Y);
         }
 
         private void IncreaseSensibility(object sender, MouseEventArgs e)
@@ -1372,8 +1362,8 @@ namespace Pelrevan.XPS.AppletToolBox
         /// </summary>
         public void SetParameters(Boolean isNegativeDirectionX, Boolean isNegativeDirectionY)
         {
-            m_negativeAxis[0] = isNegativeDirectionX;
-            m_negativeAxis[1] = isNegativeDirectionY;
+            m_negativeAxis[X] = isNegativeDirectionX;
+            m_negativeAxis[Y] = isNegativeDirectionY;
         }
     }
 }

@@ -54,7 +54,7 @@ namespace Pelrevan.XPS.AppletToolBox
 		#region Attributes
 		IAppletBaseForm m_formInterface;
 
-		ITrackingDeviceInterface[] m_Device = new ITrackingDeviceInterface[2];
+		ITrackingDeviceInterface[] m_Device = new ITrackingDeviceInterface[MAX_AXES];
 
 		string m_strPrecisionFormat = STR_FORMAT_DOUBLE;
 
@@ -571,8 +571,8 @@ namespace Pelrevan.XPS.AppletToolBox
 			m_RATIO[X] = savedratioX * m_LENGTH[X] / savedLengthX;
 			m_RATIO[Y] = savedratioY * m_LENGTH[Y] / savedLengthY;
 
-			m_GRID_STEP[X] = m_LENGTH[X] / 10;
-			m_GRID_STEP[Y] = m_LENGTH[Y] / 10;
+			m_GRID_STEP[X] = m_LENGTH[X] / NB_DIV;
+			m_GRID_STEP[Y] = m_LENGTH[Y] / NB_DIV;
 
 			m_centerPoint.X = (int)(m_LENGTH[X] / 2);
 			m_centerPoint.Y = (int)(m_LENGTH[Y] / 2);
@@ -670,16 +670,16 @@ namespace Pelrevan.XPS.AppletToolBox
 		/// Inverse of ControllerPositionToCursorPosition. The pixel is first snapped to one of
 		/// TEMPO (100) steps across the panel, so small mouse jitter gives the same target.
 		/// </summary>
-		private double CursorPositionToControllerPosition(int Type, double CursorPosition)
+		private double CursorPositionToControllerPosition(int axis, double CursorPosition)
 		{
             double fPos = 0;
 
 			int precision = TEMPO;
             
-            if (m_negativeAxis[Type])
-				CursorPosition = m_MAX[Type] - CursorPosition + m_MIN[Type];
+            if (m_negativeAxis[axis])
+				CursorPosition = m_MAX[axis] - CursorPosition + m_MIN[axis];
 
-			switch (Type) 
+			switch (axis) 
 			{	
 				case X:
 					int iXD = (int)(precision*(CursorPosition - m_MIN[X]) / (m_MAX[X] - m_MIN[X]));
