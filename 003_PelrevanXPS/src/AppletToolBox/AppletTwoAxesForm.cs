@@ -89,18 +89,18 @@ namespace Pelrevan.XPS.AppletToolBox
         const int DEFAULT_MAX_MEMORIZE_POSITION = 5;
         const int DEFAULT_MAX_AXES = 2;
 
-        List<MemorizedPositionManager.MemorizePosition> memorizePositions = new List<MemorizePosition>();
+        List<MemorizePosition> memorizePositions = new List<MemorizePosition>();
         int currentMemorizePositionsIndex = 0;
         int maxMemorizePosition = DEFAULT_MAX_MEMORIZE_POSITION;
         int maxAxes = DEFAULT_MAX_AXES;
 
         #endregion
 
-        public event Handler1 Renamed;
-        public event Handler4 Inserted;
-        public event Handler2 Deleted;
-        public event Handler3 Reseted;
-        public event Handler3 Changed;
+        public event RenamedHandler Renamed;
+        public event InsertedHandler Inserted;
+        public event DeletedHandler Deleted;
+        public event ChangedHandler Reseted;
+        public event ChangedHandler Changed;
 
         public string ConfigurationString
         {
@@ -186,15 +186,15 @@ namespace Pelrevan.XPS.AppletToolBox
             }
         }
 
-        Pelrevan.XPS.AppletFormInterface.IMoveableDeviceInterface[] m_Device = null;
+        IMoveableDeviceInterface[] m_Device = null;
 
         public MemorizedPositionManager(int nbAxes)
         {
             maxAxes = nbAxes;
-            m_Device = new Pelrevan.XPS.AppletFormInterface.IMoveableDeviceInterface[maxAxes];
+            m_Device = new IMoveableDeviceInterface[maxAxes];
         }
 
-        public void initializeInterface(int index, Pelrevan.XPS.AppletFormInterface.IMoveableDeviceInterface dev)
+        public void initializeInterface(int index, IMoveableDeviceInterface dev)
         {
             // Indexes at or above the axis count are ignored without error.
             if (index < maxAxes)
@@ -250,14 +250,8 @@ namespace Pelrevan.XPS.AppletToolBox
 
         public void Goto(int index)
         {
-            int axisIndex;
-
-            foreach (double axisPosition in memorizePositions[index].Positions.Keys)
+            foreach (int axisIndex in memorizePositions[index].Positions.Keys)
             {
-                // The keys are axis numbers; each is read as double and cast back to int before
-                // indexing.
-                axisIndex = (int)axisPosition;
-
                 // Axes beyond the configured count or without a device are skipped, so a partial
                 // position only moves the axes it holds.
                 if ((axisIndex < maxAxes) && (m_Device[axisIndex] != null))
@@ -295,10 +289,10 @@ namespace Pelrevan.XPS.AppletToolBox
 
         #region Delegates
 
-        public delegate void Handler1(int index, string name);
-        public delegate void Handler2(int index);
-        public delegate void Handler3();
-        public delegate void Handler4(int index, MemorizedPositionManager.MemorizePosition newMemorizePosition);
+        public delegate void RenamedHandler(int index, string name);
+        public delegate void DeletedHandler(int index);
+        public delegate void ChangedHandler();
+        public delegate void InsertedHandler(int index, MemorizePosition newMemorizePosition);
 
         #endregion
 
@@ -325,14 +319,13 @@ namespace Pelrevan.XPS.AppletToolBox
                     // what is shown.
                     if (string.IsNullOrEmpty(pointStr))
                     {
-                        string[] valArray;
-                        valArray = new string[maxAxes];
+                        string[] valArray = new string[maxAxes];
                         foreach (int key in Positions.Keys)
                         {
                             if (key < maxAxes)
                                 valArray[key] = Positions[key].ToString(STR_FORMAT_DOUBLE);
                         }
-                        pointStr = string.Format("{0}", String.Join(" - ", valArray));
+                        pointStr = String.Join(" - ", valArray);
                     }
 
                     return pointStr;

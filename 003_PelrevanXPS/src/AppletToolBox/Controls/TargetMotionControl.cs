@@ -37,7 +37,7 @@ namespace Pelrevan.XPS.AppletToolBox.Controls
         {
             get
             {
-                return (this.textBoxTMotion1.Text);
+                return this.textBoxTMotion1.Text;
             }
         }
         #endregion

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Threading;
 using Pelrevan.XPS.AppletFormInterface;
+using Pelrevan.XPS.AppletToolBox;
 
 namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
 {
@@ -45,7 +46,7 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
 		/// <summary>
 		/// The last cycle thread started
 		/// </summary>
-		Pelrevan.XPS.AppletToolBox.ThreadInfo m_threadInfo;
+		ThreadInfo m_threadInfo;
 
 		#endregion
 
@@ -236,8 +237,7 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
                     if (m_startCycle)
                     {
                         // Progress is shown as "current/total", for example "3/10".
-                        string iSend = i.ToString() + "/" + iLoopNumber.ToString();
-                        UpdateCurrentLoopTextbox(iSend);
+                        UpdateCurrentLoopTextbox(i.ToString() + "/" + iLoopNumber.ToString());
 						if (cyclicCommand(targetMotionControl2.Target.Trim()))
                         {
                             Thread.Sleep(iTimerBetweenTwoPosition);
@@ -300,7 +300,7 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
         /// </summary>
 		private void StartThread(string targetValue)
 		{
-            Pelrevan.XPS.AppletToolBox.ThreadInfo threadInfo = new Pelrevan.XPS.AppletToolBox.ThreadInfo();
+            ThreadInfo threadInfo = new ThreadInfo();
 
 			threadInfo.m_targetValue = targetValue;
             // The thread is a background thread so that closing the application does not wait for
@@ -333,7 +333,7 @@ namespace Pelrevan.XPS.CommonApplet.AppletToolBox.Controls
         }
 
         /// <summary>
-        /// Calulate button cyclic enable
+        /// Calculate button cyclic enable
         /// </summary>
         /// <returns></returns>
         private bool CalculateCyclicEnabled()
